@@ -1,0 +1,39 @@
+namespace FormConversion.Converter.Scripts
+{
+    /// <summary>
+    /// Default is zero, so an unset field of this type selects it.
+    /// </summary>
+    public enum Amap6BlockVersions
+    {
+        Default = 0,
+        DigitsMustReturnZero = 1
+    }
+
+    /// <summary>
+    /// Member values equal their digit counts, so casting to int gives the count, e.g. Digits_2 is
+    /// 2.
+    /// </summary>
+    public enum DefCheckDigitShortVersions
+    {
+        None = 0,
+        Digits_1 = 1,
+        Digits_2 = 2,
+        Digits_3 = 3
+    }
+
+    public enum DoLoopVersions
+    {
+        None = 0,
+        Version1 = 1,
+        Version2 = 2,
+        Version3 = 3,
+        Version4 = 4
+    }
+
+    public enum NameBlockVersions
+    {
+        Default = 0,
+        Spouse = 1,
+        SpouseIfJoint = 2
+    };
+}

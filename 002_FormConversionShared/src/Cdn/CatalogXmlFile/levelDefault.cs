@@ -1,0 +1,18 @@
+namespace FormConversion.Shared.Cdn.CatalogXmlFile
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum levelDefault
+    {
+        
+        /// <remarks/>
+        @true,
+        
+        /// <remarks/>
+        @false,
+    }
+}
