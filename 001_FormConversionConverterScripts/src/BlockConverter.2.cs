@@ -9,7 +9,7 @@ namespace FormConversion.Converter.Scripts
     using FormConversion.Shared.Contracts;
     using FormConversion.Shared.Profiler;
     using System.Text.RegularExpressions;
-    using Microsoft.Practices.Unity;
+    using Unity;
     public static partial class BlockConverter
     {
         /// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using FormConversion.Shared.Tools;
 
 namespace FormConversion.Converter.Scripts
 {

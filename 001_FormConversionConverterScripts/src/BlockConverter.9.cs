@@ -7,7 +7,7 @@ using FormConversion.Shared;
 using FormConversion.Shared.Contracts;
 using FormConversion.Shared.Profiler;
 using FormConversion.Shared.ScriptConverter;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 namespace FormConversion.Converter.Scripts

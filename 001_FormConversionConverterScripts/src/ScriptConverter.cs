@@ -2,7 +2,7 @@ using FormConversion.Shared.Contracts;
 using FormConversion.Shared.Handlers;
 using FormConversion.Shared.Profiler;
 using FormConversion.Shared.ScriptConverter;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
 using FormConversion.Manager.Cmd.Contracts;
-using FormConversion.Shared.Constants;
 using FormConversion.Shared.Contracts;
 using FormConversion.Shared.Forms;
 using FormConversion.Shared.Handlers;
@@ -7,7 +6,7 @@ using FormConversion.Shared.PackageFile;
 using System;
 using System.IO;
 using System.Text;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace FormConversion.AppCmd
 {
@@ -84,7 +83,7 @@ namespace FormConversion.AppCmd
                 {
                     logger.LogMessage("Starting conversion test run.");
 
-                    returnValue = mymanager.Run(arguments.InputFileName, arguments.OutputFileName);
+                    returnValue = mymanager.Run(arguments.InputFileName, arguments.OutputFileName, true);
                 }
                 else
                 {
@@ -122,9 +121,7 @@ namespace FormConversion.AppCmd
                 dir = Directory.GetCurrentDirectory();
             }
 
-            // Joined by string concatenation with a backslash, so this path form assumes Windows
-            // separators.
-            dir = dir + "\\";
+            dir = dir + Path.DirectorySeparatorChar;
 
             // Must happen before the log directory is deleted below, since the log file is read
             // from there.
@@ -233,7 +230,7 @@ namespace FormConversion.AppCmd
                         // log is written into that existing result package.
                         var factory = container.Resolve<IPackageFactory>();
                         var package = factory.CreatePackage(logger, notifier, 
-                            PackageFileType.XML, dir);
+                            PackageFileType.zipxml, dir);
 
                         package.SetPackageFile(outputFileName);
 

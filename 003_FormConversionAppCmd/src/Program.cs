@@ -6,7 +6,8 @@ using FormConversion.Shared.Contracts;
 using System;
 using System.Configuration;
 using System.IO;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace FormConversion.AppCmd
 {
@@ -58,7 +59,7 @@ namespace FormConversion.AppCmd
             unityContainer.RegisterInstance(pf, new ContainerControlledLifetimeManager());
 
             //set up logging for the Manager
-            string tempfilepath = System.IO.Path.GetTempPath() + Guid.NewGuid()+ "\\";
+            string tempfilepath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString()) + System.IO.Path.DirectorySeparatorChar;
 
             var logger = new LogFileUtility();
 

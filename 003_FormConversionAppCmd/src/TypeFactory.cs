@@ -3,7 +3,7 @@ using FormConversion.Shared.Configuration;
 using FormConversion.Shared.Contracts;
 using System;
 using System.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace FormConversion.AppCmd
 {

@@ -12,7 +12,7 @@ using FormConversion.Shared.Profiles;
 using FormConversion.Shared.Random;
 using FormConversion.Shared.Validation;
 using Ionic.Zip;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace FormConversion.Manager.Cmd
 {
@@ -62,7 +62,7 @@ namespace FormConversion.Manager.Cmd
         /// custom datasets or the custom validation passes. Exceptions are logged rather than
         /// rethrown, so a failure shows up as false.
         /// </summary>
-        public bool Run(string inputFileName, string outputFileName)
+        public bool Run(string inputFileName, string outputFileName, bool cleanupFlag)
         {
             var mResult = false;
             try
@@ -80,7 +80,7 @@ namespace FormConversion.Manager.Cmd
 
                         var outputPackage =
                             packageFactory.CreatePackage(loggerUtility, notificationUtility,
-                                PackageFile.PackageFileType.ZipPackage, GetWorkingPath());
+                                Shared.PackageFile.PackageFileType.zipxml, GetWorkingPath());
                         if (outputPackage != null)
                         {
                             outputPackage.SetPackageFile(outputFileName);
@@ -92,7 +92,7 @@ namespace FormConversion.Manager.Cmd
 
                             var scriptPackage =
                                 packageFactory.CreatePackage(loggerUtility, notificationUtility,
-                                    PackageFile.PackageFileType.ZipPackage, GetWorkingPath());
+                                    Shared.PackageFile.PackageFileType.zipxml, GetWorkingPath());
                             if (scriptPackage != null)
                             {
                                 // The script package points at the same output file as the output
@@ -429,9 +429,8 @@ namespace FormConversion.Manager.Cmd
 
         public string GetWorkingPath()
         {
-            // This assumes the Windows separator. The path is the temp directory, then the
-            // instance GUID, then a trailing backslash.
-            return Path.GetTempPath() + ConverterInstance + "\\";
+            // The temp directory, then the instance GUID, then a trailing separator.
+            return Path.Combine(Path.GetTempPath(), ConverterInstance.ToString()) + Path.DirectorySeparatorChar;
         }
 
         public void Dispose()

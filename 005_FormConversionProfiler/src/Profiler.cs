@@ -12,7 +12,7 @@ using Lucene.Net.Index;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using Lucene.Net.Util;
-using Microsoft.Practices.Unity;
+using Unity;
 using STFWrapperCS;
 using System;
 using System.Collections.Generic;

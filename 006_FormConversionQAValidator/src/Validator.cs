@@ -5,7 +5,7 @@ using FormConversion.Shared.PackageFile;
 using FormConversion.Shared.Profiler;
 using FormConversion.Shared.ScriptConverter;
 using FormConversion.Shared.Validation;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -1215,7 +1215,7 @@ namespace FormConversion.QA.Validator
                 // The support libraries are loaded from the resources zip in a fixed order. Each
                 // library relies on the ones before it. A file missing from the zip is skipped
                 // without any error.
-                IReadWritePackage inPackage = packageFactory.CreatePackage(loggerUtility, notificationUtility, PackageFileType.Zip, WorkingPath);
+                IReadWritePackage inPackage = packageFactory.CreatePackage(loggerUtility, notificationUtility, PackageFileType.zipxml, WorkingPath);
                 inPackage.SetPackageFile(configuration.FormConversionResources);
 
                 if (inPackage.Open())

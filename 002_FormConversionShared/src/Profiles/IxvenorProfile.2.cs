@@ -1,7 +1,4 @@
 using FormConversion.Shared;
-using FormConversion.Shared.Models;
-using FormConversion.Shared.Helpers;
-using log4net;
 using FormConversion.Shared.Profiles;
 
 namespace FormConversion.Shared.Profiles

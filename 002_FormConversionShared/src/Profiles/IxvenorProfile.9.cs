@@ -1,8 +1,3 @@
-using FormConversion.Shared.Models;
-using FormConversion.Shared.PCL;
-using FormConversion.Shared.Profiles.Base;
-using FormConversion.Shared.Utils;
-using log4net;
 using System;
 using System.Collections.Generic;
 

@@ -91,7 +91,7 @@ namespace FormConversion.Utility.PackageManager
 
         public PackageFileType GetPackageType()
         {
-            return PackageFileType.SQLDB;
+            return PackageFileType.dbxml;
         }
 
         public string GetPackageFile()

@@ -16,7 +16,7 @@ namespace FormConversion.Utility.PackageManager
 
         public override PackageFileType GetPackageType()
         {
-            return( PackageFileType.TEST );
+            return( PackageFileType.form );
         }
     }
 }

@@ -70,7 +70,7 @@ namespace FormConversion.Utility.PackageManager
         /// methods
         public virtual PackageFileType GetPackageType()
         {
-            return (PackageFileType.ZIP);
+            return (PackageFileType.zipxml);
         }
 
         public bool IsOpen()

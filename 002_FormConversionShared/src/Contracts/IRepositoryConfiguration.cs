@@ -1,0 +1,8 @@
+namespace FormConversion.Shared.Contracts
+{
+    public interface IRepositoryConfiguration
+    {
+        string ConnectionString { get; }
+        int DatabaseTimeout { get; }
+    }
+}
