@@ -439,8 +439,8 @@ namespace FormConversion.Converter.Scripts
 							string entity = matcher.Replace(origLine, "${Entity}");
 							string value = matcher.Replace(origLine, "${Value}");
 							var dict = new Dictionary<string, string>();
-							// When the condition cannot be split, the matched print line is
-							// dropped and nothing is written in its place.
+							// When the condition cannot be split, the print line is kept as it
+							// is, and Check_PrintLine converts its unless condition later.
 							if ( ParseMultipartOrCondition(entireCondition, dict) )
 							{
 								int spaceAdjust = 0;
@@ -485,6 +485,10 @@ namespace FormConversion.Converter.Scripts
 
 									output.AddLast(string.Empty);
 								}
+							}
+							else
+							{
+								output.AddLast(line);
 							}
 						}
 						else

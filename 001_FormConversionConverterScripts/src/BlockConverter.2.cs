@@ -9,7 +9,6 @@ namespace FormConversion.Converter.Scripts
     using FormConversion.Shared.Contracts;
     using FormConversion.Shared.Profiler;
     using System.Text.RegularExpressions;
-    using Unity;
     public static partial class BlockConverter
     {
         /// <summary>

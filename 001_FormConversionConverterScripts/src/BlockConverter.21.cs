@@ -280,9 +280,8 @@ namespace FormConversion.Converter.Scripts
 
             try
             {
-                // Unlike ReplaceMatchEvaluator, this keeps the digit as it is: "$3" becomes
-                // myMatches[3]. The two evaluators do not produce the same index for the same
-                // input.
+                // Like ReplaceMatchEvaluator, this keeps the digit as it is: "$3" becomes
+                // myMatches[3].
                 var aux = match.Groups["MatchIndex"].Value;
 
                 res = string.Format("myMatches[{0}]", aux);
@@ -336,9 +335,9 @@ namespace FormConversion.Converter.Scripts
             return temp;
         }
 
-        private static List<string> FindHashOccurrences(string match, Regex hashesStringReg)
+        private static HashSet<string> FindHashOccurrences(string match, Regex hashesStringReg)
         {
-            var occurrences = new List<string>();
+            var occurrences = new HashSet<string>();
 
             // Splitting on double quotes and re-quoting each piece rebuilds candidate string
             // literals. Only pieces with balanced { and } are kept as occurrences.
@@ -392,14 +391,12 @@ namespace FormConversion.Converter.Scripts
 
         /// <summary>
         /// Groups[2] is the Index group. Because the group is named, it is numbered after the
-        /// unnamed (\$) group, so 2 reaches it. "$3" becomes myMatches[2], which maps one-based
-        /// script match numbers onto a zero-based array.
+        /// unnamed (\$) group, so 2 reaches it. "$3" becomes myMatches[3]: the array comes from
+        /// exec, which holds the whole match at 0 and group n at n.
         /// </summary>
         private static string ReplaceMatchEvaluator(Match match)
         {
             var value = int.Parse(match.Groups[2].Value);
-
-            value--;
 
             return $"myMatches[{value}]";
         }

@@ -9,17 +9,6 @@ namespace FormConversion.Converter.Scripts
 {
     public static partial class BlockConverter
     {
-        #region Logger / Notifications
-
-        /// <summary>
-        /// Both utilities must be assigned before any conversion runs, because every method below
-        /// logs through them, including inside its catch blocks.
-        /// </summary>
-        public static ILoggerUtility LoggerUtility { get; set; }
-
-        public static INotificationUtility NotificationUtility { get; set; }
-
-        #endregion
 
         #region FieldNames
 

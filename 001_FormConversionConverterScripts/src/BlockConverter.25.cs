@@ -10,19 +10,8 @@ namespace FormConversion.Converter.Scripts
     /// Converts deletion patterns for generated scripts. Both utility properties are static and
     /// shared by every caller.
     /// </summary>
-    public static class BlockConverter
+    public static partial class BlockConverter
     {
-        /// <summary>
-        /// This must be set before any conversion, because a hit and a miss both log through it and
-        /// a null value throws NullReferenceException.
-        /// </summary>
-        public static ILoggerUtility LoggerUtility { get; set; }
-
-        /// <summary>
-        /// This must be set before any conversion, for the same reason as LoggerUtility.
-        /// </summary>
-        public static INotificationUtility NotificationUtility { get; set; }
-
         /// <summary>
         /// Maps a deletion pattern, written with its surrounding quotes as in the old form syntax,
         /// to a JavaScript regex literal. It returns the input unchanged when no key matches, so

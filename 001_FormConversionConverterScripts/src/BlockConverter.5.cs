@@ -11,15 +11,8 @@ namespace FormConversion.Converter.Scripts
     /// at the head of the list and, on a match, replaces that head with one or more rewritten
     /// lines, so the caller can run several checks against the same position.
     /// </summary>
-    public static class BlockConverter
+    public static partial class BlockConverter
     {
-        /// <summary>
-        /// Both utilities must be assigned before any Check_ method runs; every method logs on
-        /// entry, so a null here throws before any line is examined.
-        /// </summary>
-        public static ILoggerUtility LoggerUtility { get; set; }
-        public static INotificationUtility NotificationUtility { get; set; }
-
         #region Print
 
         /// <summary>
@@ -660,8 +653,9 @@ namespace FormConversion.Converter.Scripts
                         lines.RemoveFirst();
 
                         // Prefixed with // instead of dropped, so the setting stays visible in the
-                        // converted output.
-                        Line = "//" + Line;
+                        // converted output. The newline ends the comment, so the next
+                        // converted line is not glued into it.
+                        Line = "//" + Line + "\n";
 
                         outLines.AddLast(Line);
 
@@ -707,7 +701,7 @@ namespace FormConversion.Converter.Scripts
                     {
                         lines.RemoveFirst();
 
-                        Line = "//" + Line;
+                        Line = "//" + Line + "\n";
 
                         outLines.AddLast(Line);
 

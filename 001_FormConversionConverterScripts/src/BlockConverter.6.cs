@@ -71,7 +71,7 @@ namespace FormConversion.Converter.Scripts
 
                         if (!variableNames.Contains(variable) && variable.Length > 0)
                         {
-                            variableNames.Add(variable.Trim(), addMethod: true, upper: false);
+                            variableNames.Add(variable.Trim(), true, false);
                         }
                     }
                 }

@@ -7,7 +7,6 @@ using FormConversion.Shared;
 using FormConversion.Shared.Contracts;
 using FormConversion.Shared.Profiler;
 using FormConversion.Shared.ScriptConverter;
-using Unity;
 
 
 namespace FormConversion.Converter.Scripts

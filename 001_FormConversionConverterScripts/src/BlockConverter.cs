@@ -237,7 +237,7 @@ namespace FormConversion.Converter.Scripts
                         if (!string.IsNullOrEmpty(assignVariable.Trim())
                             && !variableNames.Contains(assignVariable))
                         {
-                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                            variableNames.Add(assignVariable, true, true);
                             // This declaration initialises the variable to an empty string; the
                             // later "var x;" lines inside the when branches are skipped because
                             // the name is already registered here.
@@ -310,7 +310,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == {1}) {{\n", boxVariable, whenCondition);
@@ -379,7 +379,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == {1}) {{ {2} = {3}; }}\n", boxVariable, whenCondition, assignVariable, fallbackVariable);
@@ -403,7 +403,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == {1}) {{ {2} = {3}; }}\n", boxVariable, whenCondition, assignVariable, fallbackVariable);
@@ -427,7 +427,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == {1}) {{ {2} = {3}; }}\n", boxVariable, whenCondition, assignVariable, fallbackVariable);
@@ -446,7 +446,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == 1 || {1} == 21 || {2} == 31) {{ {3} = 'st'; }}\n", boxVariable, boxVariable, boxVariable, assignVariable);
@@ -465,7 +465,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == 2 || {1} == 22) {{ {2} = 'nd'; }}\n", boxVariable, boxVariable, assignVariable);
@@ -484,7 +484,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == 3 || {1} == 23) {{ {2} = 'rd'; }}\n", boxVariable, boxVariable, assignVariable);
@@ -502,7 +502,7 @@ namespace FormConversion.Converter.Scripts
                                 {
                                     if (!variableNames.Contains(assignVariable))
                                     {
-                                        variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                        variableNames.Add(assignVariable, true, true);
                                         lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                     }
                                     string whenCondition = patternWhenConditionToResult.Replace(line2, "${Condition}");
@@ -526,7 +526,7 @@ namespace FormConversion.Converter.Scripts
                                 {
                                     if (!variableNames.Contains(assignVariable))
                                     {
-                                        variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                        variableNames.Add(assignVariable, true, true);
                                         lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                     }
                                     string whenCondition = patternWhenConditionToResult.Replace(line2, "${Condition}");
@@ -575,7 +575,7 @@ namespace FormConversion.Converter.Scripts
                                     {
                                         if (!variableNames.Contains(assignVariable))
                                         {
-                                            variableNames.Add(assignVariable, excludeFromHeader: true, isLocal: true);
+                                            variableNames.Add(assignVariable, true, true);
                                             lstBuffer.AddLast($"var {assignVariable};\n"); //A blank variable needs to be included just in case.
                                         }
                                         line2 = string.Format("\tif ({0} == 4 || {1} == 6 || {2} == 9 || {3} == 11) {{ {4} = 30; }}\n", boxVariable, boxVariable, boxVariable, boxVariable, assignVariable);
@@ -692,7 +692,7 @@ namespace FormConversion.Converter.Scripts
                                     fallbackResult = patternAssignVariable.Replace(line2, "${AssignVar}").Trim();
                                     if (!variableNames.Contains(fallbackResult))
                                     {
-                                        variableNames.Add(fallbackResult, excludeFromHeader: true, isLocal: true);
+                                        variableNames.Add(fallbackResult, true, true);
                                         lstBuffer.AddLast("\tvar " + line2.Trim() + ";\n"); //A blank variable needs to be included just in case.
                                     }
                                     else
