@@ -1,0 +1,21 @@
+namespace FormConversion.Shared.Forms {
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+    public class qrcode {
+
+        /// <remarks/>
+        public bbox bbox;
+
+        /// <remarks/>
+        public data data;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string @ref;
+    }
+}
