@@ -9,7 +9,6 @@ using Ionic.Zip;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
-using Lucene.Net.Search;
 using Lucene.Net.Store;
 using Lucene.Net.Util;
 using Unity;
@@ -799,29 +798,27 @@ namespace FormConversion.Profiler
                     using (RAMDirectory rayMem = new RAMDirectory())
                     {
                         Document doc = new Document();
-                        doc.Add(new Field("content", list, Field.Store.YES, Field.Index.ANALYZED));
-                        using (var analyzer = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_30))
+                        doc.Add(new TextField("content", list, Field.Store.YES));
+                        // LUCENE_30 keeps the tokenization of the 3.0 analyzer this was written for.
+#pragma warning disable CS0618
+                        using (var analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_30))
+#pragma warning restore CS0618
                         {
-                            using (IndexWriter iwForward = new IndexWriter(rayMem, analyzer, true, IndexWriter.MaxFieldLength.UNLIMITED))
+                            using (IndexWriter iwForward = new IndexWriter(rayMem, new IndexWriterConfig(LuceneVersion.LUCENE_48, analyzer) { OpenMode = OpenMode.CREATE }))
                             {
                                 iwForward.AddDocument(doc);
-                                iwForward.Optimize();
+                                iwForward.ForceMerge(1);
                             }
-                            using (var indexSearcherFw = new IndexSearcher(rayMem, true))
+                            using (DirectoryReader indexReader = DirectoryReader.Open(rayMem))
                             {
-                                using (IndexReader indexReader = indexSearcherFw.IndexReader)
+                                foreach (AtomicReaderContext leaf in indexReader.Leaves)
                                 {
-                                    foreach (IndexReader subreader in indexReader.GetSequentialSubReaders())
+                                    Terms terms = leaf.AtomicReader.GetTerms("content");
+                                    if (terms == null) continue;
+                                    TermsEnum enumerator = terms.GetEnumerator();
+                                    while (enumerator.MoveNext())
                                     {
-                                        using (TermEnum enumerator = subreader.Terms())
-                                        {
-                                            while (enumerator.Next())
-                                            {
-                                                Term t = enumerator.Term;
-                                                words.Add(t.Text);
-                                            }
-
-                                        }
+                                        words.Add(enumerator.Term.Utf8ToString());
                                     }
                                 }
                             }

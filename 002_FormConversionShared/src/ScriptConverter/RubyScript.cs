@@ -11,6 +11,14 @@ namespace FormConversion.Shared.ScriptConverter
     public static class RubyScript
     {
         /// <summary>
+        /// AnsiToUtf8 needs code page 1252, which .NET offers only once this provider is registered.
+        /// </summary>
+        static RubyScript()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// Both utilities must be set before any method is called, because every method logs
         /// through them with no null check.
         /// </summary>
