@@ -799,7 +799,7 @@ namespace FormConversion.Profiler
                     {
                         Document doc = new Document();
                         doc.Add(new TextField("content", list, Field.Store.YES));
-                        // LUCENE_30 keeps the tokenization of the 3.0 analyzer this was written for.
+                        // LUCENE_30 keeps the 3.0 analyzer this was written for: "U.S." gives "us", not "u.s".
 #pragma warning disable CS0618
                         using (var analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_30))
 #pragma warning restore CS0618
