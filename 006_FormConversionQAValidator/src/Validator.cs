@@ -562,7 +562,7 @@ namespace FormConversion.QA.Validator
                         // and does not fail the data set.
                         if (Math.Abs(rAmount - jAmount) < Tolerance)
                         {
-                            vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.PrecisionMismatch_50, entry.Value, javaItems[entry.Key]);
+                            vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.CustomPrecisionMismatch, entry.Value, javaItems[entry.Key]);
                             sb.AppendFormat("PrecisionMismatch,{0},{1},{2}\n", entry.Key, entry.Value, javaItems[entry.Key]);
                         }
                         else
@@ -580,18 +580,18 @@ namespace FormConversion.QA.Validator
                             // ValueError.
                             if (errorAmount < .01)
                             {
-                                errorType = ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel1_60;
+                                errorType = ValidationMetrics.ValidationErrorTypes.CustomRoundingErrorLevel1;
                             }
                             else if (errorAmount >= .01 && errorAmount <= .05)
                             {
-                                errorType = ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel2_61;
+                                errorType = ValidationMetrics.ValidationErrorTypes.CustomRoundingErrorLevel2;
                             }
-                            if (errorType == ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel1_60)
+                            if (errorType == ValidationMetrics.ValidationErrorTypes.CustomRoundingErrorLevel1)
                             {
                                 vmetrics.AddValue(ds.Name, entry.Key, errorType, entry.Value, javaItems[entry.Key]);
                                 sb.AppendFormat("RoundingErrorLevel1,{0},{1},{2}\n", entry.Key, entry.Value, javaItems[entry.Key]);
                             }
-                            else if (errorType == ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel2_61)
+                            else if (errorType == ValidationMetrics.ValidationErrorTypes.CustomRoundingErrorLevel2)
                             {
                                 vmetrics.AddValue(ds.Name, entry.Key, errorType, entry.Value, javaItems[entry.Key]);
                                 status = false;
@@ -599,7 +599,7 @@ namespace FormConversion.QA.Validator
                             }
                             else
                             {
-                                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.ValueError_70, entry.Value, javaItems[entry.Key]);
+                                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.CustomValueError, entry.Value, javaItems[entry.Key]);
                                 status = false;
                                 sb.AppendFormat("ValueError,{0},{1},{2}\n", entry.Key, entry.Value, javaItems[entry.Key]);
                             }
@@ -616,7 +616,7 @@ namespace FormConversion.QA.Validator
                 // The Ruby script produced a key that the JavaScript did not. This always fails
                 // the data set. The comparison is driven only by the Ruby keys, so keys that
                 // appear only in the JavaScript output are ignored.
-                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.MissingData_80, entry.Value, string.Empty);
+                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.CustomMissingData, entry.Value, string.Empty);
                 status = false;
                 sb.AppendFormat("MissingData,{0},{1},\n", entry.Key, entry.Value);
                 loggerUtility.LogWarning($"FormId: {vmetrics.IdNumber} - MissingData in Javascript output. There may be errors in the Javascript.");
@@ -691,7 +691,7 @@ namespace FormConversion.QA.Validator
                         {
                             // The metrics and the CSV record the original untrimmed values, not
                             // the normalised ones used for the comparison.
-                            vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.PrecisionMismatch_10, entry.Value, javaItems[key]);
+                            vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoPrecisionMismatch, entry.Value, javaItems[key]);
                             sb.AppendFormat("PrecisionMismatch,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
                         }
                         else
@@ -700,18 +700,18 @@ namespace FormConversion.QA.Validator
                             double errorAmount = Math.Abs(rAmount - jAmount) / Math.Abs(rAmount);
                             if (errorAmount < .01)
                             {
-                                errorType = ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel1_20;
+                                errorType = ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel1;
                             }
                             else if (errorAmount >= .01 && errorAmount <= .05)
                             {
-                                errorType = ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel2_21;
+                                errorType = ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel2;
                             }
-                            if (errorType == ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel1_20)
+                            if (errorType == ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel1)
                             {
                                 vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[key]);
                                 sb.AppendFormat("RoundingErrorLevel1,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
                             }
-                            else if (errorType == ValidationMetrics.ValidationErrorTypes.RoundingErrorLevel2_21)
+                            else if (errorType == ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel2)
                             {
                                 vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[key]);
                                 status = false;
@@ -719,7 +719,7 @@ namespace FormConversion.QA.Validator
                             }
                             else
                             {
-                                vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.ValueError_30, entry.Value, javaItems[key]);
+                                vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoValueError, entry.Value, javaItems[key]);
                                 status = false;
                                 sb.AppendFormat("ValueError,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
                             }
@@ -733,7 +733,7 @@ namespace FormConversion.QA.Validator
             }
             else
             {
-                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.MissingData_40, entry.Value, string.Empty);
+                vmetrics.AddValue(ds.Name, entry.Key, ValidationMetrics.ValidationErrorTypes.AutoMissingData, entry.Value, string.Empty);
                 status = false;
                 sb.AppendFormat("MissingData,{0},{1},\n", entry.Key, entry.Value);
                 loggerUtility.LogWarning($"FormId: {vmetrics.IdNumber} - MissingData in Javascript output. There may be errors in the Javascript.");
