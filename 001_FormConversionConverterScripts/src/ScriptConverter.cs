@@ -68,6 +68,7 @@ namespace FormConversion.Converter.Scripts
             notificationUtility = container.Resolve<INotificationUtility>();
             var packageFactory = container.Resolve<IPackageFactory>();
             scripts = new ConvertedScripts(packageFactory, loggerUtility, notificationUtility);
+            scripts.TypeScriptExecutablePath = container.Resolve<IConverterSettings>().TypeScriptExecutablePath;
             RubyScript.LoggerUtility = loggerUtility;
             RubyScript.NotificationUtility = notificationUtility;
             BlockConverter.LoggerUtility = loggerUtility;
