@@ -243,10 +243,10 @@ namespace FormConversion.Tests
             return (result, files);
         }
 
-        private static string Run(string exe, string arguments)
+        private static string Run(string exe, string script)
         {
             var start = new ProcessStartInfo(exe) { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            foreach (var argument in arguments.Split('\n')) start.ArgumentList.Add(argument);
+            start.ArgumentList.Add(script);
             using var process = Process.Start(start);
             var stderr = process.StandardError.ReadToEndAsync();
             string stdout = process.StandardOutput.ReadToEnd();
