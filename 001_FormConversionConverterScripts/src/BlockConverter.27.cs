@@ -527,7 +527,7 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// Math.frexp has no JavaScript counterpart. Each call becomes an inline function returning
+        /// Math.frexp has no JavaScript counterpart. Each call becomes an inline arrow function returning
         /// the same [fraction, exponent] pair, fraction in [0.5, 1) and value = fraction *
         /// 2^exponent, so "Math.frexp(x)[1]" keeps working.
         /// </summary>
@@ -540,7 +540,9 @@ namespace FormConversion.Converter.Scripts
                 if (lines != null && lines.Any())
                 {
                     const string call = "Math.frexp(";
-                    const string frexpFunction = "(function (v: number): number[] { var e = 0; if (v !== 0) { e = Math.floor(Math.log(Math.abs(v)) / Math.LN2) + 1; if (Math.abs(v) / Math.pow(2, e) >= 1) { e++; } if (Math.abs(v) / Math.pow(2, e) < 0.5) { e--; } } return [v / Math.pow(2, e), e]; })";
+                    // An arrow function with no braces, "if" or "/": the later passes would take
+                    // those for blocks, conditions and regular expressions.
+                    const string frexpFunction = "((v: number): number[] => ((e: number): number[] => v === 0 ? [v, v] : [v * Math.pow(2, -e), e])(((e0: number): number => e0 + (Math.abs(v) * Math.pow(2, -e0) >= 1 ? 1 : 0) - (Math.abs(v) * Math.pow(2, -e0) < 0.5 ? 1 : 0))(Math.floor(Math.log(Math.abs(v)) * Math.LOG2E) + 1)))";
 
                     var result = new LinkedList<string>();
                     foreach (var tempLine in lines)
@@ -626,7 +628,9 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// "t.year" on a time value becomes "t.getFullYear()".
+        /// The year of a Ruby Date: "Date.today.year" becomes "SFForms.Utilities.Time.now.year"
+        /// and "Date.new(y, m, d).year" becomes "SFForms.Utilities.Time.mktime(y, m, d).year",
+        /// the runtime's Time that Check_TimeCall gives Ruby's Time.
         /// </summary>
         public static void Check_DateYear(ref LinkedList<string> lines)
         {
@@ -634,7 +638,7 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo("Starting BlockConverter.Check_DateYear()");
             try
             {
-                ReplaceDatePart(ref lines, "year", "${Receiver}.getFullYear()");
+                ReplaceDatePart(ref lines, "year");
             }
             catch (Exception ex)
             {
@@ -647,7 +651,8 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// "t.month" becomes "(t.getMonth() + 1)": Ruby counts months from 1, JavaScript from 0.
+        /// The month (1 to 12) of a Ruby Date, as Check_DateYear: "Date.today.month" becomes
+        /// "SFForms.Utilities.Time.now.month".
         /// </summary>
         public static void Check_DateMonth(ref LinkedList<string> lines)
         {
@@ -655,7 +660,7 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo("Starting BlockConverter.Check_DateMonth()");
             try
             {
-                ReplaceDatePart(ref lines, "month", "(${Receiver}.getMonth() + 1)");
+                ReplaceDatePart(ref lines, "month");
             }
             catch (Exception ex)
             {
@@ -668,7 +673,8 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// "t.day" (the day of the month) becomes "t.getDate()".
+        /// The day of the month of a Ruby Date, as Check_DateYear: "Date.new(y, m, d).day"
+        /// becomes "SFForms.Utilities.Time.mktime(y, m, d).day".
         /// </summary>
         public static void Check_DateDay(ref LinkedList<string> lines)
         {
@@ -676,7 +682,7 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo("Starting BlockConverter.Check_DateDay()");
             try
             {
-                ReplaceDatePart(ref lines, "day", "${Receiver}.getDate()");
+                ReplaceDatePart(ref lines, "day");
             }
             catch (Exception ex)
             {
@@ -1531,14 +1537,15 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// The date-part passes: "receiver.part" (not followed by a call, an assignment or more of
-        /// a name) is replaced by the pattern, with ${Receiver} the expression before the dot.
+        /// The date-part passes: "Date.today.part" and "Date.new(...).part" take the runtime's Time
+        /// in place of the Date, which has the same part.
         /// </summary>
-        private static void ReplaceDatePart(ref LinkedList<string> lines, string part, string replacement)
+        private static void ReplaceDatePart(ref LinkedList<string> lines, string part)
         {
             if (lines != null && lines.Any())
             {
-                Regex partRegex = new Regex(@"(?<Receiver>[a-zA-Z_][\w\.]*(\([^()]*(\([^()]*\)[^()]*)*\))?)\." + part + @"\b(?![\(\w]|\s*=[^=])");
+                Regex todayRegex = new Regex(@"\bDate\.today\." + part + @"\b");
+                Regex newRegex = new Regex(@"\bDate\.new\((?<Arguments>[^()]*)\)\." + part + @"\b");
 
                 var result = new LinkedList<string>();
                 foreach (var tempLine in lines)
@@ -1546,7 +1553,8 @@ namespace FormConversion.Converter.Scripts
                     var line = tempLine;
                     if (!line.Trim().StartsWith("#"))
                     {
-                        line = partRegex.Replace(line, replacement);
+                        line = todayRegex.Replace(line, "SFForms.Utilities.Time.now." + part);
+                        line = newRegex.Replace(line, "SFForms.Utilities.Time.mktime(${Arguments})." + part);
                     }
                     result.AddLast(line);
                 }
