@@ -424,8 +424,10 @@ namespace FormConversion.Converter.Scripts
             try
             {
                 Regex usr2_join_check_regex = new Regex(@"^(\s*)(address1)(\s*)(=)(\s*)(profile.spouse_first_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_middle_initial)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_last_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_suffix)(\s*)$");
-                Regex usr2_join_check_regex_2 = new Regex(@"^(\s*)(address1)(\s*)(=)(\s*)(profile.spouse_first_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_middle_initial)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_last_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_suffix unless profile.married_joint.strip.empty\?)(\s*)$");
+                Regex usr2_join_check_regex_2 = new Regex(@"^(\s*)(address1)(\s*)(=)(\s*)(profile.spouse_first_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_middle_initial)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_last_name)(\s*)(\+)(\s*)(' ')(\s*)(\+)(\s*)(profile.spouse_suffix unless profile.married_joint.strip.(empty\?|trim\(\).isEmpty\(\)))(\s*)$");
 
+                // The block reaches this after Check_EmptyLine, which has turned ".empty?" into
+                // ".trim().isEmpty()", so the joint pattern takes either spelling.
                 foreach (string line in nameblock)
                 {
                     // The joint-conditional pattern is tested before the plain spouse pattern, so

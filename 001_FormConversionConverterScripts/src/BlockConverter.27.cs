@@ -1320,9 +1320,10 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// In a do loop whose body assigns a parenthesised case ("x = (case" ... "end)"), the case
-        /// is lifted out with GetCaseBlockFromDoLoop into its own "tmp = case" ... "end" block
-        /// ahead of the assignment, which then reads "x = (tmp)". True is returned after such a
+        /// In a do loop whose body assigns a parenthesised case without a subject ("x = (case",
+        /// "when c then v" lines, "end)"), the case is lifted out with GetCaseBlockFromDoLoop and
+        /// written as the if chain it is ("if c", "tmp = v", "elsif ...", "else", "end") ahead of
+        /// the assignment, which then reads "x = (tmp)". True is returned after such a
         /// rewrite: the head is not consumed, and the loop's own matcher converts it on the next
         /// pass, when no "(case" is left in it.
         /// </summary>
@@ -1357,10 +1358,28 @@ namespace FormConversion.Converter.Scripts
 
                                 LinkedList<string> caseBlock = GetCaseBlockFromDoLoop(rest);
                                 string spacers = Regex.Match(node.Value, @"^\s*").Value;
+                                // The case has no subject, so each "when c then v" is a branch of
+                                // an if chain that sets tmp.
+                                Regex whenRegex = new Regex(@"^\s*when\s+(?<Condition>.+?)\s+then\s+(?<Value>.+?)\s*$");
+                                Regex elseRegex = new Regex(@"^\s*else\s+(?<Value>.+?)\s*$");
+                                string keyword = "if";
                                 foreach (string caseLine in caseBlock)
                                 {
-                                    string newLine = caseLine == "case" ? "tmp = case" : caseLine;
-                                    lines.AddLast(spacers + newLine.TrimStart());
+                                    if (whenRegex.IsMatch(caseLine))
+                                    {
+                                        lines.AddLast(spacers + whenRegex.Replace(caseLine, keyword + " ${Condition}"));
+                                        lines.AddLast(spacers + whenRegex.Replace(caseLine, "   tmp = ${Value}"));
+                                        keyword = "elsif";
+                                    }
+                                    else if (elseRegex.IsMatch(caseLine))
+                                    {
+                                        lines.AddLast(spacers + "else");
+                                        lines.AddLast(spacers + elseRegex.Replace(caseLine, "   tmp = ${Value}"));
+                                    }
+                                    else if (caseLine == "end")
+                                    {
+                                        lines.AddLast(spacers + "end");
+                                    }
                                 }
                                 foreach (string restLine in rest)
                                 {
