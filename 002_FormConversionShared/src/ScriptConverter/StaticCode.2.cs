@@ -209,8 +209,8 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit1(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit1): sums input[i].to_i * multiplier[i].to_i (digit sums of the products
-        /// when sum_digits, input reversed when rtl) and returns (sum % 10).to_s[-1,1].
+        /// (Check_DefCheckDigit1): the step is input[i, 1].to_i * multiplier[i, 1].to_i, the result
+        /// (sum % 10).to_s[-1,1] (a string). The sum adds the steps as in the check_digit variants.
         /// </summary>
         public const string CheckDigit1Variant = @"function check_digit1(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -218,13 +218,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -235,10 +240,11 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version1): the body step =
-        /// amap_6(input[i, 1]) [.to_i] * multiplier[i, 1].to_i, last line ((modulus - (sum % modulus))
-        /// % modulus) % 10; the sum adds the steps (digit sums of the products when sum_digits, input
-        /// reversed when rtl). Needs amap_6.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version1): the step is amap_6(input[i,
+        /// 1]) * multiplier[i, 1].to_i (or with amap_6(...).to_i), the result ((modulus - (sum %
+        /// modulus)) % modulus) % 10. The sum adds the steps (each step's digit sum when sum_digits,
+        /// the input reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads
+        /// it). Needs amap_6.
         /// </summary>
         public const string CheckDigit_Variant3 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -246,13 +252,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(amap_6(text.substr(i, 1))) * toI(mult.substr(i, 1));
+        var step: number = toI(amap_6(text.substr(i, 1))) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -263,9 +274,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version2): the body digit steps, last
-        /// line (sum % 10).to_s[-1,1]; the sum adds the steps (digit sums of the products when
-        /// sum_digits, input reversed when rtl). Returns a string.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version2): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result (sum % 10).to_s[-1,1] (a string). The sum adds the steps
+        /// (each step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier
+        /// is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant4 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -273,13 +285,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -290,9 +307,11 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version3): the body digit steps, case
-        /// (rem = sum % modulus): when 0, 1 then 0, else modulus - rem; the sum adds the steps (digit
-        /// sums of the products when sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version3): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result case (rem = sum % modulus), taken here as 0 for rem 0 or
+        /// 1 and modulus - rem otherwise. The sum adds the steps (each step's digit sum when
+        /// sum_digits, the input reversed when rtl; an Integer multiplier is read bit by bit, as
+        /// Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant5 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -300,13 +319,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -321,9 +345,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version4): the body digit steps, rem =
-        /// sum % modulus, last line (rem &gt; 1 ? modulus - rem : rem); the sum adds the steps (digit
-        /// sums of the products when sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version4): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result (rem &gt; 1 ? modulus - rem : rem) with rem = sum %
+        /// modulus. The sum adds the steps (each step's digit sum when sum_digits, the input reversed
+        /// when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant6 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -331,13 +356,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -349,9 +379,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version5): the body digit steps, rem =
-        /// sum % modulus, return (rem &lt; 2 ? rem : 11 - rem).to_s; the sum adds the steps (digit sums
-        /// of the products when sum_digits, input reversed when rtl). Returns a string.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version5): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result return (rem &lt; 2 ? rem : 11 - rem).to_s with rem = sum
+        /// % modulus (a string). The sum adds the steps (each step's digit sum when sum_digits, the
+        /// input reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant7 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -359,13 +390,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -377,10 +413,11 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version6): the body digit steps, last
-        /// line ((modulus - (sum % modulus)) % modulus) formatted and taken % 10; the sum adds the
-        /// steps (digit sums of the products when sum_digits, input reversed when rtl). Returns the
-        /// number ((modulus - sum % modulus) % modulus) % 10.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version6): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result ((modulus - (sum % modulus)) % modulus) formatted with
+        /// two places and taken % 10, which gives the number ((modulus - (sum % modulus)) % modulus) %
+        /// 10. The sum adds the steps (each step's digit sum when sum_digits, the input reversed when
+        /// rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant8 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -388,13 +425,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -405,10 +447,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version7): the body step =
-        /// delaware_amap(input[i, 1]) * multiplier[i, 1].to_i, last line (modulus - (sum % modulus));
-        /// the sum adds the steps (digit sums of the products when sum_digits, input reversed when
-        /// rtl). Needs delaware_amap.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version7): the step is
+        /// delaware_amap(input[i, 1]) * multiplier[i, 1].to_i, the result (modulus - (sum % modulus)).
+        /// The sum adds the steps (each step's digit sum when sum_digits, the input reversed when rtl;
+        /// an Integer multiplier is read bit by bit, as Integer#[] reads it). Needs delaware_amap.
         /// </summary>
         public const string CheckDigit_Variant9 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -416,13 +458,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = delaware_amap(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = delaware_amap(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -433,9 +480,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version8): the body digit steps, last
-        /// line (modulus - (sum % modulus)) % 10; the sum adds the steps (digit sums of the products
-        /// when sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version8): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result (modulus - (sum % modulus)) % 10. The sum adds the steps
+        /// (each step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier
+        /// is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant10 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -443,13 +491,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -460,9 +513,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version9): the body digit steps, last
-        /// line modulus - (sum % modulus); the sum adds the steps (digit sums of the products when
-        /// sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version9): the step is input[i, 1].to_i
+        /// * multiplier[i, 1].to_i, the result modulus - (sum % modulus). The sum adds the steps (each
+        /// step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier is read
+        /// bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant11 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -470,13 +524,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -487,9 +546,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version10): the body digit steps,
-        /// return '%02.0f' % (11 - (sum % modulus)); the sum adds the steps (digit sums of the products
-        /// when sum_digits, input reversed when rtl). Returns a two-digit string.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version10): the step is input[i,
+        /// 1].to_i * multiplier[i, 1].to_i, the result return '%02.0f' % (11 - (sum % modulus)) (a
+        /// two-digit string). The sum adds the steps (each step's digit sum when sum_digits, the input
+        /// reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant12 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -497,13 +557,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -515,9 +580,11 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version11): the body digit steps, if
-        /// ((modulus - (sum % modulus)) == 10) return 0, else modulus - (sum % modulus); the sum adds
-        /// the steps (digit sums of the products when sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version11): the step is input[i,
+        /// 1].to_i * multiplier[i, 1].to_i, the result if ((modulus - (sum % modulus)) == 10) then 0,
+        /// else modulus - (sum % modulus). The sum adds the steps (each step's digit sum when
+        /// sum_digits, the input reversed when rtl; an Integer multiplier is read bit by bit, as
+        /// Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant13 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -525,13 +592,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -545,9 +617,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version12): the body digit steps, last
-        /// line ((modulus - (sum % modulus)) % modulus) % 10; the sum adds the steps (digit sums of the
-        /// products when sum_digits, input reversed when rtl). 
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version12): the step is input[i,
+        /// 1].to_i * multiplier[i, 1].to_i, the result ((modulus - (sum % modulus)) % modulus) % 10.
+        /// The sum adds the steps (each step's digit sum when sum_digits, the input reversed when rtl;
+        /// an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant14 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -555,13 +628,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -572,9 +650,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version15): the body digit steps, last
-        /// line '%02.0f' % (modulus - (sum % modulus)); the sum adds the steps (digit sums of the
-        /// products when sum_digits, input reversed when rtl). Returns a two-digit string.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version15): the step is input[i,
+        /// 1].to_i * multiplier[i, 1].to_i, the result '%02.0f' % (modulus - (sum % modulus)) (a
+        /// two-digit string). The sum adds the steps (each step's digit sum when sum_digits, the input
+        /// reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
         public const string CheckDigit_Variant15 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -582,13 +661,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
@@ -600,9 +684,10 @@ namespace FormConversion.Shared.ScriptConverter
 
         /// <summary>
         /// Replaces "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version16): the body step =
-        /// fed_amap(input[i, 1]) * multiplier[i, 1].to_i, last line (sum % modulus); the sum adds the
-        /// steps (digit sums of the products when sum_digits, input reversed when rtl). Needs fed_amap.
+        /// (Check_DefCheckDigit_Long, DefCheckDigitLongVersions.Version16): the step is
+        /// fed_amap(input[i, 1]) * multiplier[i, 1].to_i, the result (sum % modulus). The sum adds the
+        /// steps (each step's digit sum when sum_digits, the input reversed when rtl; an Integer
+        /// multiplier is read bit by bit, as Integer#[] reads it). Needs fed_amap.
         /// </summary>
         public const string CheckDigit_Variant16 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
@@ -610,13 +695,18 @@ namespace FormConversion.Shared.ScriptConverter
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
     }
     var text: string = (input === null || input === undefined) ? '' : String(input);
-    var mult: string = (multiplier === null || multiplier === undefined) ? '' : String(multiplier);
+    function multiplierDigit(index: number): number {
+        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
+            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
+        }
+        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
+    }
     var sum: number = 0;
     if (rtl !== false && rtl !== null && rtl !== undefined) {
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = fed_amap(text.substr(i, 1)) * toI(mult.substr(i, 1));
+        var step: number = fed_amap(text.substr(i, 1)) * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
