@@ -396,9 +396,9 @@ namespace FormConversion.Converter.Scripts
 
         /// <summary>
         /// make_float is defined with a splat (def make_float(*x)), which Check_MakeFloatDef
-        /// replaces with StaticCode.MakeFloat taking one array. Each call passes its arguments as
-        /// that array, with or without Ruby's parentheses: "make_float(a, b)" and "make_float a,
-        /// b" become "make_float([a, b])".
+        /// replaces with StaticCode.MakeFloat, which flattens what it is given. Each call passes
+        /// its arguments as one array, with or without Ruby's parentheses: "make_float(a, b)" and
+        /// "make_float a, b" become "make_float([a, b])".
         /// </summary>
         public static void Check_FunctionMakeFloatLine(ref LinkedList<string> lines)
         {
