@@ -1083,8 +1083,8 @@ namespace FormConversion.Converter.Scripts
         #region DF lists
 
         /// <summary>
-        /// A "df_list = ..." section is one of the fixed df_list scripts; the profile object it
-        /// reads (individual, entity or preparer) picks the GenerateDfList code that replaces it.
+        /// A "df_list.each" block is one of the fixed df_list scripts; the profile object it reads
+        /// (individual, entity or preparer) picks the GenerateDfList code that replaces it.
         /// </summary>
         public static bool Check_DfList(LinkedList<string> lines, LinkedList<string> outLines, ScriptVariables variableNames, FieldEntry[] numericFields)
         {
@@ -1095,7 +1095,7 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null && outLines != null && variableNames != null && lines.Any())
                 {
-                    Regex reg = new Regex(@"^\s*df_list\s*=");
+                    Regex reg = new Regex(@"^\s*df_list\.each\b");
                     if (reg.IsMatch(lines.First.Value))
                     {
                         switch (GetDfProfileClass(lines))
@@ -1128,8 +1128,8 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// A "df_val_list = ..." section, like Check_DfList, replaced by the GenerateDfValList code
-        /// of the profile object it reads.
+        /// A "df_val_list.each" block, like Check_DfList, replaced by the GenerateDfValList code of
+        /// the profile object it reads.
         /// </summary>
         public static bool Check_DfValList(LinkedList<string> lines, LinkedList<string> outLines, ScriptVariables variableNames, FieldEntry[] numericFields)
         {
@@ -1140,7 +1140,7 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null && outLines != null && variableNames != null && lines.Any())
                 {
-                    Regex reg = new Regex(@"^\s*df_val_list\s*=");
+                    Regex reg = new Regex(@"^\s*df_val_list\.each\b");
                     if (reg.IsMatch(lines.First.Value))
                     {
                         switch (GetDfProfileClass(lines))
@@ -1584,19 +1584,26 @@ namespace FormConversion.Converter.Scripts
         }
 
         /// <summary>
-        /// The profile object a df section reads, from the first "individual.", "entity." or
-        /// "preparer." in it; empty when none is found.
+        /// The profile object the df block at the head of lines reads, from the first
+        /// "individual.", "entity." or "preparer." up to the block's end; empty when none is found.
         /// </summary>
         private static string GetDfProfileClass(LinkedList<string> lines)
         {
             Regex profileRegex = new Regex(@"\b(?<Profile>individual|entity|preparer)\.");
-            foreach (string line in lines)
+            var endNode = FindBlockEndNode(lines.First);
+            var node = lines.First;
+            while (node != null)
             {
-                var match = profileRegex.Match(line);
+                var match = profileRegex.Match(node.Value);
                 if (match.Success)
                 {
                     return match.Groups["Profile"].Value;
                 }
+                if (node == endNode)
+                {
+                    break;
+                }
+                node = node.Next;
             }
             return string.Empty;
         }

@@ -34,6 +34,9 @@ namespace FormConversion.Tests
             "class Individual\n" +
             "  attr_accessor :first_name, :middle_initial, :last_name, :suffix, :spouse_first_name, :spouse_middle_initial, :spouse_last_name, :spouse_suffix, :married_joint\n" +
             "end\n" +
+            "class Preparer\n" +
+            "  attr_accessor :first_name, :middle_initial, :last_name, :firm_name, :ptin\n" +
+            "end\n" +
             "# ***** Field Data *****\n";
 
         /// <summary>
@@ -331,12 +334,13 @@ namespace FormConversion.Tests
         }
 
         /// <summary>
-        /// Converts calculations over boxes box1_1 ... box1_4 (inputs) and box2_1 ... box2_4
-        /// (outputs), runs both on the dataset and checks the expected "box,value" matches.
+        /// Converts calculations over boxes box1_1 ... box1_4 (inputs), box2_1 ... box2_4 and
+        /// box3_1 ... box3_3 (outputs), runs both on the dataset and checks the expected
+        /// "box,value" matches.
         /// </summary>
         private static void AssertAgreeOn(string calculations, string dat, params string[] expected)
         {
-            string[] boxes = { "box1_1", "box1_2", "box1_3", "box1_4", "box2_1", "box2_2", "box2_3", "box2_4" };
+            string[] boxes = { "box1_1", "box1_2", "box1_3", "box1_4", "box2_1", "box2_2", "box2_3", "box2_4", "box3_1", "box3_2", "box3_3" };
             using var c = Convert(boxes, calculations);
             string csv = AssertRubyAndJavaScriptAgree(c, dat);
             foreach (var value in expected)
@@ -377,7 +381,31 @@ namespace FormConversion.Tests
                 "]\n" +
                 "box2_4 = tax_types[1][1] + tax_types[0][0]\n" + Outputs,
                 "I1_1,Albany\nI1_2, new york \nI1_3,12207\nI1_4,Ontario\n",
-                "box2_2,Ontario", "box2_3,A", "box2_4,Use01");
+                "box2_1,Albany, NY 12207", "box2_2,Ontario", "box2_3,A", "box2_4,Use01");
+
+            AssertAgreeOn(
+                "def get_addr_and_overflow(addr1, addr2, len1, len2)\n" +
+                "  addr = (addr1.strip + ' ' + addr2.strip).strip.squeeze(' ')\n" +
+                "  over = ''\n" +
+                "  if addr.length > len1\n" +
+                "    cut = addr[0, len1 + 1].rindex(' ')\n" +
+                "    cut = len1 if cut.nil? or cut <= 0\n" +
+                "    over = addr[cut..-1].strip[0, len2]\n" +
+                "    addr = addr[0, cut].strip\n" +
+                "  end\n" +
+                "  return [addr, over]\n" +
+                "end\n" +
+                "def print_box(str, offset, limit, box_prefix)\n" +
+                "  limit.times { |i| print box_prefix + (offset + i).to_s, str[i, 1].to_s }\n" +
+                "  return limit\n" +
+                "end\n" +
+                "mail_addr, mail_addr_over = get_addr_and_overflow(box1_1, box1_2, 16, 8)\n" +
+                "box2_1 = mail_addr\n" +
+                "box2_2 = mail_addr_over\n" +
+                "# End of Dataflow\n" +
+                "print_box(box1_3, 1, 3, 'box3_')\n" +
+                "print 'box2_1', box2_1\nprint 'box2_2', box2_2\n",
+                "I1_1,  12 Long   Road\nI1_2,Apartment 4B\nI1_3,XY\n", "box2_1,12 Long Road", "box2_2,Apartmen", "box3_1,X", "box3_2,Y");
 
             string[] nameBlocks =
             {
@@ -423,6 +451,104 @@ namespace FormConversion.Tests
                     "box2_1 = check_digit(box1_1, box1_2, box1_3.to_i)\n" + Outputs,
                     "I1_1,123456789\nI1_2,212121212\nI1_3," + new[] { "9", "23", "97" }[i] + "\n", expected[i]);
             }
+
+            // StaticCode.CheckDigit1Variant: digits times the multiplier's, the two digits of a
+            // step summed when asked, read right to left when asked.
+            AssertAgreeOn(
+                "def check_digit1(input, multiplier, modulus, sum_digits = false, rtl = false)\n" +
+                "  input = input.reverse if rtl\n" +
+                "  sum = 0\n" +
+                "  input.length.times { |i| step = input[i, 1].to_i * multiplier[i, 1].to_i; step = step / 10 + step % 10 if sum_digits; sum += step }\n" +
+                "  return (sum % 10).to_s[-1,1]\n" +
+                "end\n" +
+                "box2_1 = check_digit1(box1_1, box1_2, 10)\n" +
+                "box2_2 = check_digit1(box1_1, box1_2, 10, true)\n" +
+                "box2_3 = check_digit1(box1_1, box1_2, 10, true, true)\n" + Outputs,
+                "I1_1,123456789\nI1_2,212121212\n", "box2_1,0", "box2_2,3", "box2_3,3");
+        }
+
+        [Fact]
+        public void Run_AmapDefinitions_BecomeTheirStaticCode_AndGiveWhatRubyGives()
+        {
+            AssertAgreeOn(
+                "def amap(a)\n" +
+                "  case a\n" +
+                "    when '0'..'9' then a.to_i\n" +
+                "    when 'A'..'Z' then a[0].ord - 55\n" +
+                "    else 0\n" +
+                "  end\n" +
+                "end\n" +
+                "def fed_amap(a)\n" +
+                "  case a\n" +
+                "    when '0'..'9' then a.to_i\n" +
+                "    when 'A'..'Z' then (a[0].ord - 65) % 9 + 1\n" +
+                "    else 0\n" +
+                "  end\n" +
+                "end\n" +
+                "box2_1 = amap(box1_1).to_s + ',' + amap(box1_2).to_s + ',' + amap(box1_3).to_s\n" +
+                "box2_2 = fed_amap(box1_1).to_s + ',' + fed_amap(box1_2).to_s + ',' + fed_amap(box1_3).to_s\n" + Outputs,
+                "I1_1,7\nI1_2,Q\nI1_3,&\n", "box2_1,7,26,0", "box2_2,7,8,0");
+        }
+
+        [Fact]
+        public void Run_TaxDefinitions_BecomeTheirStaticCode_AndGiveWhatRubyGives()
+        {
+            AssertAgreeOn(
+                "def compute_tax(status, taxable_income)\n" +
+                "  code = status.to_i\n" +
+                "  ti = taxable_income.to_f\n" +
+                "  if code == 2 or code == 5\n" +
+                "    limits = [19050, 77400, 165000, 315000, 400000, 600000]\n" +
+                "  elsif code == 3\n" +
+                "    limits = [9525, 38700, 82500, 157500, 200000, 300000]\n" +
+                "  elsif code == 4\n" +
+                "    limits = [13600, 51800, 82500, 157500, 200000, 500000]\n" +
+                "  else\n" +
+                "    limits = [9525, 38700, 82500, 157500, 200000, 500000]\n" +
+                "  end\n" +
+                "  rates = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37]\n" +
+                "  tax = 0\n" +
+                "  rates.each_with_index { |r, i| lower = i == 0 ? 0 : limits[i - 1]; tax += ((i < limits.length ? [ti, limits[i]].min : ti) - lower) * r if ti > lower }\n" +
+                "  return tax\n" +
+                "end\n" +
+                "box2_1 = '%0.2f' % compute_tax(box1_1, box1_2)\n" +
+                "box2_2 = '%0.2f' % compute_tax(2, box1_2)\n" + Outputs,
+                "I1_1,1\nI1_2,85000\n", "box2_1,14689.50", "box2_2,10579.00");
+        }
+
+        [Fact]
+        public void Run_DfListBlock_BecomesItsStaticCode_AndGivesWhatRubyGives()
+        {
+            // The preparer df_list block: 24 lines, [field, code] pairs, code 1 the name, 2 the firm, 4 the ptin.
+            AssertAgreeOn(
+                "preparer = Preparer.new\n" +
+                "preparer.first_name = box1_1\npreparer.middle_initial = ''\npreparer.last_name = 'Doe'\npreparer.firm_name = box1_2\npreparer.ptin = 'P01234567'\n" +
+                "df_list = [['box3_1', 1], ['box3_2', 2], ['box3_3', 4]]\n" +
+                "# End of Dataflow\n" +
+                "df_list.each do |x|\n" +
+                "  field = x[0]\n" +
+                "  code = x[1].to_i\n" +
+                "  tmp = ''\n" +
+                "  case code\n" +
+                "    when 1 then tmp = [preparer.first_name, preparer.middle_initial, preparer.last_name].map { |p| p.to_s.strip }.reject { |p| p.empty? }.join(' ')\n" +
+                "    when 2 then tmp = preparer.firm_name\n" +
+                "    when 3 then tmp = preparer.address\n" +
+                "    when 4 then tmp = preparer.ptin\n" +
+                "    when 5 then tmp = preparer.city\n" +
+                "    when 6 then tmp = preparer.state\n" +
+                "    when 7 then tmp = preparer.zip\n" +
+                "    when 8 then tmp = preparer.phone\n" +
+                "    when 9 then tmp = preparer.fein\n" +
+                "    when 10 then tmp = preparer.ssn\n" +
+                "    when 11 then tmp = preparer.email\n" +
+                "    else tmp = ''\n" +
+                "  end\n" +
+                "  tmp = tmp.to_s.strip\n" +
+                "\n" +
+                "  # the value goes to the field the pair names\n" +
+                "  print field, tmp\n" +
+                "end\n",
+                "I1_1,Pat\nI1_2, Doe & Co \n", "box3_1,Pat Doe", "box3_2,Doe & Co", "box3_3,P01234567");
         }
 
         [Fact]
@@ -449,6 +575,33 @@ namespace FormConversion.Tests
                 "box2_1 = get_due_date(box1_1, box1_2, box1_3)\n" +
                 "box2_2 = get_due_date(box1_3, box1_2, 2)\n" + Outputs,
                 "I1_1,12\nI1_2,2023\nI1_3,15\n", "box2_1,03/15/2025", "box2_2,05/15/2024");
+            AssertAgreeOn(
+                "def due_date(mon_end, year_end)\n" +
+                "  month = mon_end.to_i + 4\n" +
+                "  year = year_end.to_i\n" +
+                "  if month > 12\n" +
+                "    month = month - 12\n" +
+                "    year = year + 1\n" +
+                "  end\n" +
+                "  return '%02d/15/%04d' % [month, year]\n" +
+                "end\n" +
+                "def is_leap_year(x)\n" +
+                "  return ((x.to_i % 4 == 0 and x.to_i % 100 != 0) or x.to_i % 400 == 0)\n" +
+                "end\n" +
+                "def check_date(x)\n" +
+                "  m = /^(\\d+)\\/(\\d+)\\/(\\d\\d\\d\\d)$/.match(x.strip)\n" +
+                "  ok = (not m.nil? and m[1].length < 3 and m[2].length < 3 and Date.valid_date?(m[3].to_i, m[1].to_i, m[2].to_i))\n" +
+                "  return ok\n" +
+                "end\n" +
+                "def make_date(x)\n" +
+                "  digits = x.gsub(/[^0-9]/, '')\n" +
+                "  return digits.length == 8 ? digits[0, 2] + '/' + digits[2, 2] + '/' + digits[4, 4] : x\n" +
+                "end\n" +
+                "box2_1 = due_date(box1_1, box1_2)\n" +
+                "if is_leap_year(box1_2)\n  box2_2 = 'LEAP'\nelse\n  box2_2 = 'NO'\nend\n" +
+                "if check_date(box1_3)\n  box2_3 = 'DATE'\nelse\n  box2_3 = 'NO'\nend\n" +
+                "box2_4 = make_date(box1_4)\n" + Outputs,
+                "I1_1,10\nI1_2,2024\nI1_3,02/29/2024\nI1_4,12-31-2023\n", "box2_1,02/15/2025", "box2_2,LEAP", "box2_3,DATE", "box2_4,12/31/2023");
         }
 
         [Fact]
