@@ -400,12 +400,16 @@ namespace FormConversion.Tests
                 "  return limit\n" +
                 "end\n" +
                 "mail_addr, mail_addr_over = get_addr_and_overflow(box1_1, box1_2, 16, 8)\n" +
+                "def process_id(x)\n" +
+                "  return x.to_s.gsub(/[^0-9]/, '')\n" +
+                "end\n" +
                 "box2_1 = mail_addr\n" +
                 "box2_2 = mail_addr_over\n" +
+                "box2_3 = process_id box1_4\n" +
                 "# End of Dataflow\n" +
                 "print_box(box1_3, 1, 3, 'box3_')\n" +
-                "print 'box2_1', box2_1\nprint 'box2_2', box2_2\n",
-                "I1_1,  12 Long   Road\nI1_2,Apartment 4B\nI1_3,XY\n", "box2_1,12 Long Road", "box2_2,Apartmen", "box3_1,X", "box3_2,Y");
+                "print 'box2_1', box2_1\nprint 'box2_2', box2_2\nprint 'box2_3', box2_3\n",
+                "I1_1,  12 Long   Road\nI1_2,Apartment 4B\nI1_3,XY\nI1_4,12-345 67\n", "box2_1,12 Long Road", "box2_2,Apartmen", "box2_3,1234567", "box3_1,X", "box3_2,Y");
 
             string[] nameBlocks =
             {
@@ -465,6 +469,17 @@ namespace FormConversion.Tests
                 "box2_2 = check_digit1(box1_1, box1_2, 10, true)\n" +
                 "box2_3 = check_digit1(box1_1, box1_2, 10, true, true)\n" + Outputs,
                 "I1_1,123456789\nI1_2,212121212\n", "box2_1,0", "box2_2,3", "box2_3,3");
+            // The long check_digit, told apart by its step and return lines (StaticCode.CheckDigit_Variant4).
+            AssertAgreeOn(
+                "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)\n" +
+                "  input = input.reverse if rtl\n" +
+                "  sum = 0\n" +
+                "  input.length.times { |i| step = input[i, 1].to_i * multiplier[i, 1].to_i; step = step / 10 + step % 10 if sum_digits; sum += step }\n" +
+                "  (sum % 10).to_s[-1,1]\n" +
+                "end\n" +
+                "box2_1 = check_digit(box1_1, box1_2, 10)\n" +
+                "box2_2 = check_digit(box1_1, box1_2, 10, true, true)\n" + Outputs,
+                "I1_1,123456789\nI1_2,212121212\n", "box2_1,0", "box2_2,3");
         }
 
         [Fact]
@@ -511,9 +526,16 @@ namespace FormConversion.Tests
                 "  rates.each_with_index { |r, i| lower = i == 0 ? 0 : limits[i - 1]; tax += ((i < limits.length ? [ti, limits[i]].min : ti) - lower) * r if ti > lower }\n" +
                 "  return tax\n" +
                 "end\n" +
+                "def make_float(*x)\n" +
+                "  parts = x.flatten.map { |p| p.to_s.gsub(/[, $]/, '') }\n" +
+                "  return parts.length == 1 ? parts[0].to_f : (parts[0..-2].join + '.' + parts[-1]).to_f\n" +
+                "end\n" +
                 "box2_1 = '%0.2f' % compute_tax(box1_1, box1_2)\n" +
-                "box2_2 = '%0.2f' % compute_tax(2, box1_2)\n" + Outputs,
-                "I1_1,1\nI1_2,85000\n", "box2_1,14689.50", "box2_2,10579.00");
+                "box2_2 = '%0.2f' % compute_tax(2, box1_2)\n" +
+                "box2_3 = '%0.2f' % make_float(box1_3, box1_4)\n" +
+                "amount = make_float box1_2\n" +
+                "box2_4 = '%0.2f' % amount\n" + Outputs,
+                "I1_1,1\nI1_2,85000\nI1_3,\"$1,234\"\nI1_4,5\n", "box2_1,14689.50", "box2_2,10579.00", "box2_3,1234.50", "box2_4,85000.00");
         }
 
         [Fact]
