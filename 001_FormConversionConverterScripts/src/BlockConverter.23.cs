@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using FormConversion.Shared.Profiler;
-using FormConversion.Shared.Contracts;
 
 namespace FormConversion.Converter.Scripts
 {
     public static partial class BlockConverter
     {
-
         #region FieldNames
 
         /// <summary>

@@ -1,4 +1,3 @@
-using FormConversion.Shared.Contracts;
 using System;
 using System.Collections.Generic;
 

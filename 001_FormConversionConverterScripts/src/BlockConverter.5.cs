@@ -1,7 +1,6 @@
 using FormConversion.Shared.Profiler;
 using System;
 using System.Collections.Generic;
-using FormConversion.Shared.Contracts;
 using System.Text.RegularExpressions;
 
 namespace FormConversion.Converter.Scripts
