@@ -11,10 +11,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
-using Profiler = FormConversion.Shared.Profiler;
 
 namespace FormConversion.QA.Validator
 {
+    // Inside the namespace, so it is found before the profiler's namespace FormConversion.Profiler.
+    using Profiler = FormConversion.Shared.Profiler;
+
     public class Validator : IDisposable, IValidator
     {
         private const double Tolerance = 0.00000001;
