@@ -14,7 +14,7 @@ using System.Text;
 
 namespace FormConversion.QA.Validator
 {
-    // Inside the namespace, so it is found before the profiler's namespace FormConversion.Profiler.
+    // Inside the namespace, so it wins over the FormConversion.Profiler namespace of 005.
     using Profiler = FormConversion.Shared.Profiler;
 
     public class Validator : IDisposable, IValidator
