@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using FormConversion.Converter.Scripts;
+using FormConversion.Manager.Cmd;
 using FormConversion.QA.Validator;
 using FormConversion.Shared.Configuration;
 using FormConversion.Shared.Contracts;
@@ -11,10 +14,9 @@ using FormConversion.Shared.DataGenerator;
 using FormConversion.Shared.Forms;
 using FormConversion.Shared.PackageFile;
 using FormConversion.Shared.Profiler;
-using FormConversion.Shared.Profiles;
-using FormConversion.Shared.Random;
 using FormConversion.Shared.Validation;
 using FormConversion.Utility.PackageManager;
+using Ionic.Zip;
 using Unity;
 using Xunit;
 
@@ -25,58 +27,68 @@ namespace FormConversion.Tests
         private static readonly string[] ProfileClassNames = { "Individual", "Preparer", "Entity", "Fiduciary", "Fcc", "Ixvenor" };
 
         /// <summary>
-        /// The profile class code ConversionManagerCmd.LoadProfileClassCode makes for a class name.
+        /// The logger, notifier, packages and settings the program registers, with the profiler,
+        /// converter and validator, so ConversionManagerCmd can be built from it.
         /// </summary>
-        private static TestClassDataset LoadProfileClassCode(string profileClass)
+        private static UnityContainer Container(TempFolder folder)
         {
-            var classtype = default(ProfileClassType);
-            string js = string.Empty, rb = string.Empty;
-            switch (profileClass)
+            var container = new UnityContainer();
+            container.RegisterInstance<ILoggerUtility>(Loggers.InFolder(folder));
+            container.RegisterInstance<INotificationUtility>(new NoNotification());
+            container.RegisterInstance<IPackageFactory>(new PackageFactory());
+            container.RegisterInstance<IConverterSettings>(new ConverterSettings
             {
-                case "Individual":
-                    classtype = ProfileClassType.Individual;
-                    var individual = new IndividualProfile(DistributionType.Normal);
-                    individual.GenerateRandomData();
-                    js = individual.GenerateJavascript();
-                    rb = individual.GenerateRuby();
-                    break;
-                case "Preparer":
-                    classtype = ProfileClassType.Preparer;
-                    var preparer = new PreparerProfile(DistributionType.Normal);
-                    preparer.GenerateRandomData();
-                    js = preparer.GenerateJavascript();
-                    rb = preparer.GenerateRuby();
-                    break;
-                case "Entity":
-                    classtype = ProfileClassType.Entity;
-                    var entity = new EntityProfile(DistributionType.Normal);
-                    entity.GenerateRandomData();
-                    js = entity.GenerateJavascript();
-                    rb = entity.GenerateRuby();
-                    break;
-                case "Fiduciary":
-                    classtype = ProfileClassType.Fiduciary;
-                    var fiduciary = new FiduciaryProfile(DistributionType.Normal);
-                    fiduciary.GenerateRandomData();
-                    js = fiduciary.GenerateJavascript();
-                    rb = fiduciary.GenerateRuby();
-                    break;
-                case "Fcc":
-                    classtype = ProfileClassType.Fcc;
-                    var fcc = new FccProfile(DistributionType.Normal);
-                    fcc.GenerateRandomData();
-                    js = fcc.GenerateJavascript();
-                    rb = fcc.GenerateRuby();
-                    break;
-                case "Ixvenor":
-                    classtype = ProfileClassType.Ixvenor;
-                    var ixvenor = new IxvenorProfile(DistributionType.Normal);
-                    ixvenor.GenerateRandomData();
-                    js = ixvenor.GenerateJavascript();
-                    rb = ixvenor.GenerateRuby();
-                    break;
+                FormConversionResources = Path.Combine(AppContext.BaseDirectory, "FormConversionResources.zip"),
+                JsExecutablePath = "node",
+                JsArgumentsFormat = "\"{0}\"",
+                RubyExecutablePath = "ruby",
+                // as ConverterSettings reads it from App.config: the Win32API stand-in is in the program's folder
+                RubyArgumentsFormat = "-W0 -I \"{BaseDirectory}stubs/ruby\" \"{0}\"".Replace("{BaseDirectory}", AppContext.BaseDirectory),
+                CustomFailedValidationLimit = int.MaxValue
+            });
+            container.RegisterType<IPdfInformationTool, PdfInformationTool>();
+            container.RegisterType<IProfiler, FormConversion.Profiler.Profiler>();
+            container.RegisterType<IScriptConverter, ScriptConverter>();
+            container.RegisterType<IValidator, Validator>();
+            return container;
+        }
+
+        private static object CallManager(UnityContainer container, string method, Func<ParameterInfo[], object[]> arguments)
+        {
+            var manager = new ConversionManagerCmd(container);
+            var info = typeof(ConversionManagerCmd).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance);
+            return info.Invoke(manager, arguments(info.GetParameters()));
+        }
+
+        /// <summary>
+        /// ConversionManagerCmd.LoadProfileClassCode(profileClass, ProfileClassMode.Default).
+        /// </summary>
+        private static TestClassDataset LoadProfileClassCode(UnityContainer container, string profileClass)
+        {
+            return (TestClassDataset)CallManager(container, "LoadProfileClassCode",
+                parameters => new[] { profileClass, Enum.ToObject(parameters[1].ParameterType, 0) });
+        }
+
+        /// <summary>
+        /// ConversionManagerCmd.LoadCustomDatasets on an input package holding test_data.zip with
+        /// the given .dat files.
+        /// </summary>
+        private static List<CustomTestDataSet> LoadCustomDatasets(UnityContainer container, TempFolder folder, IProfileData profile, params (string Name, string Text)[] datFiles)
+        {
+            var tests = new MemoryStream();
+            using (var zip = new ZipFile())
+            {
+                foreach (var dat in datFiles) zip.AddEntry(dat.Name, Encoding.ASCII.GetBytes(dat.Text));
+                zip.Save(tests);
             }
-            return new TestClassDataset { Name = profileClass + "_Default", Classtype = classtype, JavaScriptCode = js, RubyCode = rb };
+            using (var zip = new ZipFile())
+            {
+                zip.AddEntry("test_data.zip", tests.ToArray());
+                zip.Save(folder.File("in.zip"));
+            }
+            var input = container.Resolve<IPackageFactory>().CreatePackage(container.Resolve<ILoggerUtility>(), container.Resolve<INotificationUtility>(), folder.Path + "/");
+            input.SetPackageFile(folder.File("in.zip"));
+            return (List<CustomTestDataSet>)CallManager(container, "LoadCustomDatasets", parameters => new object[] { input, profile, new FormFileEntry() });
         }
 
         /// <summary>
@@ -164,75 +176,30 @@ namespace FormConversion.Tests
         }
 
         /// <summary>
-        /// One dataset from a .dat text, as ConversionManagerCmd.LoadCustomDatasets builds it: the
-        /// profile classes' random code, the parsed lines, then every profiled field in order.
-        /// </summary>
-        private static CustomTestDataSet Dataset(string name, string dat, IProfileData profile, ILoggerUtility logger, INotificationUtility notifier)
-        {
-            var dataset = new CustomTestDataSet(logger, notifier) { Name = name };
-            foreach (var profileClass in profile.ProfileClasses)
-            {
-                dataset.ProfileClasses.Add(LoadProfileClassCode(profileClass));
-            }
-            var values = new List<CustomValueEntry>();
-            foreach (var line in dat.Split('\n'))
-            {
-                if (!string.IsNullOrWhiteSpace(line))
-                {
-                    values.Add(CustomValueEntryUtility.ParseEntry(line) ?? throw new ArgumentException(line));
-                }
-            }
-            for (int i = 0; i < profile.FieldCount(); i++)
-            {
-                var field = profile.GetItem(i);
-                var given = values.Find(x => x.FieldName == field.Name);
-                if (given != null)
-                    dataset.AddValue(given.FieldName, given.FieldValue, given.FieldType, false);
-                else
-                    dataset.AddValue(field.Name, field.Data ?? string.Empty, CustomTestDataValueType.DefaultValue, true);
-            }
-            return dataset;
-        }
-
-        /// <summary>
-        /// Runs the real Validator.RunCustom on one dataset against a script package holding
-        /// original/doc.rb and web/F9999TEST.js; returns its result and the package's entries.
+        /// Runs the real Validator.RunCustom on the dataset ConversionManagerCmd builds from one
+        /// .dat file, against a script package holding original/doc.rb and web/F9999TEST.js;
+        /// returns its result and the package's entries.
         /// </summary>
         private static (bool, Dictionary<string, string>) RunCustom(string dat)
         {
             using var folder = new TempFolder();
-            var logger = Loggers.InFolder(folder);
-            var notifier = new NoNotification();
-            var factory = new PackageFactory();
-            string working = folder.Path + Path.DirectorySeparatorChar;
-            var settings = new ConverterSettings
-            {
-                FormConversionResources = Path.Combine(AppContext.BaseDirectory, "FormConversionResources.zip"),
-                JsExecutablePath = "node",
-                JsArgumentsFormat = "\"{0}\"",
-                RubyExecutablePath = "ruby",
-                // as ConverterSettings reads it from App.config: the Win32API stand-in is in the program's folder
-                RubyArgumentsFormat = "-W0 -I \"{BaseDirectory}stubs/ruby\" \"{0}\"".Replace("{BaseDirectory}", AppContext.BaseDirectory),
-                CustomFailedValidationLimit = int.MaxValue
-            };
-            var container = new UnityContainer();
-            container.RegisterInstance<ILoggerUtility>(logger);
-            container.RegisterInstance<INotificationUtility>(notifier);
-            container.RegisterInstance<IPackageFactory>(factory);
-            container.RegisterInstance<IConverterSettings>(settings);
+            var container = Container(folder);
+            var logger = container.Resolve<ILoggerUtility>();
+            var notifier = container.Resolve<INotificationUtility>();
+            var profile = FormProfile();
+            var datasets = LoadCustomDatasets(container, folder, profile, ("set1.dat", dat));
 
             var entry = new FormFileEntry { DocId = "F9999TEST", RbPresent = true };
-            var package = factory.CreatePackage(logger, notifier, PackageFileType.zipxml, working);
+            var package = container.Resolve<IPackageFactory>().CreatePackage(logger, notifier, PackageFileType.zipxml, folder.Path + "/");
             package.SetPackageFile(folder.File("out.zip"));
             package.Open();
             package.PutFile("original\\doc.rb", new MemoryStream(Encoding.UTF8.GetBytes(DocRb)), entry);
             package.PutFile("web\\F9999TEST.js", new MemoryStream(Encoding.UTF8.GetBytes(ConvertedJs)), entry);
             package.Close();
 
-            var profile = FormProfile();
-            IValidator validator = new Validator(container) { WorkingPath = working };
-            bool result = validator.RunCustom(package, entry, new ValidationMetrics("1", "F9999TEST"), profile,
-                new List<CustomTestDataSet> { Dataset("set1", dat, profile, logger, notifier) }, true);
+            var validator = container.Resolve<IValidator>();
+            validator.WorkingPath = folder.Path + "/";
+            bool result = validator.RunCustom(package, entry, new ValidationMetrics("1", "F9999TEST"), profile, datasets, true);
             validator.Dispose();
 
             var files = new Dictionary<string, string>();
@@ -259,11 +226,13 @@ namespace FormConversion.Tests
         public void ProfileClasses_GenerateJavascriptNodeLoadsAndRubyRubyLoads_HoldingTheSameRandomValues()
         {
             using var folder = new TempFolder();
+            var container = Container(folder);
             var js = new StringBuilder("var Profiles = {};\n");
             var rb = new StringBuilder("require 'json'\n");
             foreach (var name in ProfileClassNames)
             {
-                var code = LoadProfileClassCode(name);
+                var code = LoadProfileClassCode(container, name);
+                Assert.Equal(name, code.Classtype.ToString());
                 js.Append(code.JavaScriptCode);
                 rb.Append(code.RubyCode);
             }
@@ -311,17 +280,22 @@ namespace FormConversion.Tests
         }
 
         [Fact]
-        public void DatLines_ParseIntoTypedBoxValues_AndAMalformedLineParsesToNothing()
+        public void LoadCustomDatasets_BuildsOneDatasetPerDatFile_AndDropsOneWithAMalformedLine()
         {
-            var input = CustomValueEntryUtility.ParseEntry("I1_2,\"2,500.50\"\r");
-            Assert.Equal((CustomTestDataValueType.Input, "box1_2", "2500.50"), (input.FieldType, input.FieldName, input.FieldValue));
-            var output = CustomValueEntryUtility.ParseEntry("obox12_3,John Smith");
-            Assert.Equal((CustomTestDataValueType.Output, "box12_3", "John Smith"), (output.FieldType, output.FieldName, output.FieldValue));
+            using var folder = new TempFolder();
+            var container = Container(folder);
+            var profile = FormProfile();
+            profile.GetItem(1).Data = "7";
 
-            foreach (var malformed in new[] { "# comment", "I0_1,5", "IBOX1_2,5", "I1_2", "X1_2,5" })
-            {
-                Assert.Null(CustomValueEntryUtility.ParseEntry(malformed));
-            }
+            var datasets = LoadCustomDatasets(container, folder, profile,
+                ("good.dat", "I1_1,\"2,500.50\"\r\nO1_3,2507.50\r\n"), ("bad.dat", "I1_1,9\nI1_2 5\n"));
+
+            var good = Assert.Single(datasets);
+            Assert.Equal("good", good.Name);
+            Assert.Equal(new[] { "box1_1:2500.50:Input", "box1_2:7:DefaultValue", "box1_3:2507.50:Output", "box1_4::DefaultValue" },
+                good.Values.ConvertAll(v => v.Name + ":" + v.Value + ":" + v.Valuetype));
+            Assert.Equal(ProfileClassType.Individual, Assert.Single(good.ProfileClasses).Classtype);
+            Assert.Contains("Could not properly parse line 'I1_2 5'", File.ReadAllText(folder.File("ErrorLog.txt")));
         }
     }
 }
