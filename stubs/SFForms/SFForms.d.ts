@@ -36,6 +36,7 @@ declare namespace SFForms {
         }
     }
 
+    // Written by the Validator's test script (and by the forms application), not by this runtime.
     namespace Profiles {
         namespace ProfileFactory {
             function create(profileType: string): any;
