@@ -1,10 +1,10 @@
 namespace FormConversion.Shared.Contracts
 {
     /// <summary>
-    /// Delivers one notification to its recipients.
+    /// Delivers one notification to its recipients through the given host.
     /// </summary>
     public interface INotifier
     {
-        void Send(string recipients, string subject, string body);
+        void Send(string host, string fromAddress, string recipients, string subject, string body);
     }
 }
