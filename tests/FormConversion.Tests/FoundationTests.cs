@@ -39,12 +39,14 @@ namespace FormConversion.Tests
             logger.LogDebug("debug line");
             logger.LogWarning("warning line");
             logger.LogError("error {0}", 7);
+            logger.LogWarning("box1_1 =~ /[0-9]{3}/");
 
             string log = File.ReadAllText(logger.GetLogFileName());
             Assert.DoesNotContain("info line", log);
             Assert.DoesNotContain("debug line", log);
             Assert.Contains("warning line", log);
             Assert.Contains("error 7", log);
+            Assert.Contains("box1_1 =~ /[0-9]{3}/", log);
         }
 
         [Fact]

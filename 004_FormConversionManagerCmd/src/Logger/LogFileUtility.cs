@@ -253,9 +253,8 @@ namespace FormConversion.Manager.Cmd.Logger
                 theTab += "  ";
             if (IsErrorEnabled)
             {
-                // A bad format string or argument mismatch throws out of this method, unlike in
-                // Message.
-                message = theTab + string.Format(message, messageArgs);
+                // A message without arguments is written as it is, braces and all.
+                message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
                 SaveMessage($"ERROR", message);
             }
         }
@@ -267,7 +266,7 @@ namespace FormConversion.Manager.Cmd.Logger
                 theTab += "  ";
             if (IsWarnEnabled)
             {
-                message = theTab + string.Format(message, messageArgs);
+                message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
                 SaveMessage($"WARNING", message);
             }
         }
@@ -279,7 +278,7 @@ namespace FormConversion.Manager.Cmd.Logger
                 theTab += "  ";
             if (IsInfoEnabled)
             {
-                message = theTab + string.Format(message, messageArgs);
+                message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
                 SaveMessage($"INFO", message);
             }
         }
@@ -291,7 +290,7 @@ namespace FormConversion.Manager.Cmd.Logger
                 theTab += "  ";
             if (IsDebugEnabled)
             {
-                message = theTab + string.Format(message, messageArgs);
+                message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
                 SaveMessage($"DEBUG", message);
             }
         }
