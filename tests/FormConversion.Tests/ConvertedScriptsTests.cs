@@ -1,5 +1,5 @@
-using System;
 using System.IO;
+using FormConversion.Shared.Configuration;
 using FormConversion.Shared.Forms;
 using FormConversion.Shared.ScriptConverter;
 using FormConversion.Utility.PackageManager;
@@ -8,32 +8,19 @@ using Xunit;
 namespace FormConversion.Tests
 {
     /// <summary>
-    /// Compiles with the TypeScript compiler npm ci installs at the repository root and with the
-    /// resources zip the program's build makes.
+    /// Compiles with the TypeScript compiler and the resources zip that App.config names, where the
+    /// program's build puts them.
     /// </summary>
     public class ConvertedScriptsTests
     {
+        private static readonly ConverterSettings Settings = new ConverterSettings();
+
         private static ConvertedScripts NewScripts(TempFolder folder)
         {
             var scripts = new ConvertedScripts(new PackageFactory(), Loggers.InFolder(folder), new NoNotification());
             scripts.WorkingPath = folder.Path;
-            scripts.TypeScriptExecutablePath = Path.Combine(RepositoryRoot(), "node_modules", "typescript", "bin", "tsc");
+            scripts.TypeScriptExecutablePath = Settings.TypeScriptExecutablePath;
             return scripts;
-        }
-
-        private static string RepositoryRoot()
-        {
-            var directory = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(directory.FullName, "package.json")))
-            {
-                directory = directory.Parent;
-            }
-            return directory.FullName;
-        }
-
-        private static string ResourcesZip()
-        {
-            return Path.Combine(AppContext.BaseDirectory, "FormConversionResources.zip");
         }
 
         /// <summary>
@@ -60,7 +47,7 @@ namespace FormConversion.Tests
             var scripts = NewScripts(folder);
             AppendModule(scripts, "SFForms.StorageManager.setValue(formInstanceId, 'box1_2', (box1_1.to_f() * 2).fixedString(2));\n");
 
-            Assert.True(scripts.ConvertTypeScript(ResourcesZip(), new FormFileEntry { Id_Number = 7 }), scripts.Errortext);
+            Assert.True(scripts.ConvertTypeScript(Settings.FormConversionResources, new FormFileEntry { Id_Number = 7 }), scripts.Errortext);
 
             string javaScript = new StreamReader(scripts.JavaScript).ReadToEnd();
             Assert.Contains("var SFForms;\n(function (SFForms) {\n    var CalculationModule;", javaScript);
@@ -79,7 +66,7 @@ namespace FormConversion.Tests
             var scripts = NewScripts(folder);
             AppendModule(scripts, "var text: string = (2.5).round();\n");
 
-            Assert.False(scripts.ConvertTypeScript(ResourcesZip(), new FormFileEntry { Id_Number = 7 }));
+            Assert.False(scripts.ConvertTypeScript(Settings.FormConversionResources, new FormFileEntry { Id_Number = 7 }));
 
             Assert.Contains("7.ts(", scripts.Errortext);
             Assert.Contains("error TS2322", scripts.Errortext);
