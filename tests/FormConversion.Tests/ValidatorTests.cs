@@ -36,16 +36,10 @@ namespace FormConversion.Tests
             container.RegisterInstance<ILoggerUtility>(Loggers.InFolder(folder));
             container.RegisterInstance<INotificationUtility>(new NoNotification());
             container.RegisterInstance<IPackageFactory>(new PackageFactory());
-            container.RegisterInstance<IConverterSettings>(new ConverterSettings
-            {
-                FormConversionResources = Path.Combine(AppContext.BaseDirectory, "FormConversionResources.zip"),
-                JsExecutablePath = "node",
-                JsArgumentsFormat = "\"{0}\"",
-                RubyExecutablePath = "ruby",
-                // as ConverterSettings reads it from App.config: the Win32API stand-in is in the program's folder
-                RubyArgumentsFormat = "-W0 -I \"{BaseDirectory}stubs/ruby\" \"{0}\"".Replace("{BaseDirectory}", AppContext.BaseDirectory),
-                CustomFailedValidationLimit = int.MaxValue
-            });
+            // App.config (testhost.dll.config), with the Win32API stand-in on ruby's load path
+            var settings = new ConverterSettings();
+            settings.RubyArgumentsFormat = "-W0 -I \"{BaseDirectory}stubs/ruby\" \"{0}\"".Replace("{BaseDirectory}", AppContext.BaseDirectory);
+            container.RegisterInstance<IConverterSettings>(settings);
             container.RegisterType<IPdfInformationTool, PdfInformationTool>();
             container.RegisterType<IProfiler, FormConversion.Profiler.Profiler>();
             container.RegisterType<IScriptConverter, ScriptConverter>();
