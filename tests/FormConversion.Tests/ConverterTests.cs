@@ -90,7 +90,7 @@ namespace FormConversion.Tests
             string working = c.Folder.Path + Path.DirectorySeparatorChar;
             var settings = new ConverterSettings
             {
-                FormConversionResources = Path.Combine(AppContext.BaseDirectory, "FormConversionResources.zip"),
+                FormConversionResources = Path.Combine(AppContext.BaseDirectory, "resources", "FormConversionResources.zip"),
                 TypeScriptExecutablePath = Path.Combine(RepositoryRoot(), "node_modules", "typescript", "bin", "tsc"),
                 JsExecutablePath = "node",
                 JsArgumentsFormat = "\"{0}\"",
