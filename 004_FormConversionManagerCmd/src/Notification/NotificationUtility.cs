@@ -47,26 +47,9 @@ namespace FormConversion.Manager.Cmd.Notification
 
             var section = ConfigurationManager.GetSection("notificationUtility") as NotificationUtilityConfigurationSection;
 
-            switch (section.Level.Value.ToUpper())
+            if (!Enum.TryParse(section.Level.Value, true, out level) || !Enum.IsDefined(level))
             {
-                case "ALL":
-                    level = Level.All;
-                    break;
-                case "DEBUG":
-                    level = Level.Debug;
-                    break;
-                case "INFO":
-                    level = Level.Info;
-                    break;
-                case "WARN":
-                    level = Level.Warn;
-                    break;
-                case "ERROR":
-                    level = Level.Error;
-                    break;
-                default:
-                    level = Level.Off;
-                    break;
+                level = Level.Off;
             }
 
             exceptionRecipients = section.ExceptionRecipients.Value;
