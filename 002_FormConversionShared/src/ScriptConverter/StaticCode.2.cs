@@ -10,15 +10,21 @@ namespace FormConversion.Shared.ScriptConverter
     public static partial class StaticCode
     {
         /// <summary>
-        /// Replaces "def amap(a)" (Check_DefAmapBlock): a digit gives its value, A-Z give 10-35,
-        /// anything else 0.
+        /// The parameter list and the start of the amap functions: the text of a and its digit branch
+        /// (a digit gives its value).
         /// </summary>
-        public const string AmapBlock = @"function amap(a: any): any {
+        private const string AmapHead = @"(a: any): any {
     var c: string = (a === null || a === undefined) ? '' : String(a);
     if (c >= '0' && c <= '9') {
         var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+    }";
+
+        /// <summary>
+        /// Replaces "def amap(a)" (Check_DefAmapBlock): a digit gives its value, A-Z give 10-35,
+        /// anything else 0.
+        /// </summary>
+        public const string AmapBlock = "function amap" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return c.charCodeAt(0) - 55;
     }
@@ -29,12 +35,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// Replaces "def amap_1(a)" (Check_DefAmap1Block, when the block has the when ("&amp;") : 36
         /// branch): a digit gives its value, A-Z give 10-35, "&amp;" gives 36, anything else 0.
         /// </summary>
-        public const string Amap1BlockDefault = @"function amap_1(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+        public const string Amap1BlockDefault = "function amap_1" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return c.charCodeAt(0) - 55;
     }
@@ -48,14 +49,23 @@ namespace FormConversion.Shared.ScriptConverter
         /// Replaces "def amap_1(a)" (Check_DefAmap1Block, when the block has no "&amp;" branch): a
         /// digit gives its value, A-Z give 10-35, anything else (also "&amp;") 0.
         /// </summary>
-        public const string Amap1BlockWithoutAmpersandRef = @"function amap_1(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+        public const string Amap1BlockWithoutAmpersandRef = "function amap_1" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return c.charCodeAt(0) - 55;
+    }
+    return 0;
+}";
+
+        /// <summary>
+        /// The letter branches and the end of amap_6: A-R give 1-9 twice over, S-Z give 2-9, anything
+        /// else 0.
+        /// </summary>
+        private const string Amap6Letters = @"
+    if (c >= 'A' && c <= 'R') {
+        return (c.charCodeAt(0) - 65) % 9 + 1;
+    }
+    if (c >= 'S' && c <= 'Z') {
+        return c.charCodeAt(0) - 81;
     }
     return 0;
 }";
@@ -65,46 +75,20 @@ namespace FormConversion.Shared.ScriptConverter
         /// digits)): a digit gives its value, A-R give 1-9 twice over (A-I, J-R), S-Z give 2-9,
         /// anything else 0.
         /// </summary>
-        public const string Amap6BlockDefault = @"function amap_6(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    if (c >= 'A' && c <= 'R') {
-        return (c.charCodeAt(0) - 65) % 9 + 1;
-    }
-    if (c >= 'S' && c <= 'Z') {
-        return c.charCodeAt(0) - 81;
-    }
-    return 0;
-}";
+        public const string Amap6BlockDefault = "function amap_6" + AmapHead + Amap6Letters;
 
         /// <summary>
         /// Replaces "def amap_6(a)" (Check_DefAmap6Block, Amap6BlockVersions.DigitsMustReturnZero (no
         /// digit branch)): A-R give 1-9 twice over, S-Z give 2-9; digits and anything else 0.
         /// </summary>
         public const string Amap6BlockDigitsMustReturnZero = @"function amap_6(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= 'A' && c <= 'R') {
-        return (c.charCodeAt(0) - 65) % 9 + 1;
-    }
-    if (c >= 'S' && c <= 'Z') {
-        return c.charCodeAt(0) - 81;
-    }
-    return 0;
-}";
+    var c: string = (a === null || a === undefined) ? '' : String(a);" + Amap6Letters;
 
         /// <summary>
         /// Replaces "def amap_8(a)" (Check_DefAmap8Block): a digit gives its value, A-Z give their
         /// alphabet position modulo 10, anything else 0.
         /// </summary>
-        public const string Amap8BlockDefault = @"function amap_8(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+        public const string Amap8BlockDefault = "function amap_8" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return (c.charCodeAt(0) - 64) % 10;
     }
@@ -131,12 +115,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// Replaces "def delaware_amap(a)" (Check_DefDelawareAmap): a digit gives its value, A-Z give
         /// 1-26, anything else 0.
         /// </summary>
-        public const string DelawareAmapDef = @"function delaware_amap(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+        public const string DelawareAmapDef = "function delaware_amap" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return c.charCodeAt(0) - 64;
     }
@@ -163,12 +142,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// Replaces "def fed_amap(a)" (Check_DefFedAMap): a digit gives its value, A-Z give 1-9
         /// repeating (A-I, J-R, S-Z), anything else 0.
         /// </summary>
-        public const string Fed_AMap = @"function fed_amap(a: any): any {
-    var c: string = (a === null || a === undefined) ? '' : String(a);
-    if (c >= '0' && c <= '9') {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec(c);
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
+        public const string Fed_AMap = "function fed_amap" + AmapHead + @"
     if (c >= 'A' && c <= 'Z') {
         return (c.charCodeAt(0) - 65) % 9 + 1;
     }
@@ -208,11 +182,11 @@ namespace FormConversion.Shared.ScriptConverter
 }";
 
         /// <summary>
-        /// Replaces "def check_digit1(input, multiplier, modulus, sum_digits = false, rtl = false)"
-        /// (Check_DefCheckDigit1): the step is input[i, 1].to_i * multiplier[i, 1].to_i, the result
-        /// (sum % 10).to_s[-1,1] (a string). The sum adds the steps as in the check_digit variants.
+        /// The parameter list and the start of check_digit and check_digit1: toI, multiplierDigit (an
+        /// Integer multiplier read bit by bit, as Integer#[] reads it), the reversal when rtl and the
+        /// loop, up to the first factor of the step.
         /// </summary>
-        public const string CheckDigit1Variant = @"function check_digit1(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
+        private const string CheckDigitHead = @"(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
     function toI(v: any): number {
         var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
         return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
@@ -229,12 +203,25 @@ namespace FormConversion.Shared.ScriptConverter
         text = text.split('').reverse().join('');
     }
     for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
+        var step: number = ";
+
+        /// <summary>
+        /// The rest of the check_digit loop after the first factor of the step: times the multiplier
+        /// digit, the step's digit sum when sum_digits, added to sum.
+        /// </summary>
+        private const string CheckDigitSum = @" * multiplierDigit(i);
         if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
             step = Math.floor(step / 10) + (step % 10);
         }
         sum += step;
-    }
+    }";
+
+        /// <summary>
+        /// Replaces "def check_digit1(input, multiplier, modulus, sum_digits = false, rtl = false)"
+        /// (Check_DefCheckDigit1): the step is input[i, 1].to_i * multiplier[i, 1].to_i, the result
+        /// (sum % 10).to_s[-1,1] (a string). The sum adds the steps as in the check_digit variants.
+        /// </summary>
+        public const string CheckDigit1Variant = "function check_digit1" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return String(sum % 10);
 }";
 
@@ -246,29 +233,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// the input reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads
         /// it). Needs amap_6.
         /// </summary>
-        public const string CheckDigit_Variant3 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(amap_6(text.substr(i, 1))) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant3 = "function check_digit" + CheckDigitHead + "toI(amap_6(text.substr(i, 1)))" + CheckDigitSum + @"
     return ((modulus - (sum % modulus)) % modulus) % 10;
 }";
 
@@ -279,29 +244,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// (each step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier
         /// is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant4 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant4 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return String(sum % 10);
 }";
 
@@ -313,29 +256,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// sum_digits, the input reversed when rtl; an Integer multiplier is read bit by bit, as
         /// Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant5 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant5 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     var rem: number = sum % modulus;
     if (rem === 0 || rem === 1) {
         return 0;
@@ -350,29 +271,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// modulus. The sum adds the steps (each step's digit sum when sum_digits, the input reversed
         /// when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant6 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant6 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     var rem: number = sum % modulus;
     return (rem > 1 ? modulus - rem : rem);
 }";
@@ -384,29 +283,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// % modulus (a string). The sum adds the steps (each step's digit sum when sum_digits, the
         /// input reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant7 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant7 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     var rem: number = sum % modulus;
     return String(rem < 2 ? rem : 11 - rem);
 }";
@@ -419,29 +296,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// 10. The sum adds the steps (each step's digit sum when sum_digits, the input reversed when
         /// rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant8 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant8 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return ((modulus - (sum % modulus)) % modulus) % 10;
 }";
 
@@ -452,29 +307,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// The sum adds the steps (each step's digit sum when sum_digits, the input reversed when rtl;
         /// an Integer multiplier is read bit by bit, as Integer#[] reads it). Needs delaware_amap.
         /// </summary>
-        public const string CheckDigit_Variant9 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = delaware_amap(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant9 = "function check_digit" + CheckDigitHead + "delaware_amap(text.substr(i, 1))" + CheckDigitSum + @"
     return (modulus - (sum % modulus));
 }";
 
@@ -485,29 +318,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// (each step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier
         /// is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant10 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant10 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return (modulus - (sum % modulus)) % 10;
 }";
 
@@ -518,29 +329,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// step's digit sum when sum_digits, the input reversed when rtl; an Integer multiplier is read
         /// bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant11 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant11 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return modulus - (sum % modulus);
 }";
 
@@ -551,29 +340,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// two-digit string). The sum adds the steps (each step's digit sum when sum_digits, the input
         /// reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant12 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant12 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     var n: number = 11 - (sum % modulus);
     return (n >= 0 && n < 10) ? '0' + n : String(n);
 }";
@@ -586,29 +353,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// sum_digits, the input reversed when rtl; an Integer multiplier is read bit by bit, as
         /// Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant13 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant13 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     if ((modulus - (sum % modulus)) === 10) {
         return 0;
     }
@@ -622,29 +367,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// The sum adds the steps (each step's digit sum when sum_digits, the input reversed when rtl;
         /// an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant14 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant14 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     return ((modulus - (sum % modulus)) % modulus) % 10;
 }";
 
@@ -655,29 +378,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// two-digit string). The sum adds the steps (each step's digit sum when sum_digits, the input
         /// reversed when rtl; an Integer multiplier is read bit by bit, as Integer#[] reads it).
         /// </summary>
-        public const string CheckDigit_Variant15 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = toI(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant15 = "function check_digit" + CheckDigitHead + "toI(text.substr(i, 1))" + CheckDigitSum + @"
     var n: number = modulus - (sum % modulus);
     return (n >= 0 && n < 10) ? '0' + n : String(n);
 }";
@@ -689,29 +390,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// steps (each step's digit sum when sum_digits, the input reversed when rtl; an Integer
         /// multiplier is read bit by bit, as Integer#[] reads it). Needs fed_amap.
         /// </summary>
-        public const string CheckDigit_Variant16 = @"function check_digit(input: any, multiplier: any, modulus: any, sum_digits: any = false, rtl: any = false): any {
-    function toI(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?\d+(?:_\d+)*)/.exec((v === null || v === undefined) ? '' : String(v));
-        return m ? parseInt(m[1].replace(/_/g, ''), 10) : 0;
-    }
-    var text: string = (input === null || input === undefined) ? '' : String(input);
-    function multiplierDigit(index: number): number {
-        if (typeof multiplier === 'number' && multiplier % 1 === 0) {
-            return Math.floor(multiplier / Math.pow(2, index)) % 2 === 0 ? 0 : 1;
-        }
-        return toI(((multiplier === null || multiplier === undefined) ? '' : String(multiplier)).substr(index, 1));
-    }
-    var sum: number = 0;
-    if (rtl !== false && rtl !== null && rtl !== undefined) {
-        text = text.split('').reverse().join('');
-    }
-    for (var i = 0; i < text.length; i++) {
-        var step: number = fed_amap(text.substr(i, 1)) * multiplierDigit(i);
-        if (sum_digits !== false && sum_digits !== null && sum_digits !== undefined) {
-            step = Math.floor(step / 10) + (step % 10);
-        }
-        sum += step;
-    }
+        public const string CheckDigit_Variant16 = "function check_digit" + CheckDigitHead + "fed_amap(text.substr(i, 1))" + CheckDigitSum + @"
     return (sum % modulus);
 }";
 
@@ -808,6 +487,19 @@ namespace FormConversion.Shared.ScriptConverter
 }";
 
         /// <summary>
+        /// The 10-37% rates taken on ti over the brackets in limits, added up in tax.
+        /// </summary>
+        private const string TaxByRates = @"
+    var rates: number[] = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37];
+    var tax: number = 0;
+    for (var i = 0; i < rates.length; i++) {
+        var lower: number = (i === 0) ? 0 : limits[i - 1];
+        if (ti > lower) {
+            tax += (((i < limits.length) ? Math.min(ti, limits[i]) : ti) - lower) * rates[i];
+        }
+    }";
+
+        /// <summary>
         /// Replaces "def compute_tax(status, taxable_income)" (Check_ComputeTaxWithStatusDef): the
         /// unrounded tax on taxable_income.to_f by the 10-37% rate schedules for status.to_i 1 single,
         /// 2 joint, 3 separate, 4 head of household, 5 widow(er) (as joint); other values as single.
@@ -830,15 +522,7 @@ namespace FormConversion.Shared.ScriptConverter
         limits = [13600, 51800, 82500, 157500, 200000, 500000];
     } else {
         limits = [9525, 38700, 82500, 157500, 200000, 500000];
-    }
-    var rates: number[] = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37];
-    var tax: number = 0;
-    for (var i = 0; i < rates.length; i++) {
-        var lower: number = (i === 0) ? 0 : limits[i - 1];
-        if (ti > lower) {
-            tax += (((i < limits.length) ? Math.min(ti, limits[i]) : ti) - lower) * rates[i];
-        }
-    }
+    }" + TaxByRates + @"
     return tax;
 }";
 
@@ -1011,6 +695,24 @@ namespace FormConversion.Shared.ScriptConverter
 }";
 
         /// <summary>
+        /// The end of get_addr_and_overflow: past maxLength characters addr is cut at the last space
+        /// within maxLength + 1 (or at maxLength) and the rest, up to overLength characters, is the
+        /// overflow; returns [addr, over].
+        /// </summary>
+        private const string AddrOverflowCut = @"
+    var over: string = '';
+    if (addr.length > maxLength) {
+        var cut: number = addr.substr(0, maxLength + 1).lastIndexOf(' ');
+        if (cut <= 0) {
+            cut = maxLength;
+        }
+        over = strip(addr.substr(cut)).substr(0, overLength);
+        addr = strip(addr.substr(0, cut));
+    }
+    return [addr, over];
+}";
+
+        /// <summary>
         /// Replaces "def get_addr_and_overflow(addr1, addr2, len1, len2)" (Check_GetAddrAndOverflowDef;
         /// Check_GetAddrAndOverflowCall unpacks the result by index): [address, overflow]: addr1 and
         /// addr2 joined by one space (runs of spaces squeezed); past len1 characters the text is cut at
@@ -1023,18 +725,7 @@ namespace FormConversion.Shared.ScriptConverter
     }
     var maxLength: number = Number(len1);
     var overLength: number = Number(len2);
-    var addr: string = strip(strip(addr1) + ' ' + strip(addr2)).replace(/ +/g, ' ');
-    var over: string = '';
-    if (addr.length > maxLength) {
-        var cut: number = addr.substr(0, maxLength + 1).lastIndexOf(' ');
-        if (cut <= 0) {
-            cut = maxLength;
-        }
-        over = strip(addr.substr(cut)).substr(0, overLength);
-        addr = strip(addr.substr(0, cut));
-    }
-    return [addr, over];
-}";
+    var addr: string = strip(strip(addr1) + ' ' + strip(addr2)).replace(/ +/g, ' ');" + AddrOverflowCut;
 
         /// <summary>
         /// Replaces "def get_addr_and_overflow(mail_len, over_len, *units)"
@@ -1055,18 +746,7 @@ namespace FormConversion.Shared.ScriptConverter
             parts.push(unit);
         }
     }
-    var addr: string = parts.join(' ').replace(/ +/g, ' ');
-    var over: string = '';
-    if (addr.length > maxLength) {
-        var cut: number = addr.substr(0, maxLength + 1).lastIndexOf(' ');
-        if (cut <= 0) {
-            cut = maxLength;
-        }
-        over = strip(addr.substr(cut)).substr(0, overLength);
-        addr = strip(addr.substr(0, cut));
-    }
-    return [addr, over];
-}";
+    var addr: string = parts.join(' ').replace(/ +/g, ' ');" + AddrOverflowCut;
 
         /// <summary>
         /// Replaces "def make_date(x)" (Check_MakeDateDef): mm/dd/yyyy from the digits of x when there
@@ -1103,26 +783,24 @@ namespace FormConversion.Shared.ScriptConverter
 }";
 
         /// <summary>
-        /// Replaces "def federal_tax(taxable_income)" (Check_DefFederalTax): the tax on
-        /// taxable_income.to_f by the single 10-37% rate schedule, rounded to whole dollars (half away
-        /// from zero).
+        /// The parameter list and the start of federal_tax and federal_decimal: the unrounded tax on
+        /// taxable_income.to_f by the single rate schedule, in tax.
         /// </summary>
-        public const string DefFederalTax = @"function federal_tax(taxable_income: any): any {
+        private const string FederalTaxHead = @"(taxable_income: any): any {
     function toF(v: any): number {
         var m = /^[ \t\n\v\f\r]*([+-]?(?:\d+(?:_\d+)*)?(?:\.\d+(?:_\d+)*)?(?:[eE][+-]?\d+)?)/.exec((v === null || v === undefined) ? '' : String(v));
         var f: number = m ? parseFloat(m[1].replace(/_/g, '')) : 0;
         return isNaN(f) ? 0 : f;
     }
     var ti: number = toF(taxable_income);
-    var limits: number[] = [9525, 38700, 82500, 157500, 200000, 500000];
-    var rates: number[] = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37];
-    var tax: number = 0;
-    for (var i = 0; i < rates.length; i++) {
-        var lower: number = (i === 0) ? 0 : limits[i - 1];
-        if (ti > lower) {
-            tax += (((i < limits.length) ? Math.min(ti, limits[i]) : ti) - lower) * rates[i];
-        }
-    }
+    var limits: number[] = [9525, 38700, 82500, 157500, 200000, 500000];" + TaxByRates;
+
+        /// <summary>
+        /// Replaces "def federal_tax(taxable_income)" (Check_DefFederalTax): the tax on
+        /// taxable_income.to_f by the single 10-37% rate schedule, rounded to whole dollars (half away
+        /// from zero).
+        /// </summary>
+        public const string DefFederalTax = "function federal_tax" + FederalTaxHead + @"
     return (tax < 0 ? -1 : 1) * Math.round(Math.abs(tax));
 }";
 
@@ -1130,22 +808,7 @@ namespace FormConversion.Shared.ScriptConverter
         /// Replaces "def federal_decimal(taxable_income)" (Check_DefFederalDecimal): the same tax
         /// rounded to cents as Ruby's Float#round(2) does.
         /// </summary>
-        public const string DefFederalDecimal = @"function federal_decimal(taxable_income: any): any {
-    function toF(v: any): number {
-        var m = /^[ \t\n\v\f\r]*([+-]?(?:\d+(?:_\d+)*)?(?:\.\d+(?:_\d+)*)?(?:[eE][+-]?\d+)?)/.exec((v === null || v === undefined) ? '' : String(v));
-        var f: number = m ? parseFloat(m[1].replace(/_/g, '')) : 0;
-        return isNaN(f) ? 0 : f;
-    }
-    var ti: number = toF(taxable_income);
-    var limits: number[] = [9525, 38700, 82500, 157500, 200000, 500000];
-    var rates: number[] = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37];
-    var tax: number = 0;
-    for (var i = 0; i < rates.length; i++) {
-        var lower: number = (i === 0) ? 0 : limits[i - 1];
-        if (ti > lower) {
-            tax += (((i < limits.length) ? Math.min(ti, limits[i]) : ti) - lower) * rates[i];
-        }
-    }
+        public const string DefFederalDecimal = "function federal_decimal" + FederalTaxHead + @"
     var cents: number = (tax < 0 ? -1 : 1) * Math.round(Math.abs(tax * 100));
     if (tax > 0 && (cents + 0.5) / 100 <= tax) {
         cents += 1;
@@ -1236,20 +899,20 @@ for (var dfIndex = 0; dfIndex < df_list.length; dfIndex++) {
 }";
 
         /// <summary>
-        /// Replaces the df_list.each block for Preparer. Statements (GenerateDfListPreparerCode without
-        /// the "when (4): tmp = (case" marker): for each [field, code] pair of df_list, prints the
-        /// preparer datum: 1 name, 2 firm name, 3 address, 4 ptin, 5 city, 6 state, 7 zip, 8 phone, 9
-        /// fein, 10 ssn, 11 email, other "". Uses tmpEval, which GenerateDfListPreparerCode declares
-        /// before these lines.
+        /// The df_list.each block for Preparer up to code 3 (name, firm name, address).
         /// </summary>
-        public const string DfListPreparerCode_A = @"var dfText = function (v: any): string { return (v === null || v === undefined) ? '' : String(v).replace(/^[\0\t\n\v\f\r ]+|[\0\t\n\v\f\r ]+$/g, ''); };
+        private const string DfListPreparerHead = @"var dfText = function (v: any): string { return (v === null || v === undefined) ? '' : String(v).replace(/^[\0\t\n\v\f\r ]+|[\0\t\n\v\f\r ]+$/g, ''); };
 var dfJoin = function (parts: any[]): string { var kept: string[] = []; for (var p = 0; p < parts.length; p++) { if (dfText(parts[p]).length > 0) { kept.push(dfText(parts[p])); } } return kept.join(' '); };
 for (var dfIndex = 0; dfIndex < df_list.length; dfIndex++) {
     switch (Number(df_list[dfIndex][1])) {
         case 1: tmpEval = dfJoin([preparer.first_name, preparer.middle_initial, preparer.last_name]); break;
         case 2: tmpEval = dfText(preparer.firm_name); break;
-        case 3: tmpEval = dfText(preparer.address); break;
-        case 4: tmpEval = dfText(preparer.ptin); break;
+        case 3: tmpEval = dfText(preparer.address); break;";
+
+        /// <summary>
+        /// The df_list.each block for Preparer from code 5 (city) on.
+        /// </summary>
+        private const string DfListPreparerTail = @"
         case 5: tmpEval = dfText(preparer.city); break;
         case 6: tmpEval = dfText(preparer.state); break;
         case 7: tmpEval = dfText(preparer.zip); break;
@@ -1263,30 +926,23 @@ for (var dfIndex = 0; dfIndex < df_list.length; dfIndex++) {
 }";
 
         /// <summary>
+        /// Replaces the df_list.each block for Preparer. Statements (GenerateDfListPreparerCode without
+        /// the "when (4): tmp = (case" marker): for each [field, code] pair of df_list, prints the
+        /// preparer datum: 1 name, 2 firm name, 3 address, 4 ptin, 5 city, 6 state, 7 zip, 8 phone, 9
+        /// fein, 10 ssn, 11 email, other "". Uses tmpEval, which GenerateDfListPreparerCode declares
+        /// before these lines.
+        /// </summary>
+        public const string DfListPreparerCode_A = DfListPreparerHead + @"
+        case 4: tmpEval = dfText(preparer.ptin); break;" + DfListPreparerTail;
+
+        /// <summary>
         /// Replaces the df_list.each block for Preparer. Statements (with the "when (4): tmp = (case"
         /// marker): as DfListPreparerCode_A, but code 4 gives the ptin, else the fein, else the ssn,
         /// whichever is first non-blank. Uses tmpEval, which GenerateDfListPreparerCode declares before
         /// these lines.
         /// </summary>
-        public const string DfListPreparerCode_B = @"var dfText = function (v: any): string { return (v === null || v === undefined) ? '' : String(v).replace(/^[\0\t\n\v\f\r ]+|[\0\t\n\v\f\r ]+$/g, ''); };
-var dfJoin = function (parts: any[]): string { var kept: string[] = []; for (var p = 0; p < parts.length; p++) { if (dfText(parts[p]).length > 0) { kept.push(dfText(parts[p])); } } return kept.join(' '); };
-for (var dfIndex = 0; dfIndex < df_list.length; dfIndex++) {
-    switch (Number(df_list[dfIndex][1])) {
-        case 1: tmpEval = dfJoin([preparer.first_name, preparer.middle_initial, preparer.last_name]); break;
-        case 2: tmpEval = dfText(preparer.firm_name); break;
-        case 3: tmpEval = dfText(preparer.address); break;
-        case 4: tmpEval = dfText(preparer.ptin).length > 0 ? dfText(preparer.ptin) : (dfText(preparer.fein).length > 0 ? dfText(preparer.fein) : dfText(preparer.ssn)); break;
-        case 5: tmpEval = dfText(preparer.city); break;
-        case 6: tmpEval = dfText(preparer.state); break;
-        case 7: tmpEval = dfText(preparer.zip); break;
-        case 8: tmpEval = dfText(preparer.phone); break;
-        case 9: tmpEval = dfText(preparer.fein); break;
-        case 10: tmpEval = dfText(preparer.ssn); break;
-        case 11: tmpEval = dfText(preparer.email); break;
-        default: tmpEval = ''; break;
-    }
-    SFForms.StorageManager.setValue(formInstanceId, df_list[dfIndex][0], tmpEval);
-}";
+        public const string DfListPreparerCode_B = DfListPreparerHead + @"
+        case 4: tmpEval = dfText(preparer.ptin).length > 0 ? dfText(preparer.ptin) : (dfText(preparer.fein).length > 0 ? dfText(preparer.fein) : dfText(preparer.ssn)); break;" + DfListPreparerTail;
 
         /// <summary>
         /// Replaces the df_val_list.each block for Individual. Statements: df_val_list holds box names
