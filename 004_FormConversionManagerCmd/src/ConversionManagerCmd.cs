@@ -226,6 +226,7 @@ namespace FormConversion.Manager.Cmd
                                             // line and is passed on to ParseEntry.
                                             var sourceFileLines = Encoding.ASCII.GetString(outputStream.ToArray()).Split('\n');
 
+                                            mHasError = false;
                                             var testDataset = new CustomTestDataSet(loggerUtility, notificationUtility)
                                             {
                                                 Name = Path.GetFileNameWithoutExtension(entry.FileName)
@@ -261,8 +262,6 @@ namespace FormConversion.Manager.Cmd
                                                             line, formEntry.Id_Number);
                                                         mHasError = true;
                                                         // One unparsable line drops the current dataset.
-                                                        // Because mHasError is never reset, every later
-                                                        // ".dat" entry in every zip is also skipped.
                                                         break;
                                                     }
                                                 }

@@ -282,7 +282,7 @@ namespace FormConversion.Tests
             profile.GetItem(1).Data = "7";
 
             var datasets = LoadCustomDatasets(container, folder, profile,
-                ("good.dat", "I1_1,\"2,500.50\"\r\nO1_3,2507.50\r\n"), ("bad.dat", "I1_1,9\nI1_2 5\n"));
+                ("bad.dat", "I1_1,9\nI1_2 5\n"), ("good.dat", "I1_1,\"2,500.50\"\r\nO1_3,2507.50\r\n"));
 
             var good = Assert.Single(datasets);
             Assert.Equal("good", good.Name);
