@@ -34,8 +34,8 @@ namespace FormConversion.Converter.Scripts
                     // wrapped in escaped double quotes.
                     Regex IfLineRegexVariable = new Regex(@"^\s*(print)\s+('(?<Entity>.*)'),\s+(?<Variable>([a-zA-Z]+|['a-zA-Z]+)(?<ArrayIndex>\[[0-9]+,[0-9]+\])?)\s+(?<If>if)\s+(?<Condition>.*)");
                     // Matches the case where both the value and the condition are the literal $1.
-                    // The replacement tests myMatches and stores its first element instead, so no
-                    // $1 is left in the output.
+                    // The replacement tests myMatches and stores its first group (myMatches[1], exec
+                    // holding the whole match at 0) instead, so no $1 is left in the output.
                     Regex IfLineRegexRegexVariable = new Regex(@"^\s*(print)\s+('(?<Entity>.*)'),\s+(?<RegexMatch>\$1)\s+(?<If>if)\s+(?<RegexMatchCondition>\$1)\s*$");
                     // Fallback for a quoted entity whose value is not a plain identifier. Variable
                     // is greedy, so with more than one " if " on the line the split happens at the
@@ -85,7 +85,7 @@ namespace FormConversion.Converter.Scripts
                     }
                     else if (IfLineRegexRegexVariable.Match(Line).Success)
                     {
-                        string otherLines = IfLineRegexRegexVariable.Replace(Line, "if (myMatches != null && myMatches.length > 0)\n\tSFForms.StorageManager.setValue(formInstanceId, \"${Entity}\", myMatches[0])\nend\n");
+                        string otherLines = IfLineRegexRegexVariable.Replace(Line, "if (myMatches != null && myMatches.length > 0)\n\tSFForms.StorageManager.setValue(formInstanceId, \"${Entity}\", myMatches[1])\nend\n");
 
                         lines.RemoveFirst();
                         string[] moreLines = otherLines.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);

@@ -641,13 +641,15 @@ namespace FormConversion.Tests
                 "box2_4 = (box1_4 =~ /^(?<area>\\d{3})-\\d{4}$/ ? 'PHONE' : 'OTHER')\n" +
                 "# End of Dataflow\n" +
                 // $1 is the first group, not the whole match
+                "box1_4 =~ /^([0-9]{3})-/\n" +
+                "print 'box1_4', $1 if $1\n" +
                 "print 'box2_1', $1 if box1_1 =~ /^([0-9]{3})-/\n" +
                 // unless without or is kept
                 "print 'box2_2', box2_2 unless box1_2.empty?\n" +
                 "print 'box2_3', box2_3\n" +
                 "print 'box2_4', box2_4\n",
                 "I1_1,123-45\nI1_2,abc\nI1_3,12345\nI1_4,555-1234\n",
-                "box2_1,123", "box2_2,ABC", "box2_3,ZIP", "box2_4,PHONE");
+                "box2_1,123", "box2_2,ABC", "box2_3,ZIP", "box2_4,PHONE", "box1_4,555");
         }
     }
 }
