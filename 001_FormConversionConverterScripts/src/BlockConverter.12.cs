@@ -749,8 +749,8 @@ namespace FormConversion.Converter.Scripts
 					replacementLines.AddLast ("    var value = SFForms.StorageManager.getValue(formInstanceId, boxname);\n");
 					replacementLines.AddLast ("    if (!value.trim().isEmpty())\n");
 					replacementLines.AddLast ("    {\n");
-					// Reads the stored box4_76 value and adds 1 to it once for each non-blank box.
-					replacementLines.AddLast ("        box4_76 = SFForms.StorageManager.getValue(formInstanceId, 'box4_76') + 1;\n");
+					// Reads the stored box4_76 value as a number and adds 1 to it once for each non-blank box.
+					replacementLines.AddLast ("        box4_76 = SFForms.StorageManager.getValue(formInstanceId, 'box4_76').to_f() + 1;\n");
 					replacementLines.AddLast ("        SFForms.StorageManager.setValue(formInstanceId, 'box4_76', box4_76.to_f());\n");
 					replacementLines.AddLast ("    }\n");
 					replacementLines.AddLast ("}\n");
