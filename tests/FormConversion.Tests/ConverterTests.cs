@@ -32,10 +32,13 @@ namespace FormConversion.Tests
             "require 'date'\n" +
             "# ***** Profile Classes *****\n" +
             "class Individual\n" +
-            "  attr_accessor :first_name, :middle_initial, :last_name, :suffix, :spouse_first_name, :spouse_middle_initial, :spouse_last_name, :spouse_suffix, :married_joint\n" +
+            "  attr_accessor :first_name, :middle_initial, :last_name, :suffix, :spouse_first_name, :spouse_middle_initial, :spouse_last_name, :spouse_suffix, :married_joint, :ssn, :spouse_ssn, :address, :apartment_number, :city, :state, :zip, :account_number\n" +
+            "end\n" +
+            "class Entity\n" +
+            "  attr_accessor :name, :fein, :address, :address2, :city, :state, :zip, :state_id\n" +
             "end\n" +
             "class Preparer\n" +
-            "  attr_accessor :first_name, :middle_initial, :last_name, :firm_name, :ptin\n" +
+            "  attr_accessor :first_name, :middle_initial, :last_name, :firm_name, :ptin, :city, :state, :zip, :ssn\n" +
             "end\n" +
             "# ***** Field Data *****\n";
 
@@ -436,6 +439,36 @@ namespace FormConversion.Tests
                     alphaFields[i] + Outputs,
                     "I1_1,st. louis\nI1_2,o'brien-  smith 3rd\nI1_3,   \nI1_4,X\n", "box2_1," + new[] { "Ann Lee Jr", "Bo K Lee", "Bo K Lee" }[i], "box2_2," + new[] { "OBRIEN SMITH RD", "OBRIEN", "ST LOUIS OBRIEN SMITH RD" }[i]);
             }
+            // not_empty, count_not_empty_boxes, field_formatter, and the second forms of
+            // get_addr_and_overflow and print_box.
+            AssertAgreeOn(
+                "def not_empty(*boxes)\n  boxes.any? { |box| !box.to_s.strip.empty? }\nend\n" +
+                "def count_not_empty_boxes(*boxes)\n  count = 0\n  boxes.each { |box| count += 1 unless box.to_s.strip.empty? }\n  return count\nend\n" +
+                "def field_formatter(type, field)\n  d = field.to_s.delete('^0-9')\n  case type\n" +
+                "  when 'ssn' then d.length == 9 ? \"#{d[0, 3]}-#{d[3, 2]}-#{d[5, 4]}\" : field\n" +
+                "  when 'phone' then d.length == 10 ? \"(#{d[0, 3]}) #{d[3, 3]}-#{d[6, 4]}\" : field\n" +
+                "  else field\n  end\nend\n" +
+                "def get_addr_and_overflow(mail_len, over_len, *units)\n" +
+                "  max_length, over_length = mail_len.to_i, over_len.to_i\n" +
+                "  addr = units.map { |u| u.to_s.strip }.reject { |u| u.empty? }.join(' ').squeeze(' ')\n" +
+                "  over = ''\n" +
+                "  if addr.length > max_length\n" +
+                "    cut = addr[0, max_length + 1].rindex(' ')\n" +
+                "    cut = max_length if cut.nil? || cut == 0\n" +
+                "    over = addr[cut..-1].to_s.strip[0, over_length]\n" +
+                "    addr = addr[0, cut].strip\n" +
+                "  end\n" +
+                "  return addr, over\n" +
+                "end\n" +
+                "def print_box(str, start, offset, limit, box_prefix)\n  limit.times { |i| print \"#{box_prefix}#{offset + i}\", str.to_s[start + i, 1].to_s }\nend\n" +
+                "mail_addr, mail_addr_over = get_addr_and_overflow(14, 6, box1_1, box1_2, box1_3)\n" +
+                "box2_1 = (not_empty(box1_3, box1_4) ? 'Y' : 'N') + count_not_empty_boxes(box1_1, box1_3, box1_4).to_s\n" +
+                "box2_2 = field_formatter('ssn', box1_4) + '|' + field_formatter('phone', box1_2)\n" +
+                "box2_3 = mail_addr\n" +
+                "box2_4 = mail_addr_over\n" +
+                Outputs + "print_box(box1_4, 2, 1, 3, 'box3_')\n",
+                "I1_1,12 Long Road\nI1_2,555 123 4567\nI1_3,  \nI1_4,123456789\n",
+                "box2_1,Y2", "box2_2,123-45-6789|(555) 123-4567", "box2_3,12 Long Road", "box2_4,555 12", "box3_1,3", "box3_2,4", "box3_3,5");
         }
 
         [Fact]
@@ -480,6 +513,52 @@ namespace FormConversion.Tests
                 "box2_1 = check_digit(box1_1, box1_2, 10)\n" +
                 "box2_2 = check_digit(box1_1, box1_2, 10, true, true)\n" + Outputs,
                 "I1_1,123456789\nI1_2,212121212\n", "box2_1,0", "box2_2,3");
+            // The other long check_digit versions: the step line (digits, or amap_6, delaware_amap
+            // or fed_amap of a character) and the return lines pick the StaticCode variant.
+            const string Digits = "input[i, 1].to_i";
+            string amapDef(string name, string letters) => $"def {name}(a)\n  case a\n  when (\"0\"..\"9\") then a.to_i\n  when (\"A\"..\"Z\") then {letters}\n  else 0\n  end\nend\n";
+            var longVersions = new (string Before, string Step, string Return)[]
+            {
+                ("", Digits, "case (rem = sum % modulus)\n  when 0, 1 then 0\n  else modulus - rem\n  end"),
+                ("", Digits, "rem = sum % modulus\n  (rem > 1 ? modulus - rem : rem)"),
+                ("", Digits, "(modulus - (sum % modulus)) % 10"),
+                ("", Digits, "modulus - (sum % modulus)"),
+                ("", Digits, "return '%02.0f' % (11 - (sum % modulus))"),
+                ("", Digits, "if ((modulus - (sum % modulus)) == 10)\n    return 0\n  else\n    return modulus - (sum % modulus)\n  end"),
+                ("", Digits, "((modulus - (sum % modulus)) % modulus) % 10"),
+                ("def amap_6(a)\n  case a\n  when (\"A\"..\"R\") then (a[0].ord - 65) % 9 + 1\n  when (\"S\"..\"Z\") then a[0].ord - 81\n  else 0\n  end\nend\n", "amap_6(input[i, 1])", "((modulus - (sum % modulus)) % modulus) % 10"),
+                (amapDef("delaware_amap", "a[0].ord - 64"), "delaware_amap(input[i, 1])", "(modulus - (sum % modulus))"),
+                (amapDef("fed_amap", "(a[0].ord - 65) % 9 + 1"), "fed_amap(input[i, 1])", "(sum % modulus)"),
+            };
+            foreach (var v in longVersions)
+            {
+                AssertAgreeOn(
+                    v.Before +
+                    "def check_digit(input, multiplier, modulus, sum_digits = false, rtl = false)\n" +
+                    "  input = input.reverse if rtl\n" +
+                    "  sum = 0\n" +
+                    "  input.length.times { |i| step = " + v.Step + " * multiplier[i, 1].to_i; step = step / 10 + step % 10 if sum_digits; sum += step }\n" +
+                    "  " + v.Return + "\n" +
+                    "end\n" +
+                    "box2_1 = check_digit(box1_1, box1_2, 11).to_s\n" +
+                    "box2_2 = check_digit(box1_4, box1_2, 11, true, true).to_s\n" + Outputs,
+                    "I1_1,123456789\nI1_2,212121212\nI1_4,A7SQ9\n");
+            }
+            // The id checks (StaticCode.BadFein, BadTaxnum, InvalidFid, DefInvalidTaxnum) and fed5500_cd.
+            string flags = string.Join(" + ", new[] { "bad_fein", "bad_taxnum", "invalid_fid", "invalid_taxnum" }.Select(f => "(" + f + "(box1_N) ? 'Y' : 'N')"));
+            AssertAgreeOn(
+                "def bad_fein(id_number)\n  id = id_number.to_s.strip\n  (id =~ /^\\d{2}-?\\d{7}$/).nil? || id[0, 2] == '00'\nend\n" +
+                "def bad_taxnum(number)\n  (number.to_s.strip =~ /^(\\d{3}-\\d{2}-\\d{4}|\\d{2}-\\d{7}|\\d{9})$/).nil?\nend\n" +
+                "def invalid_fid(fid_number)\n  (fid_number.to_s.strip.delete('-') =~ /^\\d{9}$/).nil?\nend\n" +
+                "def invalid_taxnum(taxnum)\n  digits = taxnum.to_s.delete('^0-9')\n  digits.length != 9 || !(digits =~ /^(\\d)\\1{8}$/).nil?\nend\n" +
+                "def fed5500_cd(a)\n  digits = a.to_s.delete('^0-9').reverse\n  sum = 0\n" +
+                "  digits.length.times { |i| step = digits[i, 1].to_i * (i % 2 == 0 ? 2 : 1); sum += (step / 10) + (step % 10) }\n" +
+                "  ((10 - (sum % 10)) % 10).to_s\nend\n" +
+                "box2_1 = " + flags.Replace("N)", "1)") + "\n" +
+                "box2_2 = " + flags.Replace("N)", "2)") + "\n" +
+                "box2_3 = " + flags.Replace("N)", "3)") + "\n" +
+                "box2_4 = fed5500_cd(box1_4)\n" + Outputs,
+                "I1_1,12-3456789\nI1_2,00-0000000\nI1_3,123-45-678\nI1_4,7992739871\n", "box2_1,NNNN", "box2_2,YNNY", "box2_3,YYYY", "box2_4,3");
         }
 
         [Fact]
@@ -503,6 +582,23 @@ namespace FormConversion.Tests
                 "box2_1 = amap(box1_1).to_s + ',' + amap(box1_2).to_s + ',' + amap(box1_3).to_s\n" +
                 "box2_2 = fed_amap(box1_1).to_s + ',' + fed_amap(box1_2).to_s + ',' + fed_amap(box1_3).to_s\n" + Outputs,
                 "I1_1,7\nI1_2,Q\nI1_3,&\n", "box2_1,7,26,0", "box2_2,7,8,0");
+            // amap_1 without the "&" branch, amap_6 without the digit branch, amap_8, amap_9,
+            // delaware_amap and delaware_cd.
+            string map(string f) => string.Join(" + ',' + ", new[] { "box1_1", "box1_2", "box1_3" }.Select(b => f + "(" + b + ").to_s"));
+            AssertAgreeOn(
+                "def amap_1(a)\n  case a\n  when (\"0\"..\"9\") then a.to_i\n  when (\"A\"..\"Z\") then a[0].ord - 55\n  else 0\n  end\nend\n" +
+                "def amap_6(a)\n  case a\n  when (\"A\"..\"R\") then (a[0].ord - 65) % 9 + 1\n  when (\"S\"..\"Z\") then a[0].ord - 81\n  else 0\n  end\nend\n" +
+                "def amap_8(a)\n  case a\n  when (\"0\"..\"9\") then a.to_i\n  when (\"A\"..\"Z\") then (a[0].ord - 64) % 10\n  else 0\n  end\nend\n" +
+                "def amap_9(a)\n  a = a.to_s.upcase\n  case a\n  when (\"0\"..\"9\") then a.to_i\n  when (\"A\"..\"Z\") then a[0].ord - 64\n  else 0\n  end\nend\n" +
+                "def delaware_amap(a)\n  case a\n  when (\"0\"..\"9\") then a.to_i\n  when (\"A\"..\"Z\") then a[0].ord - 64\n  else 0\n  end\nend\n" +
+                "def delaware_cd(input)\n  sum = 0\n  input.length.times do |i|\n    step = delaware_amap(input[i, 1]) * (i % 2 == 0 ? 2 : 1)\n    sum += (step / 10) + (step % 10)\n  end\n  return (10 - (sum % 10)) % 10\nend\n" +
+                "box2_1 = " + map("amap_1") + "\n" +
+                "box2_2 = " + map("amap_6") + "\n" +
+                "box2_3 = " + map("amap_8") + "\n" +
+                "box2_4 = " + map("amap_9") + "\n" +
+                "box3_1 = " + map("delaware_amap") + "\n" +
+                "box3_2 = delaware_cd(box1_4).to_s\n" + Outputs + "print 'box3_1', box3_1\nprint 'box3_2', box3_2\n",
+                "I1_1,7\nI1_2,S\nI1_3,q\nI1_4,12AB9\n", "box2_1,7,28,0", "box2_2,0,2,0", "box2_3,7,9,0", "box2_4,7,19,17", "box3_1,7,19,0", "box3_2,3");
         }
 
         [Fact]
@@ -536,6 +632,31 @@ namespace FormConversion.Tests
                 "amount = make_float box1_2\n" +
                 "box2_4 = '%0.2f' % amount\n" + Outputs,
                 "I1_1,1\nI1_2,85000\nI1_3,\"$1,234\"\nI1_4,5\n", "box2_1,14689.50", "box2_2,10579.00", "box2_3,1234.50", "box2_4,85000.00");
+            string brackets =
+                "  ti = taxable_income.to_f\n" +
+                "  limits = [9525, 38700, 82500, 157500, 200000, 500000]\n" +
+                "  rates = [0.10, 0.12, 0.22, 0.24, 0.32, 0.35, 0.37]\n" +
+                "  lowers = [0] + limits\n" +
+                "  tax = 0.0\n" +
+                "  rates.each_index { |i| tax += ([ti, (limits[i] || ti)].min - lowers[i]) * rates[i] if ti > lowers[i] }\n";
+            AssertAgreeOn(
+                "def contribution(amount, limit)\n  [[amount.to_f, 0].max, limit.to_f].min\nend\n" +
+                "def tuition(amount, rate, limit)\n  [[amount.to_f * rate.to_f, 0].max, limit.to_f].min\nend\n" +
+                "def lob_nontax_amount(gross, taxable)\n  [gross.to_f - taxable.to_f, 0].max\nend\n" +
+                "def federal_tax(taxable_income)\n" + brackets + "  tax.round\nend\n" +
+                "def federal_decimal(taxable_income)\n" + brackets + "  tax.round(2)\nend\n" +
+                "def get_avg_retail_sales_rate(fuel_type)\n  case fuel_type.to_s.strip.downcase\n  when 'gasoline' then 0.095\n  when 'diesel' then 0.21\n  else 0\n  end\nend\n" +
+                // the Ruby table cut to the brackets used here
+                "def compute_max_credit(adj_tax_estate)\n  x = adj_tax_estate.to_f\n  return 0 if x < 40000\n  case x\n  when 40000...90000 then 0 + (x - 40000) * 0.008\n  when 90000...140000 then 400 + (x - 90000) * 0.016\n  else 1200 + (x - 140000) * 0.024\n  end\nend\n" +
+                "box2_1 = '%0.2f' % contribution(box1_1, 5500)\n" +
+                "box2_2 = '%0.2f' % tuition(box1_1, 0.2, 2500)\n" +
+                "box2_3 = '%0.2f' % lob_nontax_amount(box1_2, box1_1)\n" +
+                "box2_4 = '%0.2f' % federal_tax(box1_2)\n" +
+                "box3_1 = '%0.2f' % federal_decimal(box1_2)\n" +
+                "box3_2 = '%0.3f' % get_avg_retail_sales_rate(box1_3)\n" +
+                "box3_3 = '%0.2f' % compute_max_credit(box1_4)\n" + Outputs + "print 'box3_1', box3_1\nprint 'box3_2', box3_2\nprint 'box3_3', box3_3\n",
+                "I1_1,7250.5\nI1_2,85000.37\nI1_3,Diesel \nI1_4,100000\n",
+                "box2_1,5500.00", "box2_2,1450.10", "box2_3,77749.87", "box2_4,14690.00", "box3_1,14689.59", "box3_2,0.210", "box3_3,560.00");
         }
 
         [Fact]
@@ -571,6 +692,84 @@ namespace FormConversion.Tests
                 "  print field, tmp\n" +
                 "end\n",
                 "I1_1,Pat\nI1_2, Doe & Co \n", "box3_1,Pat Doe", "box3_2,Doe & Co", "box3_3,P01234567");
+        }
+
+        [Fact]
+        public void Run_IndividualAndEntityDfListAndDfValListBlocks_BecomeTheirStaticCode_AndGiveWhatRubyGives()
+        {
+            // The generators drop a fixed count of lines (df_list: individual 76, entity 54;
+            // df_val_list: individual 94, entity 63, preparer 58), so each block is padded with
+            // comment lines to its count. A df_val_list holds the boxes themselves; ruby finds a
+            // box's name by eval-ing the locals for its value (Check_EachLoop leaves a block with
+            // an eval to Check_DfValList). Each case is "df_list code, df_val_list key, datum".
+            static string Block(string list, int count, params (string Code, string Key, string Datum)[] cases)
+            {
+                bool byValue = list == "df_val_list";
+                return list + ".each do |x|\n" +
+                    (byValue ? "  name = (local_variables - [:x]).find { |v| eval(v.to_s).equal?(x) }.to_s\n" : "  name = x[0]\n") +
+                    "  t = lambda { |v| v.to_s.strip }\n" +
+                    "  j = lambda { |*p| p.map { |v| v.to_s.strip }.reject { |v| v.empty? }.join(' ') }\n" +
+                    "  csz = lambda { |c, s, z| j.call(t.call(c) + (!t.call(c).empty? && !(t.call(s) + t.call(z)).empty? ? ',' : ''), s, z) }\n" +
+                    (byValue ? "  case x.to_s.strip.upcase\n" : "  case x[1].to_i\n") +
+                    string.Concat(cases.Where(w => (byValue ? w.Key : w.Code) != null).Select(w => $"    when {(byValue ? w.Key : w.Code)} then tmp = {w.Datum}\n")) +
+                    (byValue ? "    else tmp = x\n" : "    else tmp = ''\n") +
+                    "  end\n" +
+                    "  print name, tmp\n" +
+                    string.Concat(Enumerable.Repeat("  #\n", count - 10 - cases.Count(w => (byValue ? w.Key : w.Code) != null))) +
+                    "end\n";
+            }
+
+            const string Individual =
+                "individual = Individual.new\n" +
+                "individual.first_name = box1_1\nindividual.middle_initial = ''\nindividual.last_name = 'Lee'\nindividual.suffix = ' Jr '\n" +
+                "individual.spouse_first_name = 'Bo'\nindividual.spouse_last_name = 'Lee'\nindividual.ssn = '123-45-6789'\n" +
+                "individual.address = box1_2\nindividual.apartment_number = 'Apt 3'\nindividual.city = box1_3\nindividual.state = 'NY'\nindividual.zip = ''\nindividual.account_number = 'A-77'\n";
+            var individual = new[]
+            {
+                ("1", "'NAME'", "j.call(individual.first_name, individual.middle_initial, individual.last_name, individual.suffix)"),
+                ("5", "'SSN'", "t.call(individual.ssn)"),
+                ("6", "'SPOUSE_NAME'", "j.call(individual.spouse_first_name, individual.spouse_middle_initial, individual.spouse_last_name, individual.spouse_suffix)"),
+                ("8", "'ADDRESS'", "j.call(individual.address, individual.apartment_number)"),
+                ("12", "'CSZ'", "csz.call(individual.city, individual.state, individual.zip)"),
+                ("14", null, "t.call(individual.account_number)"),
+            };
+            AssertAgreeOn(
+                Individual + "df_list = [['box2_1', 1], ['box2_2', 8], ['box2_3', 12], ['box2_4', 5], ['box3_1', 6], ['box3_2', 14], ['box3_3', 99]]\n# End of Dataflow\n" +
+                Block("df_list", 76, individual),
+                "I1_1,Ann\nI1_2,12 Elm St\nI1_3, Troy \n", "box2_1,Ann Lee Jr", "box2_2,12 Elm St Apt 3", "box2_3,Troy, NY", "box2_4,123-45-6789", "box3_1,Bo Lee", "box3_2,A-77", "box3_3,");
+            AssertAgreeOn(
+                Individual + "df_val_list = [box2_1, box2_2, box2_3, box2_4]\n# End of Dataflow\n" + Block("df_val_list", 94, individual),
+                "I1_1,Ann\nI1_2,12 Elm St\nI1_3,Troy\nI2_1, csz \nI2_2,Name\nI2_3,ACCOUNT\nI2_4,kept\n", "box2_1,Troy, NY", "box2_2,Ann Lee Jr", "box2_3,ACCOUNT", "box2_4,kept");
+
+            const string Entity =
+                "entity = Entity.new\n" +
+                "entity.name = box1_1\nentity.fein = '12-3456789'\nentity.address = box1_2\nentity.address2 = ' Suite 5'\nentity.city = ''\nentity.state = 'TX'\nentity.zip = box1_3\nentity.state_id = 'S-9'\n";
+            var entity = new[]
+            {
+                ("1", "'NAME'", "t.call(entity.name)"),
+                ("2", "'FEIN'", "t.call(entity.fein)"),
+                ("3", "'ADDRESS'", "j.call(entity.address, entity.address2)"),
+                ("7", "'CSZ'", "csz.call(entity.city, entity.state, entity.zip)"),
+                ("9", "'ACCOUNT'", "t.call(entity.state_id)"),
+            };
+            AssertAgreeOn(
+                Entity + "df_list = [['box2_1', 1], ['box2_2', 3], ['box2_3', 7], ['box2_4', 9], ['box3_1', 2]]\n# End of Dataflow\n" + Block("df_list", 54, entity),
+                "I1_1, Acme Co\nI1_2,1 Main St\nI1_3,75001\n", "box2_1,Acme Co", "box2_2,1 Main St Suite 5", "box2_3,TX 75001", "box2_4,S-9", "box3_1,12-3456789");
+            AssertAgreeOn(
+                Entity + "df_val_list = [box2_1, box2_2, box2_3]\n# End of Dataflow\n" + Block("df_val_list", 63, entity),
+                "I1_1,Acme Co\nI1_2,1 Main St\nI1_3,75001\nI2_1,account\nI2_2,CSZ\nI2_3,SSN\n", "box2_1,S-9", "box2_2,TX 75001", "box2_3,SSN");
+
+            AssertAgreeOn(
+                "preparer = Preparer.new\n" +
+                "preparer.first_name = box1_1\npreparer.middle_initial = ''\npreparer.last_name = 'Doe'\npreparer.firm_name = box1_2\npreparer.ptin = 'P01234567'\npreparer.city = 'Reno'\npreparer.state = ''\npreparer.zip = '89501'\n" +
+                "df_val_list = [box2_1, box2_2, box2_3, box2_4]\n# End of Dataflow\n" +
+                Block("df_val_list", 58,
+                    (null, "'NAME'", "j.call(preparer.first_name, preparer.middle_initial, preparer.last_name)"),
+                    (null, "'FIRM'", "t.call(preparer.firm_name)"),
+                    (null, "'CSZ'", "csz.call(preparer.city, preparer.state, preparer.zip)"),
+                    (null, "'PTIN'", "t.call(preparer.ptin)"),
+                    (null, "'SSN'", "t.call(preparer.ssn)")),
+                "I1_1,Pat\nI1_2, Doe & Co \nI2_1,name\nI2_2,Firm\nI2_3,CSZ\nI2_4,ptin \n", "box2_1,Pat Doe", "box2_2,Doe & Co", "box2_3,Reno, 89501", "box2_4,P01234567");
         }
 
         [Fact]
@@ -624,6 +823,22 @@ namespace FormConversion.Tests
                 "if check_date(box1_3)\n  box2_3 = 'DATE'\nelse\n  box2_3 = 'NO'\nend\n" +
                 "box2_4 = make_date(box1_4)\n" + Outputs,
                 "I1_1,10\nI1_2,2024\nI1_3,02/29/2024\nI1_4,12-31-2023\n", "box2_1,02/15/2025", "box2_2,LEAP", "box2_3,DATE", "box2_4,12/31/2023");
+            AssertAgreeOn(
+                "require 'Win32API'\n$MB_ICONEXCLAMATION = 48\n" +
+                "def messageBox(message, title, style)\n  mb = Win32API.new(\"user32\", \"MessageBox\", ['i', 'p', 'p', 'i'], 'i')\n  mb.Call(0, message, title, style)\nend\n" +
+                "def invalid_dates(date1, date2)\n" +
+                "  first = date1.to_s.strip\n  second = date2.to_s.strip\n  bad = false\n" +
+                "  if !first.empty? && !second.empty?\n" +
+                "    value1 = (first =~ /^(\\d{1,2})\\/(\\d{1,2})\\/(\\d{4})$/) ? $3.to_i * 10000 + $1.to_i * 100 + $2.to_i : -1\n" +
+                "    value2 = (second =~ /^(\\d{1,2})\\/(\\d{1,2})\\/(\\d{4})$/) ? $3.to_i * 10000 + $1.to_i * 100 + $2.to_i : -1\n" +
+                "    bad = (value1 < 0 || value2 < 0 || value1 > value2)\n" +
+                "  end\n" +
+                "  messageBox('The beginning date must be a valid mm/dd/yyyy date before the ending date.', 'Invalid Dates', $MB_ICONEXCLAMATION) if bad\n" +
+                "  bad\n" +
+                "end\n" +
+                "box2_1 = invalid_dates(box1_1, box1_2) ? 'BAD' : 'OK'\n" +
+                "box2_2 = invalid_dates(box1_2, box1_1) ? 'BAD' : 'OK'\n" + Outputs,
+                "I1_1,1/31/2023\nI1_2,02/01/2023\n", "box2_1,OK", "box2_2,BAD");
         }
 
         [Fact]
