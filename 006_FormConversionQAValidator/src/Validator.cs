@@ -1422,6 +1422,17 @@ namespace FormConversion.QA.Validator
                     rbfile = Path.ChangeExtension(rbfile, ".rb");
                     using (FileStream rubyFS = File.OpenWrite(rbfile))
                     {
+                        // The script's own profile class section is replaced by the dataset's
+                        // profile classes, the same values its JavaScript gets.
+                        int npos = RubyScript.FindProfileClassesPosition(tmpRubyContent);
+                        string newRubyTop = tmpRubyContent.Substring(0, npos);
+                        foreach (TestClassDataset classDS in ds.ProfileClasses)
+                        {
+                            newRubyTop += classDS.RubyCode;
+                        }
+                        newRubyTop += tmpRubyContent.Substring(RubyScript.FindFieldDataPosition(tmpRubyContent, out _));
+                        tmpRubyContent = newRubyTop;
+
                         int cntPos;
                         // The script is cut at the field data section. Everything up to its end is
                         // kept, the test assignments come next, and the calculation code follows.

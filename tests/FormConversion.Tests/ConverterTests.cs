@@ -12,6 +12,8 @@ using FormConversion.Shared.DataGenerator;
 using FormConversion.Shared.Forms;
 using FormConversion.Shared.PackageFile;
 using FormConversion.Shared.Profiler;
+using FormConversion.Shared.Profiles;
+using FormConversion.Shared.Random;
 using FormConversion.Shared.ScriptConverter;
 using FormConversion.Shared.Validation;
 using FormConversion.Utility.PackageManager;
@@ -140,14 +142,24 @@ namespace FormConversion.Tests
         }
 
         /// <summary>
-        /// Runs the Validator on one dataset (.dat lines) against the converted package: ruby on
-        /// the original doc.rb, node on the converted JavaScript. Returns the comparison CSV, after
-        /// asserting they agree.
+        /// A profile class as LoadCustomDatasets gives it to a dataset: the profile's generated
+        /// Ruby (read-only, as the forms application's data is to a form) and JavaScript.
         /// </summary>
-        private static string AssertRubyAndJavaScriptAgree(Conversion c, string dat)
+        private static TestClassDataset ProfileClass(dynamic profile)
+        {
+            return new TestClassDataset { Name = profile.GetType().Name, RubyCode = profile.GenerateRuby(), JavaScriptCode = profile.GenerateJavascript() };
+        }
+
+        /// <summary>
+        /// Runs the Validator on one dataset (.dat lines, and the given profile classes) against
+        /// the converted package: ruby on the original doc.rb, node on the converted JavaScript.
+        /// Returns the comparison CSV, after asserting they agree.
+        /// </summary>
+        private static string AssertRubyAndJavaScriptAgree(Conversion c, string dat, params TestClassDataset[] profileClasses)
         {
             Assert.True(c.Converted, c.Files.TryGetValue("reports/TypescriptError.err", out var err) ? err + "\n" + c.TypeScript : File.ReadAllText(c.Folder.File("ErrorLog.txt")));
             var dataset = new CustomTestDataSet(c.Logger, c.Notifier) { Name = "set1" };
+            dataset.ProfileClasses.AddRange(profileClasses);
             var values = dat.Split('\n').Where(l => l.Trim().Length > 0).Select(l => CustomValueEntryUtility.ParseEntry(l) ?? throw new ArgumentException(l)).ToList();
             for (int i = 0; i < c.Profile.FieldCount(); i++)
             {
@@ -343,9 +355,14 @@ namespace FormConversion.Tests
         /// </summary>
         private static void AssertAgreeOn(string calculations, string dat, params string[] expected)
         {
+            AssertAgreeOn(new TestClassDataset[0], calculations, dat, expected);
+        }
+
+        private static void AssertAgreeOn(TestClassDataset[] profileClasses, string calculations, string dat, params string[] expected)
+        {
             string[] boxes = { "box1_1", "box1_2", "box1_3", "box1_4", "box2_1", "box2_2", "box2_3", "box2_4", "box3_1", "box3_2", "box3_3" };
             using var c = Convert(boxes, calculations);
-            string csv = AssertRubyAndJavaScriptAgree(c, dat);
+            string csv = AssertRubyAndJavaScriptAgree(c, dat, profileClasses);
             foreach (var value in expected)
             {
                 Assert.True(csv.Replace("\"", string.Empty).Contains("Match," + value + ","), csv);
@@ -427,17 +444,15 @@ namespace FormConversion.Tests
                 "def process_alpha_fields(field, max_len)\n  return field.to_s.upcase.gsub(/[^A-Z ]/, '').squeeze(' ').strip[0, max_len.to_i]\nend\nbox2_2 = process_alpha_fields(box1_2, 6)\n",
                 "def process_alpha_fields(*fields)\n  return fields.map { |f| f.to_s.upcase.gsub(/[^A-Z ]/, '').squeeze(' ').strip }.reject { |f| f.empty? }.join(' ')\nend\nbox2_2 = process_alpha_fields(box1_1, box1_2, box1_3)\n",
             };
+            var ann = ProfileClass(new IndividualProfile(DistributionType.Normal) { FirstName = "Ann", LastName = "Lee", Suffix = "Jr", SpouseFirstName = "Bo", SpouseMiddleInitial = "K", SpouseLastName = "Lee", MarriedJoint = "X" });
             for (int i = 0; i < 3; i++)
             {
-                AssertAgreeOn(
+                AssertAgreeOn(new[] { ann },
                     "individual = Individual.new\n" +
-                    "individual.first_name = 'Ann'\nindividual.middle_initial = ''\nindividual.last_name = 'Lee'\nindividual.suffix = 'Jr'\n" +
-                    "individual.spouse_first_name = 'Bo'\nindividual.spouse_middle_initial = 'K'\nindividual.spouse_last_name = 'Lee'\nindividual.spouse_suffix = ''\n" +
-                    "individual.married_joint = box1_4\n" +
                     "def name_block(profile)\n" + nameBlocks[i] + "  return address1.squeeze(' ').strip\nend\n" +
                     "box2_1 = name_block individual\n" +
                     alphaFields[i] + Outputs,
-                    "I1_1,st. louis\nI1_2,o'brien-  smith 3rd\nI1_3,   \nI1_4,X\n", "box2_1," + new[] { "Ann Lee Jr", "Bo K Lee", "Bo K Lee" }[i], "box2_2," + new[] { "OBRIEN SMITH RD", "OBRIEN", "ST LOUIS OBRIEN SMITH RD" }[i]);
+                    "I1_1,st. louis\nI1_2,o'brien-  smith 3rd\nI1_3,   \n", "box2_1," + new[] { "Ann Lee Jr", "Bo K Lee", "Bo K Lee" }[i], "box2_2," + new[] { "OBRIEN SMITH RD", "OBRIEN", "ST LOUIS OBRIEN SMITH RD" }[i]);
             }
             // not_empty, count_not_empty_boxes, field_formatter, and the second forms of
             // get_addr_and_overflow and print_box.
@@ -663,9 +678,8 @@ namespace FormConversion.Tests
         public void Run_DfListBlock_BecomesItsStaticCode_AndGivesWhatRubyGives()
         {
             // The preparer df_list block: 24 lines, [field, code] pairs, code 1 the name, 2 the firm, 4 the ptin.
-            AssertAgreeOn(
+            AssertAgreeOn(new[] { ProfileClass(new PreparerProfile(DistributionType.Normal) { FirstName = "Pat", LastName = "Doe", FirmName = " Doe & Co ", Ptin = "P01234567" }) },
                 "preparer = Preparer.new\n" +
-                "preparer.first_name = box1_1\npreparer.middle_initial = ''\npreparer.last_name = 'Doe'\npreparer.firm_name = box1_2\npreparer.ptin = 'P01234567'\n" +
                 "df_list = [['box3_1', 1], ['box3_2', 2], ['box3_3', 4]]\n" +
                 "# End of Dataflow\n" +
                 "df_list.each do |x|\n" +
@@ -691,7 +705,7 @@ namespace FormConversion.Tests
                 "  # the value goes to the field the pair names\n" +
                 "  print field, tmp\n" +
                 "end\n",
-                "I1_1,Pat\nI1_2, Doe & Co \n", "box3_1,Pat Doe", "box3_2,Doe & Co", "box3_3,P01234567");
+                "", "box3_1,Pat Doe", "box3_2,Doe & Co", "box3_3,P01234567");
         }
 
         [Fact]
@@ -719,11 +733,8 @@ namespace FormConversion.Tests
                     "end\n";
             }
 
-            const string Individual =
-                "individual = Individual.new\n" +
-                "individual.first_name = box1_1\nindividual.middle_initial = ''\nindividual.last_name = 'Lee'\nindividual.suffix = ' Jr '\n" +
-                "individual.spouse_first_name = 'Bo'\nindividual.spouse_last_name = 'Lee'\nindividual.ssn = '123-45-6789'\n" +
-                "individual.address = box1_2\nindividual.apartment_number = 'Apt 3'\nindividual.city = box1_3\nindividual.state = 'NY'\nindividual.zip = ''\nindividual.account_number = 'A-77'\n";
+            const string Individual = "individual = Individual.new\n";
+            var ann = new[] { ProfileClass(new IndividualProfile(DistributionType.Normal) { FirstName = "Ann", LastName = "Lee", Suffix = " Jr ", SpouseFirstName = "Bo", SpouseLastName = "Lee", Ssn = "123-45-6789", Address = "12 Elm St", ApartmentNumber = "Apt 3", City = " Troy ", State = "NY", AccountNumber = "A-77" }) };
             var individual = new[]
             {
                 ("1", "'NAME'", "j.call(individual.first_name, individual.middle_initial, individual.last_name, individual.suffix)"),
@@ -733,17 +744,16 @@ namespace FormConversion.Tests
                 ("12", "'CSZ'", "csz.call(individual.city, individual.state, individual.zip)"),
                 ("14", null, "t.call(individual.account_number)"),
             };
-            AssertAgreeOn(
+            AssertAgreeOn(ann,
                 Individual + "df_list = [['box2_1', 1], ['box2_2', 8], ['box2_3', 12], ['box2_4', 5], ['box3_1', 6], ['box3_2', 14], ['box3_3', 99]]\n# End of Dataflow\n" +
                 Block("df_list", 76, individual),
-                "I1_1,Ann\nI1_2,12 Elm St\nI1_3, Troy \n", "box2_1,Ann Lee Jr", "box2_2,12 Elm St Apt 3", "box2_3,Troy, NY", "box2_4,123-45-6789", "box3_1,Bo Lee", "box3_2,A-77", "box3_3,");
-            AssertAgreeOn(
+                "", "box2_1,Ann Lee Jr", "box2_2,12 Elm St Apt 3", "box2_3,Troy, NY", "box2_4,123-45-6789", "box3_1,Bo Lee", "box3_2,A-77", "box3_3,");
+            AssertAgreeOn(ann,
                 Individual + "df_val_list = [box2_1, box2_2, box2_3, box2_4]\n# End of Dataflow\n" + Block("df_val_list", 94, individual),
-                "I1_1,Ann\nI1_2,12 Elm St\nI1_3,Troy\nI2_1, csz \nI2_2,Name\nI2_3,ACCOUNT\nI2_4,kept\n", "box2_1,Troy, NY", "box2_2,Ann Lee Jr", "box2_3,ACCOUNT", "box2_4,kept");
+                "I2_1, csz \nI2_2,Name\nI2_3,ACCOUNT\nI2_4,kept\n", "box2_1,Troy, NY", "box2_2,Ann Lee Jr", "box2_3,ACCOUNT", "box2_4,kept");
 
-            const string Entity =
-                "entity = Entity.new\n" +
-                "entity.name = box1_1\nentity.fein = '12-3456789'\nentity.address = box1_2\nentity.address2 = ' Suite 5'\nentity.city = ''\nentity.state = 'TX'\nentity.zip = box1_3\nentity.state_id = 'S-9'\n";
+            const string Entity = "entity = Entity.new\n";
+            var acme = new[] { ProfileClass(new EntityProfile(DistributionType.Normal) { Name = " Acme Co", Fein = "12-3456789", Address = "1 Main St", Address2 = " Suite 5", State = "TX", Zip = "75001", StateId = "S-9" }) };
             var entity = new[]
             {
                 ("1", "'NAME'", "t.call(entity.name)"),
@@ -752,16 +762,15 @@ namespace FormConversion.Tests
                 ("7", "'CSZ'", "csz.call(entity.city, entity.state, entity.zip)"),
                 ("9", "'ACCOUNT'", "t.call(entity.state_id)"),
             };
-            AssertAgreeOn(
+            AssertAgreeOn(acme,
                 Entity + "df_list = [['box2_1', 1], ['box2_2', 3], ['box2_3', 7], ['box2_4', 9], ['box3_1', 2]]\n# End of Dataflow\n" + Block("df_list", 54, entity),
-                "I1_1, Acme Co\nI1_2,1 Main St\nI1_3,75001\n", "box2_1,Acme Co", "box2_2,1 Main St Suite 5", "box2_3,TX 75001", "box2_4,S-9", "box3_1,12-3456789");
-            AssertAgreeOn(
+                "", "box2_1,Acme Co", "box2_2,1 Main St Suite 5", "box2_3,TX 75001", "box2_4,S-9", "box3_1,12-3456789");
+            AssertAgreeOn(acme,
                 Entity + "df_val_list = [box2_1, box2_2, box2_3]\n# End of Dataflow\n" + Block("df_val_list", 63, entity),
-                "I1_1,Acme Co\nI1_2,1 Main St\nI1_3,75001\nI2_1,account\nI2_2,CSZ\nI2_3,SSN\n", "box2_1,S-9", "box2_2,TX 75001", "box2_3,SSN");
+                "I2_1,account\nI2_2,CSZ\nI2_3,SSN\n", "box2_1,S-9", "box2_2,TX 75001", "box2_3,SSN");
 
-            AssertAgreeOn(
+            AssertAgreeOn(new[] { ProfileClass(new PreparerProfile(DistributionType.Normal) { FirstName = "Pat", LastName = "Doe", FirmName = " Doe & Co ", Ptin = "P01234567", City = "Reno", Zip = "89501" }) },
                 "preparer = Preparer.new\n" +
-                "preparer.first_name = box1_1\npreparer.middle_initial = ''\npreparer.last_name = 'Doe'\npreparer.firm_name = box1_2\npreparer.ptin = 'P01234567'\npreparer.city = 'Reno'\npreparer.state = ''\npreparer.zip = '89501'\n" +
                 "df_val_list = [box2_1, box2_2, box2_3, box2_4]\n# End of Dataflow\n" +
                 Block("df_val_list", 58,
                     (null, "'NAME'", "j.call(preparer.first_name, preparer.middle_initial, preparer.last_name)"),
@@ -769,7 +778,7 @@ namespace FormConversion.Tests
                     (null, "'CSZ'", "csz.call(preparer.city, preparer.state, preparer.zip)"),
                     (null, "'PTIN'", "t.call(preparer.ptin)"),
                     (null, "'SSN'", "t.call(preparer.ssn)")),
-                "I1_1,Pat\nI1_2, Doe & Co \nI2_1,name\nI2_2,Firm\nI2_3,CSZ\nI2_4,ptin \n", "box2_1,Pat Doe", "box2_2,Doe & Co", "box2_3,Reno, 89501", "box2_4,P01234567");
+                "I2_1,name\nI2_2,Firm\nI2_3,CSZ\nI2_4,ptin \n", "box2_1,Pat Doe", "box2_2,Doe & Co", "box2_3,Reno, 89501", "box2_4,P01234567");
         }
 
         [Fact]

@@ -116,6 +116,18 @@ namespace FormConversion.Tests
         }
 
         [Fact]
+        public void AFormThatReadsProfileData_ValidatesOnTheDatasetsGeneratedProfile()
+        {
+            using var folder = new TempFolder();
+            string docRb = ExampleRb().Replace("# End of Dataflow\n", "box1_7 = filer.first_name.upcase + ' ' + filer.last_name\n# End of Dataflow\n");
+            string input = Package(folder, docRb, ("1.dat", "I1_1,600\nI1_2,5\nI1_6,1\n"));
+
+            Assert.Equal(0, RunProgram(folder, out _, "--packagefile", input, "--outputfile", folder.File("out.zip")));
+            string csv = Read(folder.File("out.zip"), "1.comparison.csv");
+            Assert.Matches(@"Match,box1_7,([A-Z]+) \w+,\1 \w+", csv);
+        }
+
+        [Fact]
         public void AFormWhoseRubyAndJavaScriptDisagree_ExitsOne()
         {
             using var folder = new TempFolder();
