@@ -1422,16 +1422,8 @@ namespace FormConversion.QA.Validator
                     rbfile = Path.ChangeExtension(rbfile, ".rb");
                     using (FileStream rubyFS = File.OpenWrite(rbfile))
                     {
-                        // The script's own profile class section is replaced by the dataset's
-                        // profile classes, the same values its JavaScript gets.
-                        int npos = RubyScript.FindProfileClassesPosition(tmpRubyContent);
-                        string newRubyTop = tmpRubyContent.Substring(0, npos);
-                        foreach (TestClassDataset classDS in ds.ProfileClasses)
-                        {
-                            newRubyTop += classDS.RubyCode;
-                        }
-                        newRubyTop += tmpRubyContent.Substring(RubyScript.FindFieldDataPosition(tmpRubyContent, out _));
-                        tmpRubyContent = newRubyTop;
+                        // The dataset's profile classes, the same values its JavaScript gets.
+                        tmpRubyContent = ReplaceProfileClasses(tmpRubyContent, ds.ProfileClasses);
 
                         int cntPos;
                         // The script is cut at the field data section. Everything up to its end is
@@ -1517,19 +1509,7 @@ namespace FormConversion.QA.Validator
                     rbfile = Path.ChangeExtension(rbfile, ".rb");
                     using (FileStream rubyFS = File.OpenWrite(rbfile))
                     {
-                        // The script's own profile class section is replaced by the test classes.
-                        // The text from the profile class marker up to the field data section is
-                        // dropped.
-                        int npos = RubyScript.FindProfileClassesPosition(tmpRubyContent);
-                        string newRubyTop = tmpRubyContent.Substring(0, npos);
-                        foreach (TestClassDataset classDS in ds.ProfileClasses)
-                        {
-                            newRubyTop += classDS.RubyCode;
-                        }
-
-                        int call_pos = RubyScript.FindFieldDataPosition(tmpRubyContent, out int call_len);
-                        newRubyTop += tmpRubyContent.Substring(call_pos);
-                        tmpRubyContent = newRubyTop;
+                        tmpRubyContent = ReplaceProfileClasses(tmpRubyContent, ds.ProfileClasses);
 
                         int cntPos;
                         // Positions are found again in the rebuilt script, because the class
@@ -1579,6 +1559,23 @@ namespace FormConversion.QA.Validator
             notificationUtility.NotifyInfo("Ending Validator.TestRubyScript()");
 
             return ret;
+        }
+
+        /// <summary>
+        /// The script's own profile class section is replaced by the test classes. The text from
+        /// the profile class marker up to the field data section is dropped.
+        /// </summary>
+        private static string ReplaceProfileClasses(string rubyContents, List<TestClassDataset> profileClasses)
+        {
+            int npos = RubyScript.FindProfileClassesPosition(rubyContents);
+            string newRubyTop = rubyContents.Substring(0, npos);
+            foreach (TestClassDataset classDS in profileClasses)
+            {
+                newRubyTop += classDS.RubyCode;
+            }
+
+            int call_pos = RubyScript.FindFieldDataPosition(rubyContents, out int call_len);
+            return newRubyTop + rubyContents.Substring(call_pos);
         }
 
         private string DisableMessageBoxCalls(string tmpRubyContent)
