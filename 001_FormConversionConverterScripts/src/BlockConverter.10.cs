@@ -448,9 +448,9 @@ namespace FormConversion.Converter.Scripts
                         // Check for case where usage of ceil shows as `.ceil`
                         if (codeLine.Contains(First))
                         {
-                            // Every ".ceil" occurrence on the line gets "()" appended, including
-                            // occurrences inside strings or comments.
-                            codeLineText = codeLine.Replace(First, ".ceil()");
+                            // Each ".ceil" that is not already called and is not part of a longer
+                            // name gets "()" appended, also inside strings or comments.
+                            codeLineText = Regex.Replace(codeLine, Regex.Escape(First) + @"(?![\w(])", ".ceil()");
                         }
 
                         codeLines.AddLast(codeLineText);
@@ -553,7 +553,7 @@ namespace FormConversion.Converter.Scripts
                                         codeLines.AddLast(comment);
 
                                         // Trim code
-                                        codeLineText = codeLine.Substring(0, contentBeforeHashLength - 1);
+                                        codeLineText = codeLine.Substring(0, contentBeforeHashLength);
                                     }
                                 }
                             }
