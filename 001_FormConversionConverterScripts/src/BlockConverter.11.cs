@@ -842,7 +842,11 @@ namespace FormConversion.Converter.Scripts
                     var line = lines.First.Value;
                     if (line.Contains("dollar_list.each do |x|"))
                     {                        
-                        if (!line.Trim().EndsWith("end"))
+                        if (line.Trim().EndsWith("end"))
+                        {
+                            lines.RemoveFirst();
+                        }
+                        else
                         {
                             // The multi-line form consumes every line up to and including the
                             // first line that is exactly "end".
