@@ -48,7 +48,7 @@ namespace FormConversion.Converter.Scripts
                         // box4_10. On a match it adds the amount field at the same index to
                         // sched11, so the two arrays are paired by position.
                         LinkedList<string> newCode = new LinkedList<string>();
-                        newCode.AddLast("for (var idx = 0; idx <= sched11_code_array.length; idx ++)\n");
+                        newCode.AddLast("for (var idx = 0; idx < sched11_code_array.length; idx ++)\n");
                         newCode.AddLast("{\n");
                         newCode.AddLast("    var value = SFForms.StorageManager.getValue(formInstanceId, sched11_code_array[idx]);\n");
                         newCode.AddLast("    if (!value.trim().isEmpty())\n");
@@ -111,7 +111,7 @@ namespace FormConversion.Converter.Scripts
                         lines.RemoveFirst();
 
                         LinkedList<string> newCode = new LinkedList<string>();
-                        newCode.AddLast("for (var idx = 0; idx <= sched12_code_array.length; idx ++)\n");
+                        newCode.AddLast("for (var idx = 0; idx < sched12_code_array.length; idx ++)\n");
                         newCode.AddLast("{\n");
                         newCode.AddLast("    var value = SFForms.StorageManager.getValue(formInstanceId, sched12_code_array[idx]);\n");
                         newCode.AddLast("    if (!value.trim().isEmpty())\n");
@@ -449,9 +449,9 @@ namespace FormConversion.Converter.Scripts
                             }
                             else if (_RxReturnVlaIfCondition.IsMatch(taxBlockCodeLine))
                             {
-                                // "return X unless (c)" always comes out as a return of 0.0 when c
-                                // is false. The captured number X is not used.
-                                functionBody.Add(_RxReturnVlaIfCondition.Replace(taxBlockCodeLine, "    if (!${Condition}) {{ return 0.0; }}"));
+                                // "return X unless (c)" comes out as a return of the captured
+                                // number X when c is false.
+                                functionBody.Add(_RxReturnVlaIfCondition.Replace(taxBlockCodeLine, "    if (!${Condition}) {{ return $4; }}"));
                             }
                             else if (_RxParseFloat.IsMatch(taxBlockCodeLine))
                             {
@@ -491,18 +491,20 @@ namespace FormConversion.Converter.Scripts
                             {
                                 //convert when (start..end) into if or else if condition
                                 string statement = string.Empty;
+                                Match whenMatch = _RxWhenRangeValue.Match(taxBlockCodeLine);
+                                string endOp = (whenMatch.Groups["RangeStart"].Value + whenMatch.Groups[5].Value + whenMatch.Groups["RangeEnd"].Value).Contains("...") ? "<" : "<=";
                                 if (IfWhen)
                                 {
                                     // For example, "when (0..1000): amount * 0.1" becomes an if
                                     // that tests amount >= 0 && amount <= 1000 and sets result to
-                                    // amount * 0.1. Both ends are inclusive, whether the range
-                                    // uses two dots or three.
-                                    statement = _RxWhenRangeValue.Replace(taxBlockCodeLine, "    if (amount >= ${RangeStart} && amount <= ${RangeEnd}) {{ result = ${Statement}; }}");
+                                    // amount * 0.1. The end is inclusive for two dots and
+                                    // exclusive for three.
+                                    statement = _RxWhenRangeValue.Replace(taxBlockCodeLine, "    if (amount >= ${RangeStart} && amount " + endOp + " ${RangeEnd}) {{ result = ${Statement}; }}");
                                     IfWhen = false;
                                 }
                                 else
                                 {
-                                    statement = _RxWhenRangeValue.Replace(taxBlockCodeLine, "    else if (amount >= ${RangeStart} && amount <= ${RangeEnd}) {{ result = ${Statement}; }}");
+                                    statement = _RxWhenRangeValue.Replace(taxBlockCodeLine, "    else if (amount >= ${RangeStart} && amount " + endOp + " ${RangeEnd}) {{ result = ${Statement}; }}");
                                 }
                                 functionBody.Add(statement);
                             }
@@ -659,9 +661,9 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null)
                 {
-                    // .* is greedy, so the match runs from the first '(' on the line to the last
-                    // ").floor". The loop below trims it down to a balanced part.
-                    Regex regex = new Regex(@"(?<Expression>\((?<Content>.*)\)\.floor)");
+                    // The balancing groups (open / -open) make the match a single balanced
+                    // parenthesized expression directly before ".floor".
+                    Regex regex = new Regex(@"(?<Expression>\((?<Content>(?:[^()]|(?<open>\()|(?<-open>\)))*(?(open)(?!)))\)\.floor)");
                     LinkedList<string> newLines = new LinkedList<string>();
                     foreach (string line in lines)
                     {
@@ -670,11 +672,10 @@ namespace FormConversion.Converter.Scripts
                         if (match.Success)
                         {
                             string expression = match.Groups["Expression"].Value;
-                            // While the parentheses are unbalanced, one leading '(' is cut off and
-                            // the text is tested again. For example, in "f(a, (b).floor)" the
-                            // match "(a, (b).floor" has two '(' and one ')'. Cutting one gives "a,
-                            // (b).floor", which is balanced. Matching again then yields
-                            // "(b).floor", so the line becomes "f(a, Math.floor(b))".
+                            // The regex only matches a balanced "(...)" directly before ".floor", so
+                            // the first pass replaces it; the trimming branch below no longer fires.
+                            // For example, in "f(a, (b).floor)" the match is "(b).floor", so the
+                            // line becomes "f(a, Math.floor(b))".
                             do
                             {
                                 if (expression.Count(x => x.Equals('(')) == expression.Count(x => x.Equals(')')))
