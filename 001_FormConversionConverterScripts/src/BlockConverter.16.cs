@@ -77,7 +77,7 @@ namespace FormConversion.Converter.Scripts
 
                     bool isConvert = false;
                     int countDef = 0;
-                    Regex ifRegex = new Regex(@"(^|\s|[^A-Za-z_])if(\(|\s)");
+                    Regex ifRegex = new Regex(@"(^|[=(]\s*)if(\(|\s)");
                     Regex caseRegex = new Regex(@"(^|\s|[^A-Za-z_])case(\(|\s)");
                     Regex endRegex = new Regex(@"(^|\s|[^A-Za-z_])end(\s|$)");
 
@@ -393,7 +393,7 @@ namespace FormConversion.Converter.Scripts
                     Regex endRegex = new Regex(@"^(\s*)([Ee][Nn][Dd])(\s*)(\)?)(\s*)$");
                     Regex endAltRegex = new Regex(@"^(\s*)([Ee][Nn][Dd])(\))(\.)(?<Extra>.*?[^\s])(\s*)$");
                     Regex endSubstringRegex = new Regex(@"^(\s*)([Ee][Nn][Dd])(\))(\[)(?<StartIndex>[0-9]+)(,)(?<EndIndex>[0-9]+)(\])(\s*)$");
-                    Regex endOperatorRegex = new Regex(@"^(\s*)([Ee][Nn][Dd])(\s*)(?<Operator>[*|+|-|/])(\s*)(?<Value>.*)(\))(\s*)$");
+                    Regex endOperatorRegex = new Regex(@"^(\s*)([Ee][Nn][Dd])(\s*)(?<Operator>[*|+|\-|/])(\s*)(?<Value>.*)(\))(\s*)$");
 
                     string line = lines.First.Value;
                     line = Check_HashLine(line);
@@ -468,26 +468,46 @@ namespace FormConversion.Converter.Scripts
                             }
                             else if (endAltRegex.Match(line).Success)
                             {
+                                if (isElseIf)
+                                {
+                                    outLines.AddLast("}\n");
+                                }
+
                                 outLine = Convert_RegEndAlt(lines, outLines, endAltRegex, line, variableName);
                                 isBreak = true;
                                 isSuccess = true;
                             }
                             else if (endSubstringRegex.Match(line).Success)
                             {
+                                if (isElseIf)
+                                {
+                                    outLines.AddLast("}\n");
+                                }
+
                                 outLine = Convert_RegEndSubstring(lines, outLines, endSubstringRegex, line, variableName);
                                 isBreak = true;
                                 isSuccess = true;
                             }
                             else if (endRegex.Match(line).Success)
                             {
-                                // A plain "end" or "end)" only closes the block. No extra output
-                                // is written for it here.
+                                // A plain "end" or "end)" only closes the block. The only output
+                                // written here is the brace left open by a bare "when".
+                                if (isElseIf)
+                                {
+                                    outLines.AddLast("}\n");
+                                }
+
                                 lines.RemoveFirst();
                                 isBreak = true;
                                 isSuccess = true;
                             }
                             else if (endOperatorRegex.Match(line).Success)
                             {
+                                if (isElseIf)
+                                {
+                                    outLines.AddLast("}\n");
+                                }
+
                                 outLine = Convert_RegEndOperator(lines, outLines, endOperatorRegex, line, variableName);
                                 isBreak = true;
                                 isSuccess = true;
@@ -574,10 +594,9 @@ namespace FormConversion.Converter.Scripts
 
                             outLines.AddLast("// " + line + "\n");
                             lines.RemoveFirst();
-                            // The head is read again right after each removal. A line must
-                            // therefore follow the closing end, or First is null and the exception
-                            // is rethrown.
-                            line = lines.First.Value;
+                            // The head is read again right after each removal. It is null when
+                            // the closing end was the last line, and the loop then ends.
+                            line = lines.First?.Value;
 
                             if (countDef == 0)
                             {
@@ -762,9 +781,9 @@ namespace FormConversion.Converter.Scripts
                         }
 
                         // The trailing "}" is cut off, then everything up to and including "{" is
-                        // dropped. The "{" position is taken from the untrimmed line but applied
-                        // to the trimmed text, so the example assumes an unindented line.
-                        string realLine = line.Trim().Substring(0, line.Trim().Length - 1).Substring(line.IndexOf('{') + 1).Trim();
+                        // dropped. The "{" position is taken from the trimmed text, so indented
+                        // lines are handled too.
+                        string realLine = line.Trim().Substring(0, line.Trim().Length - 1).Substring(line.Trim().IndexOf('{') + 1).Trim();
                         // Pairs are split only at "," directly between two quotes. A space after
                         // the comma would keep two pairs together.
                         realLine = realLine.Replace("\",\"", "\"|\"");
@@ -837,7 +856,7 @@ namespace FormConversion.Converter.Scripts
                             outLines.AddLast(outLine);
                         }
 
-                        string realLine = line.Trim().Substring(0, line.Trim().Length - 1).Substring(line.IndexOf('{') + 1).Trim();
+                        string realLine = line.Trim().Substring(0, line.Trim().Length - 1).Substring(line.Trim().IndexOf('{') + 1).Trim();
                         // Pairs are split at ", '". The keys must therefore be single-quoted, with
                         // one space after each comma.
                         realLine = realLine.Replace(", '", "|'");
