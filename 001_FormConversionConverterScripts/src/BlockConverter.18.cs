@@ -132,6 +132,10 @@ namespace FormConversion.Converter.Scripts
                                 var tmpLine0 = boxRegex.Replace(tmpLine, BoxMatchQuoter);
                                 tmpLines.AddLast(tmpLine0);
                             }
+                            else
+                            {
+                                tmpLines.AddLast(tmpLine);
+                            }
                         }
                         else
                         {
