@@ -620,8 +620,8 @@ namespace FormConversion.Converter.Scripts
                     {
                         // The helper is treated as two "end"-terminated blocks: one inner and the
                         // def itself. Lines are removed until the second "end" has been removed,
-                        // and the loop then reads the following line, so an input that ends right
-                        // after the second "end" throws on a null First.
+                        // and the loop then reads the following line, or an empty string when no
+                        // line is left.
                         while (count < 2)
                         {
                             if (line.Trim() == "end")
@@ -630,7 +630,7 @@ namespace FormConversion.Converter.Scripts
                             }
                             lines.RemoveFirst();
 
-                            line = lines.First.Value;
+                            line = lines.Any() ? lines.First.Value : string.Empty;
                         }
 
                         outLines.AddLast("function min(a: number, b: number): number {\n");
@@ -685,7 +685,7 @@ namespace FormConversion.Converter.Scripts
                             }
                             lines.RemoveFirst();
 
-                            line = lines.First.Value;
+                            line = lines.Any() ? lines.First.Value : string.Empty;
                         }
 
                         outLines.AddLast("function day_suffix(day: string): string {\n");
@@ -749,8 +749,7 @@ namespace FormConversion.Converter.Scripts
                         int count = 0;
 
                         // This helper is expected to close three blocks, so three "end" lines are
-                        // consumed. The same null-First risk applies when nothing follows the last
-                        // "end".
+                        // consumed. When nothing follows the last "end", line becomes empty.
                         while (count < 3)
                         {
                             if (line.Trim() == "end")
@@ -759,7 +758,7 @@ namespace FormConversion.Converter.Scripts
                             }
                             lines.RemoveFirst();
 
-                            line = lines.First.Value;
+                            line = lines.Any() ? lines.First.Value : string.Empty;
                         }
 
                         outLines.AddLast("function min_max(choice: string, values: any): number {\n");
@@ -767,7 +766,7 @@ namespace FormConversion.Converter.Scripts
                         outLines.AddLast("   var result: number = 0.0;\n");
                         outLines.AddLast("\n");
                         outLines.AddLast("   if ((values.length > 0) && ((choice == 'MIN') || (choice == 'MAX'))) {\n");
-                        outLines.AddLast("      result = values[0].to_i();\n");
+                        outLines.AddLast("      result = values[0].to_f();\n");
                         outLines.AddLast("      if (choice == 'MIN') {\n");
                         outLines.AddLast("            for (var x = 1; x < values.length; x++) {\n");
                         outLines.AddLast("                if (values[x].to_f() < result) {\n");
@@ -787,6 +786,7 @@ namespace FormConversion.Converter.Scripts
                         outLines.AddLast("}\n");
                         outLines.AddLast("\n");
 
+                        changeApply = true;
                     }
                 }
             }
