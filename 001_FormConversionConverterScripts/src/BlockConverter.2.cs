@@ -277,7 +277,7 @@ namespace FormConversion.Converter.Scripts
                             }
                             else
                             {
-                                line2 = stringValue;
+                                line2 = string.Format("   {0} = {1};\n", variableName, stringValue);
                             }
                             outLines.AddLast(line2);
                             outLines.AddLast("}\n");
@@ -501,10 +501,10 @@ namespace FormConversion.Converter.Scripts
                                                 toCheck = lines.First.Value;
                                                 if (ifBlockReg.Match(toCheck).Success)
                                                 {
-                                                    // A nested "v = if (...)" is handed to Check_IfLine,
-                                                    // which consumes its own lines. It does not touch
-                                                    // stackIf.
-                                                    Check_IfLine(lines, outLines, numericFields, variableNames);
+                                                    // A nested "v = if (...)" is handed to
+                                                    // Check_IfAssignLine, which consumes it up to its
+                                                    // own end. It does not touch stackIf.
+                                                    Check_IfAssignLine(lines, outLines, numericFields, variableNames);
                                                 }
                                                 else if (ifAnyStartReg.Match(toCheck).Success)
                                                 {
@@ -614,13 +614,17 @@ namespace FormConversion.Converter.Scripts
                         else if (pseudara.Match(toCheck).Success)
                         {
                             lines.RemoveFirst();
-                            if (!lines.First.Value.Trim().StartsWith("elsif") && !lines.First.Value.Trim().StartsWith("else"))
+                            if (lines.Count == 0 || (!lines.First.Value.Trim().StartsWith("elsif") && !lines.First.Value.Trim().StartsWith("else")))
                             {
                                 string cond1 = pseudara.Replace(toCheck, "${Condition}");
                                 string val1 = pseudara.Replace(toCheck, "${Value}");
                                 string var1 = pseudara.Replace(toCheck, "${Variable}");
                                 string newLine = string.Format("if ({0}) {{ {1} = {2}; }}\n", cond1.Trim(), var1.Trim(), val1.Trim());
-                                lines.RemoveFirst();
+                                // Consumes the "end" that closes the one-line "x = if (c) then v".
+                                if (lines.Count > 0)
+                                {
+                                    lines.RemoveFirst();
+                                }
                                 outLines.AddLast(newLine);
                                 status = true;
                             }
