@@ -537,16 +537,15 @@ namespace FormConversion.Converter.Scripts
                     {
                         var idx = indexMatch.Groups["Idx"].Value;
                         // When there are two or more indexes, each keeps its own number ("$2"
-                        // becomes match[2]). A lone index is always rewritten as match[0],
-                        // whatever its digit.
+                        // becomes match[2]). A lone index also keeps its own number.
                         tempStr = tempStr.Replace(indexMatch.ToString(), string.Format("match[{0}]", idx));
                     }
                 }
                 else
                 {
-                    // A single occurrence is mapped to match[0] without regard to its digit, so
-                    // "$2" also becomes match[0].
-                    tempStr = tempStr.Replace(arrayIndexersRegex.Match(lineTrueValueReplace).Value, "match[0]");
+                    // A single occurrence keeps its own number, so "$2" becomes match[2].
+                    tempStr = tempStr.Replace(arrayIndexersRegex.Match(lineTrueValueReplace).Value,
+                        string.Format("match[{0}]", arrayIndexersRegex.Match(lineTrueValueReplace).Groups["Idx"].Value));
                 }
 
                 // The "${Variable}" and "${AssignSymbol}" texts are escaped as {{ }} for
