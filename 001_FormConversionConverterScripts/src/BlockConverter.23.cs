@@ -51,7 +51,7 @@ namespace FormConversion.Converter.Scripts
                 // dropped.
                 if (line.Contains(','))
                 {
-                    string[] splittedLine = line.Split(',');
+                    string[] splittedLine = line.Split(new[] { ',' }, 2);
                     if (!string.IsNullOrWhiteSpace(splittedLine[0]))
                     {
                         firstResult.AddLast(splittedLine[0]);
@@ -477,8 +477,8 @@ namespace FormConversion.Converter.Scripts
                 while (!done)
                 {
                     string line = efe.Current;
-                    // Current is null once the enumerator has passed the last node, so a block
-                    // without its closing "end" stops at the end of the list.
+                    // MoveNext reports false once the enumerator has passed the last node, so a
+                    // block without its closing "end" stops at the end of the list.
                     if (line != null)
                     {
                         if (line.Trim().StartsWith("case "))
@@ -496,7 +496,10 @@ namespace FormConversion.Converter.Scripts
                         {
                             done = true;
                         }
-                        efe.MoveNext();
+                        if (!efe.MoveNext())
+                        {
+                            done = true;
+                        }
                     }
                     else
                     {
@@ -556,7 +559,10 @@ namespace FormConversion.Converter.Scripts
                         {
                             done = true;
                         }
-                        efe.MoveNext();
+                        if (!efe.MoveNext())
+                        {
+                            done = true;
+                        }
                     }
                     else
                     {
@@ -725,7 +731,12 @@ namespace FormConversion.Converter.Scripts
                                     }
                                     else if (endContentReg1.Match(line).Success || endContentReg2.Match(line).Success)
                                     {
-                                        Convert_CaseEndReg(lines, outLines, variable, endContentReg1, line);
+                                        if (matchBraceCount > 0)
+                                        {
+                                            matchBraceCount--;
+                                            outLines.AddLast("}\n");
+                                        }
+                                        Convert_CaseEndReg(lines, outLines, variable, endContentReg1.Match(line).Success ? endContentReg1 : endContentReg2, line);
                                         returnValue = true;
                                         done = true; // make sure that when done we dont come back here!!!
                                     }
@@ -766,7 +777,7 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo("Starting BlockConverter.Check_ReplaceCall()");
             try
             {
-                line = line.Replace(".replace('')", ".replace(/.*/, ''");
+                line = line.Replace(".replace('')", ".replace(/.*/, '')");
             }
             catch (Exception ex)
             {
