@@ -153,9 +153,9 @@ namespace FormConversion.Converter.Scripts
                     // Condition and Value captures are paired by position, so the pattern must
                     // give each condition exactly one value.
                     var value = values[counterCondition].Value;
-                    // Only the first clause of the case, counter 0, opens with if. Every other
-                    // clause continues the chain.
-                    var whenClause = counter == 0 ? "if" : "else if";
+                    // Only the first condition of the first clause of the case, counter 0, opens
+                    // with if. Every other condition and clause continues the chain.
+                    var whenClause = counter == 0 && matchCounter == 0 && counterCondition == 0 ? "if" : "else if";
 
                     if (multipleFixedValueReg.Match(condition).Success)
                     {
@@ -339,6 +339,11 @@ namespace FormConversion.Converter.Scripts
                         output = ReplacePrintEntityValue(caseMatchAltPrint, print, value);
                         outLines.AddLast(output);
                     }
+                    else
+                    {
+                        output = ReplacePrintEntityValue(caseMatchAltPrint, print, value);
+                        outLines.AddLast(output);
+                    }
                 }
                 else
                 {
@@ -485,11 +490,11 @@ namespace FormConversion.Converter.Scripts
                 var deleteStrings = match.Groups["DeleteString"].Captures;
                 if (deleteStrings.Count > 0)
                 {
+                    // result starts from match.Value and each DeleteString capture is
+                    // substituted in turn.
+                    result = match.Value;
                     for (int i = 0; i < deleteStrings.Count; i++)
                     {
-                        // result is reset from match.Value on every pass, so only the last
-                        // DeleteString capture is substituted in the returned text.
-                        result = match.Value;
                         result = result.Replace(deleteStrings[i].Value, SubstituteDeleteRegexString(deleteStrings[i].Value));
                     }
                 }
