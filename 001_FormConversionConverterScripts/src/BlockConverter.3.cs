@@ -193,11 +193,11 @@ namespace FormConversion.Converter.Scripts
                                 }
 
                                 line = lines.First.Value;
-                                // A nested conditional assignment is delegated to Check_IfLine,
+                                // A nested conditional assignment is delegated to Check_IfAssignThenLine,
                                 // which consumes that line and its own block.
                                 if (assignThenWithParensRegex.Match(line).Success)
                                 {
-                                    Check_IfLine(lines, outLines, numericFields, variableNames);
+                                    Check_IfAssignThenLine(lines, outLines, numericFields, variableNames);
                                 }
                                 else if (line.Trim().StartsWith("end", StringComparison.CurrentCultureIgnoreCase))
                                 {
@@ -236,9 +236,8 @@ namespace FormConversion.Converter.Scripts
                                     lines.RemoveFirst();
                                     // The doubled braces escape the interpolated string. The
                                     // literal "${Result}" is left for Regex.Replace to substitute.
-                                    // This branch always uses "=", not the captured assign
-                                    // operator.
-                                    var tmp = $"else {{ {variable} = ${{Result}}; }}\n";
+                                    // This branch uses the captured assign operator.
+                                    var tmp = $"else {{ {variable} {assign} ${{Result}}; }}\n";
                                     tmp = elseRegex1.Replace(line, tmp);
                                     outLines.AddLast(tmp);
                                     // The Modifiers capture is re-applied to the variable after
@@ -252,7 +251,7 @@ namespace FormConversion.Converter.Scripts
                                 else if (elseRegex2.Match(line).Success)
                                 {
                                     lines.RemoveFirst();
-                                    var tmp = $"else {{ {variable} = ${{Result}}; }}\n";
+                                    var tmp = $"else {{ {variable} {assign} ${{Result}}; }}\n";
                                     tmp = elseRegex2.Replace(line, tmp);
                                     outLines.AddLast(tmp);
 
