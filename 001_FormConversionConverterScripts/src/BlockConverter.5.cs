@@ -42,9 +42,9 @@ namespace FormConversion.Converter.Scripts
                     // last one.
                     Regex IfLineRegexArbitraryVariable = new Regex(@"^\s*(print)\s+('(?<Entity>.*)'),\s+(?<Variable>.*)\s+(?<If>if)\s+(?<Condition>.*)");
                     // Entity and Value are lazy, so the split falls on the first comma and, after
-                    // that, the first "if". A condition containing "if" stays whole, but a value
-                    // containing "if" is cut short.
-                    Regex IfLineRegex = new Regex(@"^\s*(print)\s+(?<Entity>.*?)(,)\s+(?<Value>.*?[^\s])(\s*)(if)(\s*)(?<Condition>.*?[^\s])(\s*)$");
+                    // that, the first whole word "if". A condition containing "if" stays whole, but
+                    // a value containing the word "if" is cut short.
+                    Regex IfLineRegex = new Regex(@"^\s*(print)\s+(?<Entity>.*?)(,)\s+(?<Value>.*?[^\s])(\s*)\b(if)\b(\s*)(?<Condition>.*?[^\s])(\s*)$");
                     // Same shape as IfLineRegex but for unless. It is checked after the if
                     // patterns, so a line holding both words is treated as an if.
                     Regex IfNotLineRegex = new Regex(@"^\s*(print)\s+(?<Entity>.*?)(,)\s+(?<Value>.*?[^\s])(\s*)(unless)(\s*)(?<Condition>.*?[^\s])(\s*)$");
@@ -206,10 +206,9 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null && lines.Count > 0)
                 {
-                    // The dot before round is unescaped, so any character followed by round
-                    // matches, for example "around". Extra is a repeated group, so the replacement
-                    // copies only its last capture.
-                    Regex IfLineRegex = new Regex(@"(?<Round>.round)(?<Extra>[^(].*)*$");
+                    // The dot before round is escaped, so only a literal .round matches. Extra is
+                    // a repeated group, so the replacement copies only its last capture.
+                    Regex IfLineRegex = new Regex(@"(?<Round>\.round)(?<Extra>[^(].*)*$");
 
                     string Line = lines.First.Value;
                     if (IfLineRegex.Match(Line).Success)
@@ -788,7 +787,7 @@ namespace FormConversion.Converter.Scripts
 
         /// <summary>
         /// Rewrites a one-line var.each do |x| expr end into a forEach callback spread over several
-        /// lines. The callback parameter is arrayitem, so an expr that still refers to x is copied
+        /// lines. The callback parameter is x, matching the block variable, so expr is copied
         /// unchanged.
         /// </summary>
         public static void Check_ArrayForEach(LinkedList<string> lines)
@@ -809,7 +808,7 @@ namespace FormConversion.Converter.Scripts
                     {
                         // Split keeps empty entries here, unlike the print rewrite. An empty
                         // Expression therefore produces an empty line inside the function body.
-                        string[] moreLines = ForLineRegex1.Replace(Line, "${Variable}.forEach( function(arrayitem) {\n${Expression}\n}\n)").Split(new char[] { '\n' });
+                        string[] moreLines = ForLineRegex1.Replace(Line, "${Variable}.forEach( function(x) {\n${Expression}\n}\n)").Split(new char[] { '\n' });
 
                         lines.RemoveFirst();
 
