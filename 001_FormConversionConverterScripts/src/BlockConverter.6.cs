@@ -280,6 +280,10 @@ namespace FormConversion.Converter.Scripts
                                 outLines.AddLast(line);
                                 line = lines.First.Value;
                                 line = Check_HashLine(line);
+                                if (line.Trim().StartsWith("end"))
+                                {
+                                    stackCtr--;
+                                }
 
                                 // A print line right after the state assignment gets a leading "#"
                                 // and replaces the head in place. It is then commented out on the
@@ -658,7 +662,7 @@ namespace FormConversion.Converter.Scripts
                     var line = lines.First.Value;
                     if (filterCharsLiteralFormat.Match(line).Success)
                     {
-                        var charListMatch = filterCharsLiteralFormat.Replace(line, "${CharList}");
+                        var charListMatch = filterCharsLiteralFormat.Match(line).Groups["CharList"].Value;
                         charListMatch = SubstituteRegexString(charListMatch);
                         line = filterCharsLiteralFormat.Replace(line, string.Format("${{FilterChars}} = {0};", charListMatch));
                         lines.RemoveFirst();
