@@ -472,7 +472,7 @@ namespace FormConversion.Converter.Scripts
                             lines.RemoveFirst();
                             line = lines.First.Value;
                         }
-                        // If the next line is not "end", the consumed lines stay removed, no
+                        // If the next line is not "end", the consumed lines are put back, no
                         // output is added, and false is returned.
                         if (stopRegex.Match(line).Success)
                         {
@@ -486,6 +486,13 @@ namespace FormConversion.Converter.Scripts
                                     outLines.AddLast(outLine + "\n");
                                 }
                                 retVal = true;
+                            }
+                        }
+                        else
+                        {
+                            foreach (string consumed in lin)
+                            {
+                                lines.AddFirst(consumed);
                             }
                         }
                     }
