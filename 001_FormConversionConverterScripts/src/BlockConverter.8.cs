@@ -34,9 +34,9 @@ namespace FormConversion.Converter.Scripts
                             // Replace just that call
                             const string timeOld = "Time";
                             const string timeNew = "SFForms.Utilities.Time";
-                            // String.Replace swaps every "Time" on the line, not just the one in
-                            // the call.
-                            newLine = line.Replace(timeOld, timeNew);
+                            // Only a "Time" that starts the call and is not already qualified is
+                            // swapped; other names on the line are left as they are.
+                            newLine = Regex.Replace(line, @"(?<![\w.])" + timeOld + @"(?=\.(now|gm|mktime))", timeNew);
                         }
                         // Add the line back to our new lines
                         newLines.AddLast(newLine);
@@ -252,9 +252,9 @@ namespace FormConversion.Converter.Scripts
                         {
                             // replace instances of .abs with .abs()
                             const string replacementString = ".abs()";
-                            // Every ".abs" on the line gets the brackets added, including ones
-                            // that are part of a longer name.
-                            newLine = line.Replace(checkForString, replacementString);
+                            // Each ".abs" that is not already called and is not part of a longer
+                            // name gets the brackets added.
+                            newLine = Regex.Replace(line, Regex.Escape(checkForString) + @"(?![\w(])", replacementString);
                         }
 
                         // Save it
@@ -414,15 +414,15 @@ namespace FormConversion.Converter.Scripts
                             // Each replacement below starts again from the original line, not from
                             // newLine. When several patterns are present, only the result of the
                             // last one that matches is kept.
-                            if (line.Contains(matchStringPoint2))
+                            if (Regex.IsMatch(line, Regex.Escape(matchStringPoint2) + "(?![0-9])"))
                             {
                                 string replaceString = string.Format("(0).fixedString(precision) ");
-                                newLine = line.Replace(matchStringPoint2, replaceString);
+                                newLine = Regex.Replace(line, Regex.Escape(matchStringPoint2) + "(?![0-9])", replaceString);
                             }
-                            if (line.Contains(matchStringPoint0))
+                            if (Regex.IsMatch(line, Regex.Escape(matchStringPoint0) + "(?![0-9])"))
                             {
                                 string replaceString = string.Format("(0).fixedString(precision) ");
-                                newLine = line.Replace(matchStringPoint0, replaceString);
+                                newLine = Regex.Replace(line, Regex.Escape(matchStringPoint0) + "(?![0-9])", replaceString);
                             }
                             if (line.Contains(matchStringPointMax))
                             {
@@ -769,6 +769,11 @@ namespace FormConversion.Converter.Scripts
                             newLines.AddLast(line);
                         }
                     }
+                    // A group that never closed is kept as it was
+                    foreach (string minMaxLine in minMaxLines)
+                    {
+                        newLines.AddLast(minMaxLine);
+                    }
                     lines = newLines;
                 }
             }
@@ -834,6 +839,11 @@ namespace FormConversion.Converter.Scripts
                         {
                             newLines.AddLast(line);
                         }
+                    }
+                    // Lines whose brackets never balanced are kept as they were
+                    foreach (string item in parenthesesCountLines)
+                    {
+                        newLines.AddLast(item);
                     }
                     lines = newLines;
                 }
