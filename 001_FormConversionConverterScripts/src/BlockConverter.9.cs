@@ -145,11 +145,13 @@ namespace FormConversion.Converter.Scripts
                                 {
                                     replaceItem = regexCallSafeMatch.Value;
                                     replaceContent = regexCallSafeMatch.Groups["Function"].Value;
+                                    precision = regexCallSafeMatch.Groups["Precision"].Value;
                                 }
                                 else if (regexFunctionMatch.Success)
                                 {
                                     replaceItem = regexFunctionMatch.Value;
                                     replaceContent = regexFunctionMatch.Groups["Function"].Value;
+                                    precision = regexFunctionMatch.Groups["Precision"].Value;
                                 }
                                 else
                                 {
@@ -251,10 +253,9 @@ namespace FormConversion.Converter.Scripts
                                 var regexFunctionSafeMatch = floatFormattingRegExFunctionCallParams.Match(outLine).Success ? floatFormattingRegExFunctionCallParams.Match(outLine) : floatFormattingRegExRecursiveFunctionCallParams.Match(outLine);
 
                                 string precision = regexMatch.Groups["Precision"].Value;
-                                // Precision and width always come from the plain variable match,
-                                // even when a function pattern supplies the replaced text. All
-                                // three patterns share the same prefix, so they agree on the first
-                                // formatter.
+                                // Precision and width come from whichever pattern supplies the
+                                // replaced text, since a function pattern may match a later
+                                // formatter than the plain variable match.
                                 string length = regexMatch.Groups["Length"].Value;
 
                                 string replaceItem;
@@ -264,11 +265,15 @@ namespace FormConversion.Converter.Scripts
                                 {
                                     replaceItem = regexFunctionSafeMatch.Value;
                                     replaceContent = regexFunctionSafeMatch.Groups["FunctionCall"].Value;
+                                    precision = regexFunctionSafeMatch.Groups["Precision"].Value;
+                                    length = regexFunctionSafeMatch.Groups["Length"].Value;
                                 }
                                 else if (regexFunctionMatch.Success)
                                 {
                                     replaceItem = regexFunctionMatch.Value;
                                     replaceContent = regexFunctionMatch.Groups["FunctionCall"].Value;
+                                    precision = regexFunctionMatch.Groups["Precision"].Value;
+                                    length = regexFunctionMatch.Groups["Length"].Value;
                                 }
                                 else
                                 {
@@ -384,30 +389,34 @@ namespace FormConversion.Converter.Scripts
 
                             string replaceItem;
                             string replaceContent;
+                            // The width is read from whichever pattern supplied the replaced
+                            // text.
+                            string length;
 
                             if (regexSafeFunctionMatch.Success)
                             {
                                 replaceItem = regexSafeFunctionMatch.Value;
                                 replaceContent = regexSafeFunctionMatch.Groups["FunctionCall"].Value;
+                                length = regexSafeFunctionMatch.Groups["Length"].Value;
                             }
                             else if (regexFunctionMatch.Success)
                             {
                                 replaceItem = regexFunctionMatch.Value;
                                 replaceContent = regexFunctionMatch.Groups["FunctionCall"].Value;
+                                length = regexFunctionMatch.Groups["Length"].Value;
                             }
                             else if (indexedVariableMatch.Success)
                             {
                                 replaceItem = indexedVariableMatch.Value;
                                 replaceContent = indexedVariableMatch.Groups["Variable"].Value;
+                                length = indexedVariableMatch.Groups["Length"].Value;
                             }
                             else
                             {
                                 replaceItem = regexMatch.Value;
                                 replaceContent = regexMatch.Groups["Variable"].Value;
+                                length = regexMatch.Groups["Length"].Value;
                             }
-                            // The width is read from the plain match, whichever pattern supplied
-                            // the replaced text.
-                            var length = regexMatch.Groups["Length"].Value;
                             var newString = string.Format("({0}).to_i.complexFixedString(0,'{1}')", replaceContent, length);
                             if (string.IsNullOrEmpty(length)) newString = string.Format("({0}).to_i.toString()", replaceContent);
 
