@@ -282,10 +282,10 @@ namespace FormConversion.Converter.Scripts
                         System.Text.RegularExpressions.Regex patternElseConditionSet = new System.Text.RegularExpressions.Regex(@"^(\s)*(else)(\s)*(?<Result>['|""|\[].*['|""|\]])(\s)*$");
                         System.Text.RegularExpressions.Regex patternStringRepeatExpression = new System.Text.RegularExpressions.Regex(@"^(\s*)(else)(\s+)(?<Statement>'[0-9a-zA-Z]'\.repeat\([0-9]+\))(\s*)$");
                         System.Text.RegularExpressions.Regex patternElseConditionNumber = new System.Text.RegularExpressions.Regex(@"^(\s)*(else)(\s)*(?<Result>[0-9]+[\.]?[0-9]*)(\s)*$");
-                        // The character class is a-x, not a-z, so names containing y or z are not
-                        // taken as a fallback assignment and fall through to the verbatim copy at
-                        // the end.
-                        System.Text.RegularExpressions.Regex patternAssignVariable = new System.Text.RegularExpressions.Regex(@"^(\s)*(?<AssignVar>[a-xA-Z_]+)(\s)*(=)(\s)*('.*')(\s)*$");
+                        // The character class covers letters and underscores only; other names are
+                        // not taken as a fallback assignment and fall through to the verbatim copy
+                        // at the end.
+                        System.Text.RegularExpressions.Regex patternAssignVariable = new System.Text.RegularExpressions.Regex(@"^(\s)*(?<AssignVar>[a-zA-Z_]+)(\s)*(=)(\s)*('.*')(\s)*$");
                         System.Text.RegularExpressions.Regex patternEndCase = new System.Text.RegularExpressions.Regex(@"^(\s*)(?<End>[Ee][Nn][Dd])(\s*)$");
                         System.Text.RegularExpressions.Regex patternEndCase2 = new System.Text.RegularExpressions.Regex(@"^(\s*)(?<End>[Ee][Nn][Dd])(\s+)([\*])(\s+)(?<Extra>(?:[^()]|(?<open>\()|(?<-open>\)))*(?(open)(?!)))(\))(\s*)$");
                         // Counts only open-brace "if" blocks from patternWhenCondition; when it
@@ -746,10 +746,10 @@ namespace FormConversion.Converter.Scripts
                             lstBuffer.AddLast(line2);
                         }
 
-                        // The closing "}" belongs only to brace-style blocks opened by
-                        // patternWhenCondition; one-line forms (6, 7, 9-12) already close each
-                        // branch.
-                        if (iPattern != 6 && iPattern != 7 && iPattern != 9 && iPattern != 10 && iPattern != 11 && iPattern != 12 && iwhenclauses > 0)
+                        // The closing "}" closes the brace blocks opened by patternWhenCondition
+                        // ("when ... then" alone on a line); iwhenclauses counts only those, whatever
+                        // the header form, so one-line branches never add one.
+                        if (iwhenclauses > 0)
                         {
                             lstBuffer.AddLast("}\n");
                         }
