@@ -277,11 +277,12 @@ namespace FormConversion.Shared.DataGenerator
                     foreach (CustomTestDataValue value in _values)
                     {
                         string v = value.Value;
+                        v = v.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n");
                         v = v.Replace("\r", "\\r");
                         // Each value produces two lines: it is stored under its name, then read
                         // back into a variable of the same name. That makes Name the script
-                        // variable name. Carriage returns are turned into the two characters \r so
-                        // that the value stays on one script line.
+                        // variable name. Backslashes, quotes and line breaks are escaped so that
+                        // the value stays one string on one script line.
                         builder.Append("    SFForms.StorageManager.setValue(formInstanceId, \"" + value.Name + "\", \""
                                        + v + "\");\n");
 
@@ -320,6 +321,7 @@ namespace FormConversion.Shared.DataGenerator
                         if (value.Valuetype == CustomTestDataValueType.Input)
                         {
                             string v = value.Value;
+                            v = v.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("#", "\\#").Replace("\n", "\\n").Replace("\r", "\\r");
                             builder.Append(value.Name + " = \"" + v + "\"\n");
                         }
                     }
