@@ -26,7 +26,7 @@ namespace FormConversion.Shared.DataGenerator
                 var fieldvalue = finder.Replace(entryline, "${Value}");
 
                 // clean up the value
-                if (fieldvalue.Trim().StartsWith("\"") && fieldvalue.Trim().EndsWith("\""))
+                if (fieldvalue.Trim().Length > 1 && fieldvalue.Trim().StartsWith("\"") && fieldvalue.Trim().EndsWith("\""))
                 {
                     fieldvalue = fieldvalue.Trim();
                     fieldvalue = fieldvalue.Substring(1);
