@@ -543,9 +543,8 @@ namespace FormConversion.Shared.DataGenerator
             {
                 throw new InvalidOperationException();
             }
-            // The type attribute must name a type that Type.GetType can resolve, otherwise
-            // InvalidOperationException is thrown.
-            var typeSerializer = new XmlSerializer(Type.GetType(type) ?? throw new InvalidOperationException());
+            // The name is always read as a string, whatever type the attribute names.
+            var typeSerializer = new XmlSerializer(typeof(string));
             _name = (string)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
@@ -563,7 +562,7 @@ namespace FormConversion.Shared.DataGenerator
             {
                 throw new InvalidOperationException();
             }
-            typeSerializer = new XmlSerializer(Type.GetType(type5) ?? throw new InvalidOperationException());
+            typeSerializer = new XmlSerializer(typeof(string));
             _thresholdField = (string)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
@@ -573,7 +572,7 @@ namespace FormConversion.Shared.DataGenerator
             {
                 throw new InvalidOperationException();
             }
-            typeSerializer = new XmlSerializer(Type.GetType(type6) ?? throw new InvalidOperationException());
+            typeSerializer = new XmlSerializer(typeof(double));
             _thresholdValue = (double)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
@@ -583,7 +582,7 @@ namespace FormConversion.Shared.DataGenerator
             {
                 throw new InvalidOperationException();
             }
-            typeSerializer = new XmlSerializer(Type.GetType(type7) ?? throw new InvalidOperationException());
+            typeSerializer = new XmlSerializer(typeof(double));
             // Sentinel bounds are written and read back as they are, so an empty set still shows
             // blank bounds after a round trip.
             _minimumvalue = (double)typeSerializer.Deserialize(reader);
@@ -595,7 +594,7 @@ namespace FormConversion.Shared.DataGenerator
             {
                 throw new InvalidOperationException();
             }
-            typeSerializer = new XmlSerializer(Type.GetType(type8) ?? throw new InvalidOperationException());
+            typeSerializer = new XmlSerializer(typeof(double));
             _maximumvalue = (double)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
