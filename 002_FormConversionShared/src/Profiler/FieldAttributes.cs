@@ -32,19 +32,19 @@ namespace FormConversion.Shared.Profiler
                 sb.Append("                  { ");
                 sb.Append("name:'" + entry.Name + "', ");
                 sb.Append(string.Format("fieldType:'{0}', ", entry.FieldType));
-                // A null Data value becomes an empty string. Apostrophes in Data are written
-                // unchanged.
-                sb.Append("initialValue:'" + (entry.Data ?? string.Empty) + "', ");
+                // A null Data value becomes an empty string. Backslashes, apostrophes and the line
+                // breaks that join multi-line Data are escaped, so the value stays one script string.
+                sb.Append("initialValue:'" + (entry.Data ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "', ");
                 sb.Append(string.Format("calculated: '{0}', ", entry.CalculatedField));
                 sb.Append(string.Format("required: '{0}', ", entry.Required));
                 // Newlines become spaces and apostrophes become &apos;, so the description stays a
                 // one-line, single-quoted script string.
-                sb.Append("description:'" + entry.Description.Replace("\n", " ").Replace("'", "&apos;") + "', ");
+                sb.Append("description:'" + entry.Description.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Replace("'", "&apos;") + "', ");
                 // Zero means no instruction page and is written as an empty string, not as '0'.
                 sb.Append("instructionPage: '" + (entry.InstructionPageNumber == 0 ? string.Empty : entry.InstructionPageNumber.ToString()) + "', ");
 
-                // Only the regex and the description get apostrophe escaping; the other values are
-                // written as they stand.
+                // Only the initial value, the regex and the description get apostrophe escaping; the
+                // other values are written as they stand.
                 sb.Append("regex:'" + EscapeSpecialCharacters(entry.Regex) + "', ");
                 sb.Append("mask:'" + entry.RegexMask + "', ");
                 sb.Append("justification:'" + entry.DisplayInfo.Justification + "', ");
