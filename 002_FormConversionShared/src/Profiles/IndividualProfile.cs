@@ -134,7 +134,7 @@ namespace FormConversion.Shared.Profiles
 
       /// <summary>
       /// The properties do no validation or trimming. Any string, including null, is stored as
-      /// given and later written verbatim by the generators.
+      /// given and later written by the generators inside quoted literals.
       /// </summary>
       public string FirstName { get { return _firstName; } set { _firstName = value; } }
       public string MiddleInitial { get { return _middleInitial; } set { _middleInitial = value; } }
@@ -326,12 +326,12 @@ namespace FormConversion.Shared.Profiles
 
       /// <summary>
       /// Writes a TypeScript class with one string property per field, each initialised to the
-      /// current value. Values go inside single quotes exactly as stored, with no escaping. The
+      /// current value. Values go inside single quotes, with quotes, backslashes and line breaks escaped. The
       /// line order follows the field order used by the other two generators.
       /// </summary>
       public string GenerateTypescript()
       {
-         StringBuilder sb = new StringBuilder();
+         LiteralBuilder sb = new LiteralBuilder(false);
 
          sb.AppendLine("//-------------------------");
          sb.AppendLine("class Individual {                          ");
@@ -440,7 +440,7 @@ namespace FormConversion.Shared.Profiles
       /// </summary>
       public string GenerateJavascript()
       {
-         StringBuilder sb = new StringBuilder();
+         LiteralBuilder sb = new LiteralBuilder(false);
 
          sb.AppendLine("//-----------------------------");
          sb.AppendLine("var Individual = (function () {");
@@ -552,7 +552,7 @@ namespace FormConversion.Shared.Profiles
       /// </summary>
       public string GenerateRuby()
       {
-         StringBuilder sb = new StringBuilder();
+         LiteralBuilder sb = new LiteralBuilder(true);
 
          sb.AppendLine("#-------------------------");
          sb.AppendLine("class Individual");
@@ -872,6 +872,31 @@ namespace FormConversion.Shared.Profiles
             { "business_fax", _randomizerUtils.GetPhoneNumber() },
             { "business_email", _randomizerUtils.GetEmail() }
          };
+      }
+
+      /// <summary>
+      /// Collects generated source and places each value inside a single-quoted literal. Ruby
+      /// single-quoted strings need only backslash and quote escaped; TypeScript and JavaScript
+      /// also need line breaks escaped.
+      /// </summary>
+      private sealed class LiteralBuilder
+      {
+         private readonly StringBuilder _sb = new StringBuilder();
+         private readonly bool _rubyQuoting;
+
+         public LiteralBuilder(bool rubyQuoting) { _rubyQuoting = rubyQuoting; }
+
+         public void AppendLine(string value) { _sb.AppendLine(value); }
+
+         public void AppendFormat(string format, string value)
+         {
+            string text = (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+            if (!_rubyQuoting)
+               text = text.Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
+            _sb.AppendFormat(format, text);
+         }
+
+         public override string ToString() { return _sb.ToString(); }
       }
    }
 }
