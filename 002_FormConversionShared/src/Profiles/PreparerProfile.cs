@@ -116,23 +116,23 @@ namespace FormConversion.Shared.Profiles
 
             // AppendFormat with a literal \n ends each field line with a bare line feed, while
             // AppendLine uses Environment.NewLine, so the output mixes line endings on Windows.
-            profileBuilder.AppendFormat("    this.first_name: string = '{0}';\n", FirstName);
-            profileBuilder.AppendFormat("    this.middle_initial: string = '{0}';\n", MiddleInitial);
-            profileBuilder.AppendFormat("    this.last_name: string = '{0}';\n", LastName);
-            profileBuilder.AppendFormat("    this.firm_name: string = '{0}';\n", FirmName);
-            profileBuilder.AppendFormat("    this.address: string = '{0}';\n", Address);
-            profileBuilder.AppendFormat("    this.city: string = '{0}';\n", City);
-            profileBuilder.AppendFormat("    this.state: string = '{0}';\n", State);
-            profileBuilder.AppendFormat("    this.zip: string = '{0}';\n", Zip);
-            profileBuilder.AppendFormat("    this.phone: string = '{0}';\n", Phone);
-            profileBuilder.AppendFormat("    this.work_phone: string = '{0}';\n", WorkPhone);
-            profileBuilder.AppendFormat("    this.mobile_phone: string = '{0}';\n", MobilePhone);
-            profileBuilder.AppendFormat("    this.fax: string = '{0}';\n", Fax);
-            profileBuilder.AppendFormat("    this.email: string = '{0}';\n", Email);
-            profileBuilder.AppendFormat("    this.fein: string = '{0}';\n", Fein);
-            profileBuilder.AppendFormat("    this.ptin: string = '{0}';\n", Ptin);
-            profileBuilder.AppendFormat("    this.ssn: string = '{0}';\n", Ssn);
-            profileBuilder.AppendFormat("    this.self_employed: string = '{0}';\n", SelfEmployed);
+            profileBuilder.AppendFormat("    first_name: string = '{0}';\n", FirstName);
+            profileBuilder.AppendFormat("    middle_initial: string = '{0}';\n", MiddleInitial);
+            profileBuilder.AppendFormat("    last_name: string = '{0}';\n", LastName);
+            profileBuilder.AppendFormat("    firm_name: string = '{0}';\n", FirmName);
+            profileBuilder.AppendFormat("    address: string = '{0}';\n", Address);
+            profileBuilder.AppendFormat("    city: string = '{0}';\n", City);
+            profileBuilder.AppendFormat("    state: string = '{0}';\n", State);
+            profileBuilder.AppendFormat("    zip: string = '{0}';\n", Zip);
+            profileBuilder.AppendFormat("    phone: string = '{0}';\n", Phone);
+            profileBuilder.AppendFormat("    work_phone: string = '{0}';\n", WorkPhone);
+            profileBuilder.AppendFormat("    mobile_phone: string = '{0}';\n", MobilePhone);
+            profileBuilder.AppendFormat("    fax: string = '{0}';\n", Fax);
+            profileBuilder.AppendFormat("    email: string = '{0}';\n", Email);
+            profileBuilder.AppendFormat("    fein: string = '{0}';\n", Fein);
+            profileBuilder.AppendFormat("    ptin: string = '{0}';\n", Ptin);
+            profileBuilder.AppendFormat("    ssn: string = '{0}';\n", Ssn);
+            profileBuilder.AppendFormat("    self_employed: string = '{0}';\n", SelfEmployed);
 
             profileBuilder.AppendLine("}");
             profileBuilder.AppendLine(string.Empty);
