@@ -43,10 +43,10 @@ namespace FormConversion.Shared.ScriptConverter
                     // Calculations marker. So the field data block must come before the
                     // calculations in the script.
                     var endIndex = FindCalculationsPosition(strRuby);
-                    if (startIndex != endIndex)
+                    // A missing marker, or a Calculations marker at or before the Field Data
+                    // marker, leaves the result empty.
+                    if (startIndex >= 0 && endIndex > startIndex)
                     {
-                        // Equal positions, including both markers missing (-1 and -1), leave the
-                        // result empty.
                         result = strRuby.Substring(startIndex, endIndex - startIndex);
                     }
 
@@ -83,13 +83,14 @@ namespace FormConversion.Shared.ScriptConverter
             {
                 var strRuby = AnsiToUtf8(memsstreamRb);
                 // The profile block runs from the Profile Classes marker, included, to the Field
-                // Data marker. If either is missing, the result is empty.
+                // Data marker. If either is missing, or the Field Data marker comes first, the
+                // result is empty.
                 var startIndex = FindProfileClassesPosition(strRuby);
                 if (startIndex >= 0)
                 {
                     int length;
                     var endIndex = FindFieldDataPosition(strRuby, out length);
-                    if (endIndex >= 0)
+                    if (endIndex >= startIndex)
                     {
                         if (startIndex != endIndex)
                         {
@@ -752,7 +753,7 @@ namespace FormConversion.Shared.ScriptConverter
                     var lineMatch = calcFldRegex.Match(line);
                     if (lineMatch.Success)
                     {
-                        var boxNumber = calcFldRegex.Replace(line, "${Box}");
+                        var boxNumber = lineMatch.Groups["Box"].Value;
                         var calcFldLine = calcFldRegex.Replace(line, "${Content}");
                         // A field counts as text when its assigned value uses .strip or .delete
                         // without being turned into a number by .to_f or .to_i. The "? 0 : 1" form
