@@ -1763,7 +1763,7 @@ namespace FormConversion.Profiler
                     }
 
                     pitem.DisplayInfo.FontInfo.Locked = false;
-                    switch (txtItem.font.locked)
+                    switch (txtItem.font?.locked)
                     {
                         case fontLocked.auto:
                             pitem.DisplayInfo.FontInfo.Locked = false;
