@@ -50,7 +50,7 @@ namespace FormConversion.QA.Validator
                 if (fieldName.Trim().Length > 0)
                 {
                     // Spaces are required on both sides of "=", so "==" and "a=b" are left alone.
-                    Regex assignment = new Regex(string.Format("(\\s*)(?<FieldName>{0})(\\s+)(=)(\\s+)", fieldName), RegexOptions.Multiline);
+                    Regex assignment = new Regex(string.Format("(\\s*)(?<![\\w$])(?<FieldName>{0})(\\s+)(=)(\\s+)", fieldName), RegexOptions.Multiline);
 
                     if (assignment.Match(content).Success)
                     {
