@@ -333,9 +333,9 @@ namespace FormConversion.Utility.PackageManager
                                 // with no length limit.
                                 param.Add("FileContent", stream, DbType.Binary, ParameterDirection.Input, size: -1);
                                 // Replace-by-delete-then-insert keeps one row per form and file
-                                // name. The delete matches on FormId and FileName but not on
-                                // id_number, so a same-named file stored under another id_number
-                                // with the same FormId is removed as well.
+                                // name. The delete matches on FormId, FileName and id_number, so a
+                                // same-named file stored under another id_number with the same
+                                // FormId is left in place.
                                 var sql = @"IF EXISTS (
 	                                    SELECT *
 	                                    FROM [ConversionResults]
@@ -345,7 +345,8 @@ namespace FormConversion.Utility.PackageManager
 	                                    )
                                     DELETE FROM [ConversionResults]
                                     WHERE [FormId] = @FormId
-                                    AND [FileName] = @FileName;
+                                    AND [FileName] = @FileName
+                                    AND [id_number] = @IdNumber;
 
                                     INSERT INTO [ConversionResults] ([id_number], [FormId], [FileName], [DateAdded], [FileSize], [FileContent], [RbPresent], [XmlPresent], [Calculations], [Complexity], [RevisionNumber]) 
                                     VALUES (@IdNumber, @FormId, @FileName, GETDATE(), @FileSize, @FileContent, @RbPresent, @XmlPresent, @Calculations, @Complexity, @revisionNumber);
