@@ -28,9 +28,9 @@ namespace STFWrapperCS
             int file1byte, file2byte;
             // Both streams are opened before any check, so a missing or locked file throws here
             // and nothing is closed for the caller.
-            FileStream fs1 = new FileStream(file1, FileMode.Open);
+            FileStream fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
-            FileStream fs2 = new FileStream(file2, FileMode.Open);
+            FileStream fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
 
             // Check the file sizes. If they are not the same, the files are not the same.
