@@ -270,13 +270,13 @@ namespace FormConversion.Shared.Profiles
         }
 
         /// <summary>
-        /// Each value is placed between single quotes exactly as stored. Field order and names
+        /// Each value is placed between single quotes, escaped. Field order and names
         /// match GenerateJavascript and GenerateRuby, so the three outputs describe the same
         /// record.
         /// </summary>
         public string GenerateTypeScript()
         {
-            StringBuilder buffer = new StringBuilder();
+            LiteralBuilder buffer = new LiteralBuilder(false);
 
             buffer.AppendLine("class Entity {");
 
@@ -325,7 +325,7 @@ namespace FormConversion.Shared.Profiles
         /// </summary>
         public string GenerateJavascript()
         {
-            StringBuilder buffer = new StringBuilder();
+            LiteralBuilder buffer = new LiteralBuilder(false);
 
             buffer.AppendLine("//-------------------------");
             // The inner Entity function is returned and bound to the outer var, which makes the
@@ -378,7 +378,7 @@ namespace FormConversion.Shared.Profiles
         /// </summary>
         public string GenerateRuby()
         {
-            StringBuilder buffer = new StringBuilder();
+            LiteralBuilder buffer = new LiteralBuilder(true);
 
             buffer.AppendLine("#-------------------------");
             buffer.AppendLine("class Entity");

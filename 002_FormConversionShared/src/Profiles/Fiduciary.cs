@@ -307,12 +307,11 @@ namespace FormConversion.Shared.Profiles
         
         /// <summary>
         /// Emits a TypeScript class whose members are initialised to the current values. Each value
-        /// is placed between single quotes exactly as stored, with no escaping. A value that
-        /// contains a single quote, a backslash or a line break changes the literal in the output.
+        /// is placed between single quotes, with single quotes, backslashes and line breaks escaped.
         /// </summary>
         public string GenerateTypescript()
         {
-            var tsValues = new StringBuilder();
+            var tsValues = new LiteralBuilder(false);
             // AppendLine ends a line with Environment.NewLine, while the member lines below end
             // with a literal \n. On Windows the output therefore mixes CRLF and LF line endings.
             tsValues.AppendLine("//----------------------------");
@@ -362,11 +361,11 @@ namespace FormConversion.Shared.Profiles
         
         /// <summary>
         /// Emits the same members as the TypeScript output, set in a constructor function wrapped
-        /// in an immediately invoked function. Values are quoted in the same way, with no escaping.
+        /// in an immediately invoked function. Values are quoted and escaped in the same way.
         /// </summary>
         public string GenerateJavascript()
         {
-            var jsValues = new StringBuilder();
+            var jsValues = new LiteralBuilder(false);
             jsValues.AppendLine("//----------------------------");
             // The wrapper keeps the Fiduciary constructor local; only the assignment below exposes
             // it.
@@ -415,11 +414,11 @@ namespace FormConversion.Shared.Profiles
 
         /// <summary>
         /// Emits a Ruby class in which each member is a method returning a fixed single-quoted
-        /// string. As in the other generators, the stored text goes in unescaped.
+        /// string, with backslashes and single quotes escaped.
         /// </summary>
         public string GenerateRuby()
         {
-            var rubyValues = new StringBuilder();
+            var rubyValues = new LiteralBuilder(true);
             rubyValues.AppendLine($"#----------------------------");
             rubyValues.AppendLine($"class Fiduciary");
             rubyValues.AppendFormat("    def first_name_and_mi; '{0}'; end\n", FirstNameAndMi);

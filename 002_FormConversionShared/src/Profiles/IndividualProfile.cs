@@ -326,8 +326,8 @@ namespace FormConversion.Shared.Profiles
 
       /// <summary>
       /// Writes a TypeScript class with one string property per field, each initialised to the
-      /// current value. Values go inside single quotes, with quotes, backslashes and line breaks escaped. The
-      /// line order follows the field order used by the other two generators.
+      /// current value. Values go inside single quotes, with quotes, backslashes and line breaks
+      /// escaped. The line order follows the field order used by the other two generators.
       /// </summary>
       public string GenerateTypescript()
       {
@@ -872,31 +872,6 @@ namespace FormConversion.Shared.Profiles
             { "business_fax", _randomizerUtils.GetPhoneNumber() },
             { "business_email", _randomizerUtils.GetEmail() }
          };
-      }
-
-      /// <summary>
-      /// Collects generated source and places each value inside a single-quoted literal. Ruby
-      /// single-quoted strings need only backslash and quote escaped; TypeScript and JavaScript
-      /// also need line breaks escaped.
-      /// </summary>
-      private sealed class LiteralBuilder
-      {
-         private readonly StringBuilder _sb = new StringBuilder();
-         private readonly bool _rubyQuoting;
-
-         public LiteralBuilder(bool rubyQuoting) { _rubyQuoting = rubyQuoting; }
-
-         public void AppendLine(string value) { _sb.AppendLine(value); }
-
-         public void AppendFormat(string format, string value)
-         {
-            string text = (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
-            if (!_rubyQuoting)
-               text = text.Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
-            _sb.AppendFormat(format, text);
-         }
-
-         public override string ToString() { return _sb.ToString(); }
       }
    }
 }

@@ -8,16 +8,14 @@ namespace FormConversion.Shared.Profiles
         /// Writes every profile field as one line of a TypeScript-style class listing and returns
         /// the whole text. Nothing is validated, trimmed or skipped: each property is written in
         /// the order of the calls below, so moving a call moves that line in the output. Each value
-        /// is placed between single quotes exactly as it stands. A null property comes out as an
-        /// empty literal (''), because composite formatting writes nothing for a null argument. The
-        /// result is a well-formed literal only while a value holds no single quote and no line
-        /// break. Any such character is copied into the output unchanged.
+        /// is placed between single quotes, with single quotes, backslashes and line breaks escaped.
+        /// A null property comes out as an empty literal ('').
         /// </summary>
         public string GenerateTypeScript()
         {
             // One builder collects the whole listing, so the text is produced in a single pass and
             // returned once at the end.
-            var stringBuilder = new StringBuilder();
+            var stringBuilder = new LiteralBuilder(false);
 
             // AppendLine ends its lines with Environment.NewLine, which is "\r\n" on Windows under
             // .NET Framework. The field lines below end with a bare "\n". The output therefore

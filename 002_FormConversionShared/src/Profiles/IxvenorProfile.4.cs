@@ -1,4 +1,3 @@
-using System;
 using System.Text;
 
 namespace FormConversion.Shared.Profiles
@@ -7,7 +6,7 @@ namespace FormConversion.Shared.Profiles
     {
         public string GenerateJavascript()
         {
-            var sb = new ScriptTextBuilder();
+            var sb = new LiteralBuilder(false);
 
             sb.AppendLine("//-------------------------");
             sb.AppendLine("var Ixvenor = (function () {");
@@ -846,30 +845,6 @@ namespace FormConversion.Shared.Profiles
             return sb.ToString();
         }
 
-        private sealed class ScriptTextBuilder
-        {
-            private readonly StringBuilder _sb = new StringBuilder();
-
-            public void AppendFormat(string format, object arg)
-            {
-                _sb.AppendFormat(format, Escape(arg));
-            }
-
-            public void AppendLine(string value)
-            {
-                _sb.AppendLine(value);
-            }
-
-            public override string ToString()
-            {
-                return _sb.ToString();
-            }
-
-            private static string Escape(object arg)
-            {
-                return Convert.ToString(arg)?.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
-            }
-        }
 
     }
 }

@@ -6,7 +6,7 @@ namespace FormConversion.Shared.Profiles
     {
         public string GenerateRuby()
         {
-            var builder = new RubyLiteralBuilder();
+            var builder = new LiteralBuilder(true);
             builder.AppendLine("#-------------------------");
             builder.AppendLine("class Ixvenor");
             builder.AppendFormat("    def account_name; '{0}'; end\n", AccountName);
@@ -747,27 +747,6 @@ namespace FormConversion.Shared.Profiles
             builder.AppendLine("end");
             builder.AppendLine(string.Empty);
             return builder.ToString();
-        }
-
-        private sealed class RubyLiteralBuilder
-        {
-            private readonly StringBuilder _inner = new StringBuilder();
-
-            public void AppendLine(string value)
-            {
-                _inner.AppendLine(value);
-            }
-
-            public void AppendFormat(string format, object arg0)
-            {
-                var text = string.Format("{0}", arg0);
-                _inner.AppendFormat(format, text.Replace("\\", "\\\\").Replace("'", "\\'"));
-            }
-
-            public override string ToString()
-            {
-                return _inner.ToString();
-            }
         }
     }
 }

@@ -101,13 +101,13 @@ namespace FormConversion.Shared.Profiles
         }
 
         /// <summary>
-        /// Each value is placed between single quotes exactly as stored, so a value holding an
-        /// apostrophe or a newline ends the script string early.
+        /// Each value is placed between single quotes, with apostrophes, backslashes and newlines
+        /// escaped.
         /// </summary>
         public string GenerateTypescript()
         {
 
-            StringBuilder profileBuilder = new StringBuilder();
+            LiteralBuilder profileBuilder = new LiteralBuilder(false);
 
             // The dashed comment line separates this class from other blocks written into the same
             // script.
@@ -146,7 +146,7 @@ namespace FormConversion.Shared.Profiles
         /// </summary>
         public string GenerateJavascript()
         {
-            StringBuilder profileBuilder = new StringBuilder();
+            LiteralBuilder profileBuilder = new LiteralBuilder(false);
 
             profileBuilder.AppendLine("//---------------------------");
             profileBuilder.AppendLine("var Preparer = (function () {");
@@ -188,7 +188,7 @@ namespace FormConversion.Shared.Profiles
         /// </summary>
         public string GenerateRuby()
         {
-            StringBuilder profileBuilder = new StringBuilder();
+            LiteralBuilder profileBuilder = new LiteralBuilder(true);
 
             profileBuilder.AppendLine("#---------------------------");
             profileBuilder.AppendLine("class Preparer");
