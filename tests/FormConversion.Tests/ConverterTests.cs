@@ -875,5 +875,13 @@ namespace FormConversion.Tests
                 "I1_1,123-45\nI1_2,abc\nI1_3,12345\nI1_4,555-1234\n",
                 "box2_1,123", "box2_2,ABC", "box2_3,ZIP", "box2_4,PHONE", "box1_4,555");
         }
+
+        [Fact]
+        public void Run_DatasetValuesHoldingQuotesOrBackslashes_ReachRubyAndJavaScriptAsGiven()
+        {
+            AssertAgreeOn("box2_1 = box1_1\nbox2_2 = box1_2\nbox2_3 = box1_3\n" + Outputs,
+                "I1_1,5\" pipe\nI1_2,C:\\temp\nI1_3,\"\n",
+                "box2_1,5 pipe", "box2_2,C:\\temp");
+        }
     }
 }
