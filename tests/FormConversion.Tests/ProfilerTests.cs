@@ -17,7 +17,8 @@ namespace FormConversion.Tests
     public class ProfilerTests
     {
         // box1_1 is read as a number, box1_2 is calculated from it, box1_3 has a regex and no
-        // script use, box1_4 is a checkbox, box1_5 is read as a number but its test data is text.
+        // script use, box1_4 is a checkbox, box1_5 is read as a number but its test data is text,
+        // and has no font.
         private const string DocXml =
             "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
             "<form ref=\"MINI01\">\n" +
@@ -28,7 +29,7 @@ namespace FormConversion.Tests
             "      <validation><regex>^\\d{3}$</regex><description>This field must be filled in.</description></validation>\n" +
             "      <font size=\"10\">Courier New</font></text>\n" +
             "    <text ref=\"box1_4\" checkbox=\"enabled\"><bbox top=\"160\" left=\"50\" bottom=\"172\" right=\"62\" /><font size=\"10\">Courier New</font></text>\n" +
-            "    <text ref=\"box1_5\"><bbox top=\"180\" left=\"50\" bottom=\"192\" right=\"150\" /><font size=\"10\">Courier New</font></text>\n" +
+            "    <text ref=\"box1_5\"><bbox top=\"180\" left=\"50\" bottom=\"192\" right=\"150\" /></text>\n" +
             "  </page>\n" +
             "</form>\n";
 
