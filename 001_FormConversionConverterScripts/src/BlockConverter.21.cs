@@ -721,10 +721,8 @@ namespace FormConversion.Converter.Scripts
 
                         blockLines.AddLast(tmp);
 
-                        if (blockStack <= 0)
+                        if (blockStack <= 0 || !enumerator.MoveNext())
                             blockEnd = true;
-
-                        enumerator.MoveNext();
                     }
                     else
                     {

@@ -639,9 +639,8 @@ namespace FormConversion.Converter.Scripts
                 bool breakLoop = false;
                 int count = 1;
                 LinkedList<string>.Enumerator enumerator = lines.GetEnumerator();
-                // After MoveNext runs past the last node, Current is default(string), which is
-                // null, and the loop ends there. A null element inside the list also ends the loop
-                // early.
+                // MoveNext returns false after the last node (Current keeps the last item), and
+                // the loop ends there. A null element inside the list also ends the loop early.
                 enumerator.MoveNext();
                 while (!breakLoop)
                 {
@@ -658,7 +657,10 @@ namespace FormConversion.Converter.Scripts
                             breakLoop = true;
                         }
 
-                        enumerator.MoveNext();
+                        if (!enumerator.MoveNext())
+                        {
+                            breakLoop = true;
+                        }
                     }
                     else
                     {
@@ -738,7 +740,10 @@ namespace FormConversion.Converter.Scripts
                             breakLoop = true;
                         }
 
-                        enumerator.MoveNext();
+                        if (!enumerator.MoveNext())
+                        {
+                            breakLoop = true;
+                        }
                     }
                     else
                     {
@@ -794,7 +799,10 @@ namespace FormConversion.Converter.Scripts
                             breakLoop = true;
                         }
 
-                        enumerator.MoveNext();
+                        if (!enumerator.MoveNext())
+                        {
+                            breakLoop = true;
+                        }
                     }
                     else
                     {
@@ -849,7 +857,10 @@ namespace FormConversion.Converter.Scripts
                             breakLoop = true;
                         }
 
-                        enumerator.MoveNext();
+                        if (!enumerator.MoveNext())
+                        {
+                            breakLoop = true;
+                        }
                     }
                     else
                     {
