@@ -877,6 +877,75 @@ namespace FormConversion.Tests
         }
 
         [Fact]
+        public void Run_CaseBlocks_CloseEveryBraceTheyOpen_AndGiveWhatRubyGives()
+        {
+            // a fallback assignment to a name with y or z; a "when ... then" alone on its line
+            // under "case (box.to_f)"
+            AssertAgreeOn("box2_1 = case (box1_1)\n  when 'A' then\n    city = 'ZED'\n  when 'B' then\n    city = 'BEE'\nend\n" +
+                "box2_2 = case (box1_2.to_f)\n  when (5.0) then\n    res = 'FIVE'\n  when (6.0) then\n    res = 'SIX'\nend\n" + Outputs,
+                "I1_1,A\nI1_2,5\n", "box2_1,ZED", "box2_2,FIVE");
+            // bare when closed by "end)", "end - 5)" and "end + 'Z'", and by "end).strip"
+            AssertAgreeOn("x = (case\n  when (box1_1 == 'a')\n    'A'\n  when (box1_1 == 'b')\n    'B'\n  end)\n" +
+                "y = (case\n  when (box1_1 == 'a') then 10\n  else 20\n  end - 5)\n" +
+                "z = case\n  when box1_1 == 'a'\n    'A'\n  else\n    'B'\nend + 'Z'\n" +
+                "w = (case\n  when (box1_2 == 'a')\n    ' A '\n  when (box1_2 == 'b')\n    ' B '\n  end).strip\n" +
+                "box2_1 = x\nbox2_2 = y.to_s\nbox2_3 = z\nbox2_4 = w\n" + Outputs,
+                "I1_1,a\nI1_2,b\n", "box2_1,A", "box2_2,5", "box2_3,AZ", "box2_4,B");
+        }
+
+        [Fact]
+        public void Run_ConditionalAssignments_KeepTheirOperatorAndTheLinesAfterThem_AndGiveWhatRubyGives()
+        {
+            AssertAgreeOn(
+                // the value is assigned inside the match guard
+                "flag = \"yes\" if(box1_1 =~ /^P/)\nbox2_1 = flag\n" +
+                // "x = if (c) then v" consumes its own end and no more
+                "if (box1_2 == 'A')\n  box2_2 = if (box1_3.to_i > 3) then 7\n  end\n  box2_3 = 'AFTER'\nend\n" +
+                // += keeps its operator in the else branch
+                "box2_4 = 'X'\nbox2_4 += if (box1_1 == 'A') then 'P'\nelse 'Q' end\n" + Outputs,
+                "I1_1,PQ\nI1_2,A\nI1_3,5\n", "box2_1,yes", "box2_2,7", "box2_3,AFTER", "box2_4,XQ");
+            // a "v = if" nested in another is converted, not looped on
+            AssertAgreeOn("box2_1 = if (box1_1 == 'A')\n  box2_2 = if (box1_2 == 'B')\n    'Q'\n  else\n    'R'\n  end\n  'P'\nelse\n  'S'\nend\n" + Outputs,
+                "I1_1,A\nI1_2,C\n", "box2_1,P", "box2_2,R");
+        }
+
+        [Fact]
+        public void Run_FormatsAndCallRewrites_GiveWhatRubyGives()
+        {
+            AssertAgreeOn(
+                "def tax(amount)\n  amount = amount.to_f\n  return 5 unless (amount > 0)\n  amount * 0.1\nend\n" +
+                "box2_1 = '%0.2f' % box1_1.to_f + '|' + '%0.3f' % box1_2.to_f.round(1)\n" +
+                "box2_2 = '%6.1f' % box1_1.to_f + '|' + '%8.3f' % box1_2.to_f.round(1)\n" +
+                "box2_3 = '%3i' % box1_1.to_i + '|' + '%5i' % box1_2.to_i.round(0)\n" +
+                "box2_4 = 12#note: twelve\n" +
+                "box3_1 = ((box1_1.to_i + 1) * (box1_2.to_f / 2).floor).to_s + '|' + '%0.2f' % tax(box1_3)\n" +
+                "box3_2 = Time.gm(2024, 3, 5).year.to_s + 'Time' + (box1_1.to_i.abs() + 1).to_s + $CUR % 0.05 + box1_2.to_f.ceil().to_s\n" +
+                "box3_3 = '%0.2f' % (box1_1.to_f) + ' ('\n" +
+                "dollar_list = []\ndollar_list.each do |x| eval(\"#{x} = '%0.2f' % #{x}.to_f.round\") end\n" +
+                Outputs + "print 'box3_1', box3_1\nprint 'box3_2', box3_2\nprint 'box3_3', box3_3\n",
+                "I1_1,5\nI1_2,7.25\nI1_3,-3\n",
+                "box2_1,5.00|7.300", "box2_2,   5.0|   7.300", "box2_3,  5|    7", "box2_4,12",
+                "box3_1,18|5.00", "box3_2,2024Time60.058", "box3_3,5.00 (");
+        }
+
+        [Fact]
+        public void Run_HelperDefinitionsListsAndRegexGroups_GiveWhatRubyGives()
+        {
+            AssertAgreeOn(
+                "def compute_due_date(id, mon_end, year_end, coupon)\n  m = mon_end.to_i\n  m = 1 if m > 12\n  return m.to_s + '/' + year_end\nend\n" +
+                "def min_max(function, *values)\n  if function == 'MIN'\n    if values[0].to_f < values[1].to_f\n      return values[0].to_f\n    end\n    return values[1].to_f\n  end\n  return values[0].to_f\nend\n" +
+                "df_val_list = ['a', 'b']\n" +
+                "box2_1 = compute_due_date(1, box1_1, box1_2, 1)\nbox2_2 = min_max('MIN',box1_3,box1_4).to_s\nbox2_3 = df_val_list.join('-')\n" + Outputs,
+                "I1_1,13\nI1_2,2024\nI1_3,2.5\nI1_4,3\n", "box2_1,1/2024", "box2_2,2.5", "box2_3,a-b");
+            AssertAgreeOn(
+                "xx = ''\nxx += (box1_1 =~ /^([0-9]{3})-/? $1 : 'NONE')\nbox2_1 = xx\nbox2_2 = box1_2.delete('-/ ')\n" +
+                "around = box1_3\nparts = ['a', 'b']\njoined = ''\nparts.each do |x| joined = joined + x end\nbox2_3 = around\nbox2_4 = joined\n" +
+                "# Checklist Control\nif (defined? chk_list)\n  xx = state_list.join(',')\nend\nbox3_1 = box1_3\n" +
+                Outputs + "print 'box3_1', box3_1\n",
+                "I1_1,123-45\nI1_2,1-2/3 4\nI1_3,5\n", "box2_1,123", "box2_2,1234", "box2_3,5", "box2_4,ab", "box3_1,5");
+        }
+
+        [Fact]
         public void Run_DatasetValuesHoldingQuotesOrBackslashes_ReachRubyAndJavaScriptAsGiven()
         {
             AssertAgreeOn("box2_1 = box1_1\nbox2_2 = box1_2\nbox2_3 = box1_3\n" + Outputs,
