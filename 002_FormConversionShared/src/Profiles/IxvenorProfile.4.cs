@@ -6,7 +6,7 @@ namespace FormConversion.Shared.Profiles
     {
         public string GenerateJavascript()
         {
-            var sb = new StringBuilder();
+            var sb = new LiteralBuilder(false);
 
             sb.AppendLine("//-------------------------");
             sb.AppendLine("var Ixvenor = (function () {");

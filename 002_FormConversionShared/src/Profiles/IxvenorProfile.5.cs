@@ -6,7 +6,7 @@ namespace FormConversion.Shared.Profiles
     {
         public string GenerateRuby()
         {
-            var builder = new StringBuilder();
+            var builder = new LiteralBuilder(true);
             builder.AppendLine("#-------------------------");
             builder.AppendLine("class Ixvenor");
             builder.AppendFormat("    def account_name; '{0}'; end\n", AccountName);
