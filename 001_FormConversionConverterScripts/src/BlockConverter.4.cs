@@ -92,7 +92,7 @@ namespace FormConversion.Converter.Scripts
             try
             {
                 const string EmptyString = ".empty?";
-                LinkedList<string> updatesLines = new LinkedList<string>();
+                LinkedList<string> updatedLines = new LinkedList<string>();
 
                 foreach (var line in lines)
                 {
@@ -107,9 +107,9 @@ namespace FormConversion.Converter.Scripts
                         result = result.Replace(".trim().trim().isEmpty", ".trim().isEmpty");
                     }
 
-                    updatesLines.AddLast(result);
+                    updatedLines.AddLast(result);
                 }
-                lines = updatesLines;
+                lines = updatedLines;
             }
             catch (Exception ex)
             {
@@ -457,14 +457,14 @@ namespace FormConversion.Converter.Scripts
 
                         lines.RemoveFirst();
 
-                        string[] splittata = replace.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] splitLines = replace.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-                        if (splittata.Length > 0)
+                        if (splitLines.Length > 0)
                         {
                             // Pieces are added to the front from last to first so that the
                             // original order is kept at the head of the list.
-                            for (int i = splittata.Length - 1; i >= 0; i--)
-                                lines.AddFirst(splittata[i]);
+                            for (int i = splitLines.Length - 1; i >= 0; i--)
+                                lines.AddFirst(splitLines[i]);
                         }
                     }
                 }
@@ -598,22 +598,22 @@ namespace FormConversion.Converter.Scripts
                         {
                             lines.RemoveFirst();
 
-                            string v = match.Groups["Variable"].Value;
-                            string r = match.Groups["Regex"].Value;
-                            string m = match.Groups["Match"].Value;
-                            string c = match.Groups["Condition"].Value;
-                            string a = match.Groups["StrA"].Value;
-                            string b = match.Groups["StrB"].Value;
+                            string variable = match.Groups["Variable"].Value;
+                            string regexLiteral = match.Groups["Regex"].Value;
+                            string matchName = match.Groups["Match"].Value;
+                            string condition = match.Groups["Condition"].Value;
+                            string trueReplacement = match.Groups["StrA"].Value;
+                            string falseReplacement = match.Groups["StrB"].Value;
 
                             // The output is wrapped in an immediately invoked function so the
                             // "var" declared for the match name stays local and does not clash
                             // across repeated conversions.
                             outLines.AddLast($"(function(){{\n");
-                            outLines.AddLast($"\tif({r}.test({v})) {{\n");
-                            outLines.AddLast($"\tvar {m} = {v}.match({r})[0];\n");
+                            outLines.AddLast($"\tif({regexLiteral}.test({variable})) {{\n");
+                            outLines.AddLast($"\tvar {matchName} = {variable}.match({regexLiteral})[0];\n");
                             // The replace call passes the match text held in the variable, so it
                             // replaces only the first occurrence of that text.
-                            outLines.AddLast($"\t{v} = {c} ? {v}.replace({m},{a}) : {v}.replace({m},{b});\n");
+                            outLines.AddLast($"\t{variable} = {condition} ? {variable}.replace({matchName},{trueReplacement}) : {variable}.replace({matchName},{falseReplacement});\n");
                             outLines.AddLast($"\t}}\n");
                             outLines.AddLast($"}})();\n");
                             result = true;
@@ -700,21 +700,21 @@ namespace FormConversion.Converter.Scripts
                     // The box labels must look like "box" followed by one digit, an underscore,
                     // then one or more digits, for example 'box3_12'. Other labels leave the line
                     // unchanged.
-                    const string RegexIOL = @"^\s*print\s*\((.+)\s*\?\s*'(box[0-9]_[0-9][0-9]*)'\s*:\s*'(box[0-9]_[0-9][0-9]*)'\s*\),\s*([^\s]+)\s*if\s*([^\;]+)";
+                    const string PrintTernaryPattern = @"^\s*print\s*\((.+)\s*\?\s*'(box[0-9]_[0-9][0-9]*)'\s*:\s*'(box[0-9]_[0-9][0-9]*)'\s*\),\s*([^\s]+)\s*if\s*([^\;]+)";
 
-                    var regexIOL = new Regex(RegexIOL);
+                    var printTernaryRegex = new Regex(PrintTernaryPattern);
                     LinkedList<string> updatedLines = new LinkedList<string>();
 
                     foreach (var line in outlines)
                     {
                         string result = line;
-                        if (regexIOL.Match(line).Success)
+                        if (printTernaryRegex.Match(line).Success)
                         {
-                            var condPrint = regexIOL.Match(line).Groups[1].Value;
-                            var valPrintPos = regexIOL.Match(line).Groups[2].Value;
-                            var valPrintNeg = regexIOL.Match(line).Groups[3].Value;
-                            var valVarRec = regexIOL.Match(line).Groups[4].Value;
-                            var condMain = regexIOL.Match(line).Groups[5].Value;
+                            var condPrint = printTernaryRegex.Match(line).Groups[1].Value;
+                            var valPrintPos = printTernaryRegex.Match(line).Groups[2].Value;
+                            var valPrintNeg = printTernaryRegex.Match(line).Groups[3].Value;
+                            var valVarRec = printTernaryRegex.Match(line).Groups[4].Value;
+                            var condMain = printTernaryRegex.Match(line).Groups[5].Value;
 
                             var temp = new System.Text.StringBuilder();
                             // The result is one list entry holding several lines separated by
@@ -782,16 +782,16 @@ namespace FormConversion.Converter.Scripts
 
                     if (firstMatch.Success)
                     {
-                        var quitDeleteReg = new Regex(@"(.delete)((\()(?<DeleteString>['|""][^(""\)|'\))]+['|""])(\)))");
+                        var deleteCallRegex = new Regex(@"(.delete)((\()(?<DeleteString>['|""][^(""\)|'\))]+['|""])(\)))");
 
                         var condition = firstRegex.Replace(current, "${Condition}").Trim();
 
                         // ".delete('x')" calls in the condition are rewritten by DeleteEvaluator
                         // before the "=~" test is parsed, so their quoted arguments are not taken
                         // as part of the regex.
-                        if (quitDeleteReg.Match(condition).Success)
+                        if (deleteCallRegex.Match(condition).Success)
                         {
-                            condition = quitDeleteReg.Replace(condition, DeleteEvaluator);
+                            condition = deleteCallRegex.Replace(condition, DeleteEvaluator);
                         }
 
                         var secondMatch = secondaryRegex.Match(condition);
