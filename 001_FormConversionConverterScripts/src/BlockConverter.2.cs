@@ -426,7 +426,7 @@ namespace FormConversion.Converter.Scripts
                     // unbalanced ones. A line like "a = b if (c" therefore fails here and can fall
                     // through to assigIfLineReg2.
                     Regex assigIfLineReg = new Regex(@"(?<Variable>[a-zA-Z]?[a-zA-Z0-9_]*)(\s)*=(\s)*(?<Value>(')?\S+.*?(')?)(\s)+(if)(\s)*(?<Condition>(?:[^()]|(?<open>\()|(?<-open>\)))*(?(open)(?!)))(\s)*$");
-                    Regex pseudara = new Regex(@"(?<Variable>[a-zA-Z]?[a-zA-Z0-9_]*)(\s)*(=|\+=)(\s)*(if)(\s)*(\()(?<Condition>.*)(\))(\s)*(:|then)(\s)*(?<Value>\S+)(\s)*$");
+                    Regex assignIfThenReg = new Regex(@"(?<Variable>[a-zA-Z]?[a-zA-Z0-9_]*)(\s)*(=|\+=)(\s)*(if)(\s)*(\()(?<Condition>.*)(\))(\s)*(:|then)(\s)*(?<Value>\S+)(\s)*$");
                     Regex assigIfLineReg2 = new Regex(@"(?<Variable>[a-zA-Z]?[a-zA-Z0-9_]*)(\s)*=(\s)*(?<Value>\S+.*?[^\s])(\s)*(if)(\s)*(\()(?<Condition>.*)(\))(\s)*$");
                     Regex elsePattern = new Regex(@"\s*(?<Else>else)\s*$");
                     Regex elseCeroPattern = new Regex(@"(\s*)(?<Else>else)(\s*)(0|0.0)$");
@@ -611,14 +611,14 @@ namespace FormConversion.Converter.Scripts
                             status = true;
                         }
                         //A = V if Cond
-                        else if (pseudara.Match(toCheck).Success)
+                        else if (assignIfThenReg.Match(toCheck).Success)
                         {
                             lines.RemoveFirst();
                             if (lines.Count == 0 || (!lines.First.Value.Trim().StartsWith("elsif") && !lines.First.Value.Trim().StartsWith("else")))
                             {
-                                string cond1 = pseudara.Replace(toCheck, "${Condition}");
-                                string val1 = pseudara.Replace(toCheck, "${Value}");
-                                string var1 = pseudara.Replace(toCheck, "${Variable}");
+                                string cond1 = assignIfThenReg.Replace(toCheck, "${Condition}");
+                                string val1 = assignIfThenReg.Replace(toCheck, "${Value}");
+                                string var1 = assignIfThenReg.Replace(toCheck, "${Variable}");
                                 string newLine = string.Format("if ({0}) {{ {1} = {2}; }}\n", cond1.Trim(), var1.Trim(), val1.Trim());
                                 // Consumes the "end" that closes the one-line "x = if (c) then v".
                                 if (lines.Count > 0)
