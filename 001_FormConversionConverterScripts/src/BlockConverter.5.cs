@@ -208,13 +208,13 @@ namespace FormConversion.Converter.Scripts
                 {
                     // The dot before round is escaped, so only a literal .round matches. Extra is
                     // a repeated group, so the replacement copies only its last capture.
-                    Regex IfLineRegex = new Regex(@"(?<Round>\.round)(?<Extra>[^(].*)*$");
+                    Regex RoundLineRegex = new Regex(@"(?<Round>\.round)(?<Extra>[^(].*)*$");
 
                     string Line = lines.First.Value;
-                    if (IfLineRegex.Match(Line).Success)
+                    if (RoundLineRegex.Match(Line).Success)
                     {
                         lines.RemoveFirst();
-                        lines.AddFirst(IfLineRegex.Replace(Line, @".round()${Extra}"));
+                        lines.AddFirst(RoundLineRegex.Replace(Line, @".round()${Extra}"));
                     }
                 }
             }
@@ -248,13 +248,13 @@ namespace FormConversion.Converter.Scripts
                 {
                     // Variable is greedy and takes the trailing space before "=", so the output
                     // keeps that space ahead of " = ".
-                    Regex IfLineRegex = new Regex(@"(?<Variable>.*)\s*(?<Equal>=)\s*('\%(?<Precision>[0-9]+)i'\s+\%)\s*(?<Statement>.*)");
+                    Regex IntPrecisionLineRegex = new Regex(@"(?<Variable>.*)\s*(?<Equal>=)\s*('\%(?<Precision>[0-9]+)i'\s+\%)\s*(?<Statement>.*)");
 
                     string Line = lines.First.Value;
-                    if (IfLineRegex.Match(Line).Success)
+                    if (IntPrecisionLineRegex.Match(Line).Success)
                     {
                         lines.RemoveFirst();
-                        lines.AddFirst(IfLineRegex.Replace(Line, @"${Variable} = (${Statement}).to_i"));
+                        lines.AddFirst(IntPrecisionLineRegex.Replace(Line, @"${Variable} = (${Statement}).to_i"));
                     }
                 }
             }
@@ -510,15 +510,15 @@ namespace FormConversion.Converter.Scripts
                 {
                     // Prefix is greedy, so with several "then" on one line only the last one is
                     // rewritten.
-                    Regex IfLineRegex = new Regex(@"^(?<Prefix>.*)\s*(then)\s*(?<CurFormat>\$CUR\s*\%)\s*(?<Statement>.*)");
+                    Regex ThenLineRegex = new Regex(@"^(?<Prefix>.*)\s*(then)\s*(?<CurFormat>\$CUR\s*\%)\s*(?<Statement>.*)");
 
                     string Line = lines.First.Value;
-                    if (IfLineRegex.Match(Line).Success)
+                    if (ThenLineRegex.Match(Line).Success)
                     {
                         lines.RemoveFirst();
                         // precision is emitted as a bare name, and the generated script has to
                         // supply a variable of that name.
-                        lines.AddFirst(IfLineRegex.Replace(Line, @"${Prefix} then (${Statement}).fixed(precision)"));
+                        lines.AddFirst(ThenLineRegex.Replace(Line, @"${Prefix} then (${Statement}).fixed(precision)"));
                     }
                 }
             }
@@ -692,10 +692,10 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null && outLines != null && lines.Count > 0)
                 {
-                    Regex CurDiscardFormatRegex = new Regex(@"\$SAFE\s*=\s*");
+                    Regex SafeDiscardFormatRegex = new Regex(@"\$SAFE\s*=\s*");
 
                     string Line = lines.First.Value;
-                    if (CurDiscardFormatRegex.Match(Line).Success)
+                    if (SafeDiscardFormatRegex.Match(Line).Success)
                     {
                         lines.RemoveFirst();
 
