@@ -306,28 +306,28 @@ namespace FormConversion.Converter.Scripts
                             // matches the 1D pattern.
                             if (chk_list2dArrayRegex.IsMatch(line))
                             {
-                                var classlessLine = line.Replace("] ]", "]]").Replace("],]", "]]");
-                                while (!classlessLine.Trim().EndsWith("]]"))
+                                var joinedArrayLine = line.Replace("] ]", "]]").Replace("],]", "]]");
+                                while (!joinedArrayLine.Trim().EndsWith("]]"))
                                 {
                                     lines.RemoveFirst();
                                     line = lines.First.Value.Replace("] ]", "]]").Replace("],]", "]]");
                                     line = Check_HashLine(line);
-                                    classlessLine += line;
+                                    joinedArrayLine += line;
                                 }
-                                var tmpLine = "// " + classlessLine;
+                                var tmpLine = "// " + joinedArrayLine;
                                 lines.RemoveFirst();
                                 outLines.AddLast(tmpLine);
                             }
                             else if (chk_list1dArrayRegex.IsMatch(line))
                             {
-                                var classlessLine = line.Replace("] ]", "]").Replace("],]", "]");
-                                while (!classlessLine.Trim().EndsWith("]"))
+                                var joinedArrayLine = line.Replace("] ]", "]").Replace("],]", "]");
+                                while (!joinedArrayLine.Trim().EndsWith("]"))
                                 {
                                     lines.RemoveFirst();
                                     line = line.Replace("] ]", "]").Replace("],]", "]");
-                                    classlessLine += line;
+                                    joinedArrayLine += line;
                                 }
-                                var tmpLine = "// " + classlessLine;
+                                var tmpLine = "// " + joinedArrayLine;
                                 lines.RemoveFirst();
                                 outLines.AddLast(tmpLine);
                             }
