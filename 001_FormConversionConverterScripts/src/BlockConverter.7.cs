@@ -450,17 +450,17 @@ namespace FormConversion.Converter.Scripts
                         // Non-word characters are allowed around "end", so an "end" followed by
                         // punctuation or a trailing space still closes the block.
                         Regex stopRegex = new Regex(@"^(\W*)(end)(\W)*$");
-                        LinkedList<string> lin = new LinkedList<string>();
+                        LinkedList<string> consumedLines = new LinkedList<string>();
                         bool stop = false;
                         // Lines are consumed up to and including the first line that contains
-                        // stopString. lin gathers them in reverse order because AddFirst is used.
+                        // stopString. consumedLines gathers them in reverse order because AddFirst is used.
                         while (!stop)
                         {
                             if (line.Contains(stopString))
                             {
                                 stop = true;
                             }
-                            lin.AddFirst(line);
+                            consumedLines.AddFirst(line);
                             lines.RemoveFirst();
                             line = lines.First.Value;
                         }
@@ -468,7 +468,7 @@ namespace FormConversion.Converter.Scripts
                         // consumed as well.
                         while (string.IsNullOrWhiteSpace(line) || line.Trim().StartsWith("#"))
                         {
-                            lin.AddFirst(line);
+                            consumedLines.AddFirst(line);
                             lines.RemoveFirst();
                             line = lines.First.Value;
                         }
@@ -476,7 +476,7 @@ namespace FormConversion.Converter.Scripts
                         // output is added, and false is returned.
                         if (stopRegex.Match(line).Success)
                         {
-                            lin.AddFirst(line);
+                            consumedLines.AddFirst(line);
                             lines.RemoveFirst();
                             string[] outputLines = StaticCode.CheckDigit1Variant.Split('\n');
                             if (outputLines.Any())
@@ -490,7 +490,7 @@ namespace FormConversion.Converter.Scripts
                         }
                         else
                         {
-                            foreach (string consumed in lin)
+                            foreach (string consumed in consumedLines)
                             {
                                 lines.AddFirst(consumed);
                             }
@@ -535,9 +535,9 @@ namespace FormConversion.Converter.Scripts
 
                         if (reg.Match(line).Success)
                         {
-                            // fVar records which "step =" form the body uses. The codes 1, 2, 6, 7
+                            // stepForm records which "step =" form the body uses. The codes 1, 2, 6, 7
                             // and 13 are compared below to pick the version.
-                            int fVar = 0;
+                            int stepForm = 0;
                             DefCheckDigitLongVersions vers = DefCheckDigitLongVersions.None;
                             LinkedList<string> variantBlockCode = GetBlockCode(lines);
                             foreach (string t in variantBlockCode)
@@ -545,11 +545,11 @@ namespace FormConversion.Converter.Scripts
                                 // Every line of the block is tested, so a later matching line
                                 // overrides an earlier one. Only one else-if branch applies per
                                 // line.
-                                if (t.Contains(firstVariant)) fVar = 1;
-                                else if (t.Contains(fifthVariant)) fVar = 13;
-                                else if (t.Contains(secondVariant)) fVar = 2;
-                                else if (t.Contains(thirdVariant)) fVar = 6;
-                                else if (t.Contains(sixthVariant)) fVar = 7;
+                                if (t.Contains(firstVariant)) stepForm = 1;
+                                else if (t.Contains(fifthVariant)) stepForm = 13;
+                                else if (t.Contains(secondVariant)) stepForm = 2;
+                                else if (t.Contains(thirdVariant)) stepForm = 6;
+                                else if (t.Contains(sixthVariant)) stepForm = 7;
                             }
 
                             string tl1 = "(modulus - (sum % modulus))";
@@ -573,39 +573,39 @@ namespace FormConversion.Converter.Scripts
                             // match, the last one decides the version.
                             foreach (string t in variantBlockCode)
                             {
-                                // Most return forms only count together with the step form fVar 2.
-                                // tl1 counts only with fVar 6, and tl15 only with fVar 7.
-                                if (t.Trim() == tl1 && fVar == 6) vers = DefCheckDigitLongVersions.Version7;
-                                else if (t.Trim() == tl2 && fVar == 2) vers = DefCheckDigitLongVersions.Version8;
-                                else if (t.Trim() == tl3 && fVar == 2) vers = DefCheckDigitLongVersions.Version9;
+                                // Most return forms only count together with the step form stepForm 2.
+                                // tl1 counts only with stepForm 6, and tl15 only with stepForm 7.
+                                if (t.Trim() == tl1 && stepForm == 6) vers = DefCheckDigitLongVersions.Version7;
+                                else if (t.Trim() == tl2 && stepForm == 2) vers = DefCheckDigitLongVersions.Version8;
+                                else if (t.Trim() == tl3 && stepForm == 2) vers = DefCheckDigitLongVersions.Version9;
                                 else if (t.Trim() == tl4 || t.Trim() == tl5)
                                 {
-                                    if (fVar == 2) vers = DefCheckDigitLongVersions.Version10;
+                                    if (stepForm == 2) vers = DefCheckDigitLongVersions.Version10;
                                 }
-                                else if (t.Trim() == tl14 && fVar == 2) vers = DefCheckDigitLongVersions.Version15;
+                                else if (t.Trim() == tl14 && stepForm == 2) vers = DefCheckDigitLongVersions.Version15;
                                 else if (t.Trim() == tl6 || t.Trim() == tl7)
                                 {
-                                    if (fVar == 2) vers = DefCheckDigitLongVersions.Version6;
+                                    if (stepForm == 2) vers = DefCheckDigitLongVersions.Version6;
                                 }
-                                else if (t.Trim() == tl8 && fVar == 2) vers = DefCheckDigitLongVersions.Version3;
-                                else if (t.Trim() == tl9 && fVar == 2) vers = DefCheckDigitLongVersions.Version11;
+                                else if (t.Trim() == tl8 && stepForm == 2) vers = DefCheckDigitLongVersions.Version3;
+                                else if (t.Trim() == tl9 && stepForm == 2) vers = DefCheckDigitLongVersions.Version11;
                                 else if (t.Trim() == tl10)
                                 {
                                     // tl10 means Version1 for step forms 1 and 13, and Version12
                                     // for form 2. For any other form vers is left as it was.
-                                    if (fVar == 13 || fVar == 1) vers = DefCheckDigitLongVersions.Version1;
-                                    if (fVar == 2) vers = DefCheckDigitLongVersions.Version12;
+                                    if (stepForm == 13 || stepForm == 1) vers = DefCheckDigitLongVersions.Version1;
+                                    if (stepForm == 2) vers = DefCheckDigitLongVersions.Version12;
                                 }
-                                else if (t.Trim() == tl11 && fVar == 2) vers = DefCheckDigitLongVersions.Version5;
-                                else if (t.Trim() == tl12 && fVar == 2) vers = DefCheckDigitLongVersions.Version4;
-                                else if (t.Trim() == tl13 && fVar == 2) vers = DefCheckDigitLongVersions.Version2;
-                                else if (t.Trim() == tl15 && fVar == 7) vers = DefCheckDigitLongVersions.Version16;
+                                else if (t.Trim() == tl11 && stepForm == 2) vers = DefCheckDigitLongVersions.Version5;
+                                else if (t.Trim() == tl12 && stepForm == 2) vers = DefCheckDigitLongVersions.Version4;
+                                else if (t.Trim() == tl13 && stepForm == 2) vers = DefCheckDigitLongVersions.Version2;
+                                else if (t.Trim() == tl15 && stepForm == 7) vers = DefCheckDigitLongVersions.Version16;
                             }
 
                             // Lines are removed only when both the step form and the return form
                             // were recognised. Otherwise the input is left intact, an error is
                             // logged, and false is returned.
-                            if (fVar != 0 && vers != DefCheckDigitLongVersions.None)
+                            if (stepForm != 0 && vers != DefCheckDigitLongVersions.None)
                             {
                                 // Exactly as many lines as GetBlockCode returned are removed from
                                 // the front of the list.
