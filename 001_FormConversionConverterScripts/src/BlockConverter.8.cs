@@ -89,11 +89,11 @@ namespace FormConversion.Converter.Scripts
                         if (re.Match(line).Success)
                         {
                             // find the start of the regex match
-                            string matchCollection = re.Match(line).Value;
+                            string matchedText = re.Match(line).Value;
                             // The regex value is searched for again with IndexOf. The scan
                             // therefore starts at the first place that exact text appears on the
                             // line, which is the start of the "Time." call.
-                            int indexEndOfMatch = line.IndexOf(matchCollection, StringComparison.Ordinal);
+                            int matchStartIndex = line.IndexOf(matchedText, StringComparison.Ordinal);
 
                             // loop within match collection to find the end of the brackets context
                             int bracketDepth = 0;
@@ -103,7 +103,7 @@ namespace FormConversion.Converter.Scripts
                             // ")" that brings the depth back to zero after the first "(". For
                             // nested calls such as Time.gm(a(b),c), this is the outer closing
                             // bracket, not the first ")".
-                            for (int i = indexEndOfMatch; i < line.Length; i++)
+                            for (int i = matchStartIndex; i < line.Length; i++)
                             {
                                 char c = line[i];
                                 // If the brackets never balance, finalIndex is left on the last
@@ -200,11 +200,11 @@ namespace FormConversion.Converter.Scripts
                         {
                             // Replace the re.Match with match.groups[?]
                             string variable = matchIf.Groups["Variable"].Captures[0].Value;
-                            string hasshes = matchIf.Groups["Content"].Captures[0].Value;
-                            string caseClause = matchIf.Groups["Condition"].Captures[0].Value;
+                            string interpolatedString = matchIf.Groups["Content"].Captures[0].Value;
+                            string condition = matchIf.Groups["Condition"].Captures[0].Value;
 
                             // Replace the line with a new one 
-                            newLine = string.Format("{0} = ({1}) ? {2} : null", variable, caseClause, hasshes);
+                            newLine = string.Format("{0} = ({1}) ? {2} : null", variable, condition, interpolatedString);
                         }
                         // Save it
                         newLines.AddLast(newLine);
@@ -400,34 +400,34 @@ namespace FormConversion.Converter.Scripts
                     LinkedList<string> newLines = new LinkedList<string>();
 
                     // simply match ($CUR % 0) cases and replace without matching one group
-                    const string matchStringPoint2 = "$CUR % 0.0";
-                    const string matchStringPoint0 = "$CUR % 0.00";
-                    const string matchStringPointMax = "$CUR % 0 ";
+                    const string matchStringOneDecimal = "$CUR % 0.0";
+                    const string matchStringTwoDecimals = "$CUR % 0.00";
+                    const string matchStringNoDecimals = "$CUR % 0 ";
 
                     foreach (string line in lines)
                     {
                         string newLine = line;
                         // respond to the above case of zero
 
-                        if (line.Contains(matchStringPoint2) || line.Contains(matchStringPoint0) || line.Contains(matchStringPointMax))
+                        if (line.Contains(matchStringOneDecimal) || line.Contains(matchStringTwoDecimals) || line.Contains(matchStringNoDecimals))
                         {
                             // Each replacement below starts again from the original line, not from
                             // newLine. When several patterns are present, only the result of the
                             // last one that matches is kept.
-                            if (Regex.IsMatch(line, Regex.Escape(matchStringPoint2) + "(?![0-9])"))
+                            if (Regex.IsMatch(line, Regex.Escape(matchStringOneDecimal) + "(?![0-9])"))
                             {
                                 string replaceString = string.Format("(0).fixedString(precision) ");
-                                newLine = Regex.Replace(line, Regex.Escape(matchStringPoint2) + "(?![0-9])", replaceString);
+                                newLine = Regex.Replace(line, Regex.Escape(matchStringOneDecimal) + "(?![0-9])", replaceString);
                             }
-                            if (Regex.IsMatch(line, Regex.Escape(matchStringPoint0) + "(?![0-9])"))
+                            if (Regex.IsMatch(line, Regex.Escape(matchStringTwoDecimals) + "(?![0-9])"))
                             {
                                 string replaceString = string.Format("(0).fixedString(precision) ");
-                                newLine = Regex.Replace(line, Regex.Escape(matchStringPoint0) + "(?![0-9])", replaceString);
+                                newLine = Regex.Replace(line, Regex.Escape(matchStringTwoDecimals) + "(?![0-9])", replaceString);
                             }
-                            if (line.Contains(matchStringPointMax))
+                            if (line.Contains(matchStringNoDecimals))
                             {
                                 string replaceString = string.Format("(0).fixedString(precision) ");
-                                newLine = line.Replace(matchStringPointMax, replaceString);
+                                newLine = line.Replace(matchStringNoDecimals, replaceString);
                             }
                         }
                         // append the new lines
@@ -803,7 +803,7 @@ namespace FormConversion.Converter.Scripts
                 if (lines != null)
                 {
                     Regex re = new Regex(@"^(?<Assignement>\s*[a-zA-Z0-9_]+\s*=\s*'%0\.([0-9]+(\.[0-9]+)?)(f|i)'\s*%\s*\()(?<Content>.*)$");
-                    bool invalidLine = false;
+                    bool parenthesesOpen = false;
                     int openedParenthesesClosingCount = 0;
                     LinkedList<string> parenthesesCountLines = new LinkedList<string>();
                     LinkedList<string> newLines = new LinkedList<string>();
@@ -814,10 +814,10 @@ namespace FormConversion.Converter.Scripts
                         // We now have a list of existing closed
                         if (IsOpenedParenthesesStartLine(line, re, ref openedParenthesesClosingCount))
                         {
-                            invalidLine = true;
+                            parenthesesOpen = true;
                             parenthesesCountLines.AddLast(line);
                         }
-                        else if (invalidLine)
+                        else if (parenthesesOpen)
                         {
                             parenthesesCountLines.AddLast(line);
                             // Counts raw characters, so brackets inside string literals are
@@ -831,7 +831,7 @@ namespace FormConversion.Converter.Scripts
                                 {
                                     newLines.AddLast(item);
                                 }
-                                invalidLine = false;
+                                parenthesesOpen = false;
                                 parenthesesCountLines.Clear();
                             }
                         }
