@@ -657,10 +657,10 @@ namespace FormConversion.Converter.Scripts
                     string line = lines.First.Value;
                     // \s* between the name and "(" lets lob_nontax_amount (x) be rewritten as
                     // lob_nontax_amount(x). The greedy Content runs to the last ")" on the line.
-                    Regex newTagRunRegEx = new Regex(@"(?<LobNontaxAmount>lob_nontax_amount)\s*(\()(?<Content>.*)(\))");
-                    if (newTagRunRegEx.Match(line).Success)
+                    Regex lobNontaxAmountCallRegex = new Regex(@"(?<LobNontaxAmount>lob_nontax_amount)\s*(\()(?<Content>.*)(\))");
+                    if (lobNontaxAmountCallRegex.Match(line).Success)
                     {
-                        line = newTagRunRegEx.Replace(line,
+                        line = lobNontaxAmountCallRegex.Replace(line,
                             "${LobNontaxAmount}(${Content})");
                         lines.RemoveFirst();
                         lines.AddFirst(line);
@@ -706,8 +706,8 @@ namespace FormConversion.Converter.Scripts
                             lines.RemoveFirst();
                         }
 
-                        var defLobDefBlock = StaticCode.AmapBlock.Split('\n');
-                        foreach (var outLine in defLobDefBlock)
+                        var replacementLines = StaticCode.AmapBlock.Split('\n');
+                        foreach (var outLine in replacementLines)
                         {
                             outLines.AddLast(outLine + '\n');
                         }
@@ -755,7 +755,7 @@ namespace FormConversion.Converter.Scripts
                             lines.RemoveFirst();
                         }
 
-                        string[] defLobDefBlock = StaticCode.Amap1BlockDefault.Split('\n');
+                        string[] replacementLines = StaticCode.Amap1BlockDefault.Split('\n');
 
                         // Looks for a when ("&") : 36 branch in the original block. Without it,
                         // the variant without the ampersand mapping is emitted instead of the
@@ -763,9 +763,9 @@ namespace FormConversion.Converter.Scripts
                         Regex ampersandRefRegEx = new Regex(@"when\s+\(\s*""&""\s*\)\s*:\s*36");
                         if (!defBlockCode.Any(x => ampersandRefRegEx.Match(x).Success))
                         {
-                            defLobDefBlock = StaticCode.Amap1BlockWithoutAmpersandRef.Split('\n');
+                            replacementLines = StaticCode.Amap1BlockWithoutAmpersandRef.Split('\n');
                         }
-                        foreach (var outLine in defLobDefBlock)
+                        foreach (var outLine in replacementLines)
                         {
                             outLines.AddLast(outLine + '\n');
                         }
