@@ -388,8 +388,8 @@ namespace FormConversion.Converter.Scripts
 
             try
             {
-                const string First = "print'";
-                const string Second = "print '";
+                const string PrintWithoutSpace = "print'";
+                const string PrintWithSpace = "print '";
 
                 if (lines != null)
                 {
@@ -399,11 +399,11 @@ namespace FormConversion.Converter.Scripts
                         var codeLineText = codeLine;
 
                         // Check needed "print'"
-                        if (codeLine.Contains(First) && !codeLine.Trim().StartsWith("#"))
+                        if (codeLine.Contains(PrintWithoutSpace) && !codeLine.Trim().StartsWith("#"))
                         {
                             // Every "print'" on a non-comment line is replaced, so "print'a'"
                             // becomes "print 'a'".
-                            codeLineText = codeLine.Replace(First, Second);
+                            codeLineText = codeLine.Replace(PrintWithoutSpace, PrintWithSpace);
                         }
 
                         codeLines.AddLast(codeLineText);
@@ -438,7 +438,7 @@ namespace FormConversion.Converter.Scripts
             {
                 if (lines != null)
                 {
-                    const string First = ".ceil";
+                    const string CeilCall = ".ceil";
 
                     var codeLines = new LinkedList<string>();
                     foreach (var codeLine in lines)
@@ -446,11 +446,11 @@ namespace FormConversion.Converter.Scripts
                         var codeLineText = codeLine;
 
                         // Check for case where usage of ceil shows as `.ceil`
-                        if (codeLine.Contains(First))
+                        if (codeLine.Contains(CeilCall))
                         {
                             // Each ".ceil" that is not already called and is not part of a longer
                             // name gets "()" appended, also inside strings or comments.
-                            codeLineText = Regex.Replace(codeLine, Regex.Escape(First) + @"(?![\w(])", ".ceil()");
+                            codeLineText = Regex.Replace(codeLine, Regex.Escape(CeilCall) + @"(?![\w(])", ".ceil()");
                         }
 
                         codeLines.AddLast(codeLineText);
@@ -720,7 +720,7 @@ namespace FormConversion.Converter.Scripts
                                 // Declare integers
                                 var start = int.Parse(regex3.Replace(codeLine, "${StartValue}"));
                                 var end = int.Parse(regex3.Replace(codeLine, "${EndValue}"));
-                                var v = regex3.Replace(codeLine, "${AssignVariable}");
+                                var assignVariable = regex3.Replace(codeLine, "${AssignVariable}");
 
                                 // Three dots make the end exclusive. For example "a = 1...3" gives
                                 // "var a = [1, 2];", while "a = 1..3" gives "var a = [1, 2, 3];".
@@ -731,15 +731,15 @@ namespace FormConversion.Converter.Scripts
                                 }
 
                                 // Declare start of array
-                                var newc = "var " + v + " = [";
+                                var arrayDeclaration = "var " + assignVariable + " = [";
 
                                 for (var i = start; i <= end; i++)
                                 {
-                                    newc += i < end ? i + ", " : i + "];";
+                                    arrayDeclaration += i < end ? i + ", " : i + "];";
                                 }
 
                                 // Save
-                                codeLineText = newc;
+                                codeLineText = arrayDeclaration;
                             }
                             else
                             {
