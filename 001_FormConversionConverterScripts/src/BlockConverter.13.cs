@@ -317,9 +317,9 @@ namespace FormConversion.Converter.Scripts
 
                         // Each piece of the stock text is given back its "\n", so an empty
                         // trailing piece becomes a blank line.
-                        foreach (string library in FormConversion.Shared.ScriptConverter.StaticCode.ProcessId.Split('\n'))
+                        foreach (string stockCodeLine in FormConversion.Shared.ScriptConverter.StaticCode.ProcessId.Split('\n'))
                         {
-                            outLines.AddLast(library + "\n");
+                            outLines.AddLast(stockCodeLine + "\n");
                         }
 
                         isUpdated = true;
@@ -364,9 +364,9 @@ namespace FormConversion.Converter.Scripts
                             lines.RemoveFirst();
                         }
 
-                        foreach (string library in FormConversion.Shared.ScriptConverter.StaticCode.FieldFormatter.Split('\n'))
+                        foreach (string stockCodeLine in FormConversion.Shared.ScriptConverter.StaticCode.FieldFormatter.Split('\n'))
                         {
-                            outLines.AddLast(library + "\n");
+                            outLines.AddLast(stockCodeLine + "\n");
                         }
 
                         isUpdated = true;
@@ -429,13 +429,13 @@ namespace FormConversion.Converter.Scripts
                         Regex _RxElsIfThen = new Regex(@"^(\s*)(elsif)(\s*)(?<Condition>\((?:[^()]|(?<open>\()|(?<-open>\)))*(?(open)(?!))\))(\s*)(then)(\s+)(?<Statement>.*)(\s*)$");                        
                         Regex _RxElse = new Regex(@"^(\s*)(else)(\s*)(?<Statement>.*)(\s*)$");
                         Regex _RxReturn00IfCondition = new Regex(@"^(\s*)(return)(\s*)('00')(\s*)(if)(\s*)(?<Condition>\(.*\))(\s*)$");
-                        Regex _RxReturnVlaIfCondition = new Regex(@"^(\s*)(return)(\s*)([0-9.]+)(\s*)(unless)(\s*)(?<Condition>\(.*\))(\s*)$");
+                        Regex _RxReturnValueUnlessCondition = new Regex(@"^(\s*)(return)(\s*)([0-9.]+)(\s*)(unless)(\s*)(?<Condition>\(.*\))(\s*)$");
                         Regex _RxCase = new Regex(@"^(\s*)(case)(\s*)(\(amount\))(\s*)$");
                         Regex _RxWhenRangeValue = new Regex(@"^(\s*)(when)(\s*)(\()(?<RangeStart>[0-9]+[.]?[0-9]*)(\.\.[\.]?)(?<RangeEnd>[0-9.]+[.]?[0-9]*)(\))(\s*)(:)(\s*)(?<Statement>.*)(\s*)$");
                         // The first "when" of the function becomes an if, and every later one
                         // becomes an else if. This holds for the whole function, not per case
                         // block.
-                        bool IfWhen = true;
+                        bool isFirstWhen = true;
                         List<string> functionBody = new List<string>();
                         functionBody.Add("function tax(amount: number): any {");
                         functionBody.Add("    var result: any = 0.0;");
@@ -447,11 +447,11 @@ namespace FormConversion.Converter.Scripts
                             {
                                 functionBody.Add(_RxReturn00IfCondition.Replace(taxBlockCodeLine, "    if ${Condition} {{ return '00'; }}"));
                             }
-                            else if (_RxReturnVlaIfCondition.IsMatch(taxBlockCodeLine))
+                            else if (_RxReturnValueUnlessCondition.IsMatch(taxBlockCodeLine))
                             {
                                 // "return X unless (c)" comes out as a return of the captured
                                 // number X when c is false.
-                                functionBody.Add(_RxReturnVlaIfCondition.Replace(taxBlockCodeLine, "    if (!${Condition}) {{ return $4; }}"));
+                                functionBody.Add(_RxReturnValueUnlessCondition.Replace(taxBlockCodeLine, "    if (!${Condition}) {{ return $4; }}"));
                             }
                             else if (_RxParseFloat.IsMatch(taxBlockCodeLine))
                             {
@@ -493,14 +493,14 @@ namespace FormConversion.Converter.Scripts
                                 string statement = string.Empty;
                                 Match whenMatch = _RxWhenRangeValue.Match(taxBlockCodeLine);
                                 string endOp = (whenMatch.Groups["RangeStart"].Value + whenMatch.Groups[5].Value + whenMatch.Groups["RangeEnd"].Value).Contains("...") ? "<" : "<=";
-                                if (IfWhen)
+                                if (isFirstWhen)
                                 {
                                     // For example, "when (0..1000): amount * 0.1" becomes an if
                                     // that tests amount >= 0 && amount <= 1000 and sets result to
                                     // amount * 0.1. The end is inclusive for two dots and
                                     // exclusive for three.
                                     statement = _RxWhenRangeValue.Replace(taxBlockCodeLine, "    if (amount >= ${RangeStart} && amount " + endOp + " ${RangeEnd}) {{ result = ${Statement}; }}");
-                                    IfWhen = false;
+                                    isFirstWhen = false;
                                 }
                                 else
                                 {
@@ -571,16 +571,16 @@ namespace FormConversion.Converter.Scripts
                     string line = lines.First.Value;
                     if (line.Trim().Length > 0 && regex.Match(line).Success)
                     {
-                        LinkedList<string> fieldFormatterBlockCode = GetComputeMaxCreditCode(lines);
+                        LinkedList<string> maxCreditBlockCode = GetComputeMaxCreditCode(lines);
 
-                        for (int i = 0; i < fieldFormatterBlockCode.Count; i++)
+                        for (int i = 0; i < maxCreditBlockCode.Count; i++)
                         {
                             lines.RemoveFirst();
                         }
 
-                        foreach (string library in FormConversion.Shared.ScriptConverter.StaticCode.ComputeMaxCredit.Split('\n'))
+                        foreach (string stockCodeLine in FormConversion.Shared.ScriptConverter.StaticCode.ComputeMaxCredit.Split('\n'))
                         {
-                            outLines.AddLast(library + "\n");
+                            outLines.AddLast(stockCodeLine + "\n");
                         }
 
                         isUpdated = true;
@@ -619,16 +619,16 @@ namespace FormConversion.Converter.Scripts
                     string line = lines.First.Value;
                     if (line.Trim().Length > 0 && regex.Match(line).Success)
                     {
-                        LinkedList<string> fieldFormatterBlockCode = GetAvgRetailSalesRateCode(lines);
+                        LinkedList<string> avgRetailSalesRateBlockCode = GetAvgRetailSalesRateCode(lines);
 
-                        for (int i = 0; i < fieldFormatterBlockCode.Count; i++)
+                        for (int i = 0; i < avgRetailSalesRateBlockCode.Count; i++)
                         {
                             lines.RemoveFirst();
                         }
 
-                        foreach (string library in FormConversion.Shared.ScriptConverter.StaticCode.GetAvgRetailSalesRate.Split('\n'))
+                        foreach (string stockCodeLine in FormConversion.Shared.ScriptConverter.StaticCode.GetAvgRetailSalesRate.Split('\n'))
                         {
-                            outLines.AddLast(library + "\n");
+                            outLines.AddLast(stockCodeLine + "\n");
                         }
 
                         isUpdated = true;
