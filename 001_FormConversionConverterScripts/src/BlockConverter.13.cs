@@ -461,7 +461,7 @@ namespace FormConversion.Converter.Scripts
                             {
                                 // A condition-only if line is copied unchanged, with its original
                                 // indentation.
-                                functionBody.Add($"{taxBlockCodeLine}");
+                                functionBody.Add(taxBlockCodeLine);
                             }
                             else if (_RxIfThen.IsMatch(taxBlockCodeLine))
                             {

@@ -716,11 +716,10 @@ namespace FormConversion.Converter.Scripts
                             var valVarRec = printTernaryRegex.Match(line).Groups[4].Value;
                             var condMain = printTernaryRegex.Match(line).Groups[5].Value;
 
-                            var temp = new System.Text.StringBuilder();
                             // The result is one list entry holding several lines separated by
                             // Environment.NewLine, not separate entries. The quotes on the box
                             // labels are not captured, so they are added back in the output.
-                            result = temp.AppendFormat("if ({0})", condMain)
+                            result = new System.Text.StringBuilder().AppendFormat("if ({0})", condMain)
                             .Append(" {")
                             .AppendLine().AppendFormat("\tif ({0})", condPrint)
                             .Append(" {")

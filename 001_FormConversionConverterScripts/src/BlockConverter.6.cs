@@ -67,7 +67,6 @@ namespace FormConversion.Converter.Scripts
                     if (!whenCaseRegex.Match(line).Success && assignmentRegex.Match(line).Success)
                     {
                         var variable = assignmentRegex.Replace(line, "${Variable}").Trim();
-                        var content = assignmentRegex.Replace(line, "${Content}").Trim();
 
                         if (!variableNames.Contains(variable) && variable.Length > 0)
                         {
@@ -598,7 +597,6 @@ namespace FormConversion.Converter.Scripts
                     var line = lines.First.Value;
                     if (!line.Contains("name_block") && indexLine.Match(line).Success)
                     {
-                        var matches = indexLine.Matches(line);
                         line = indexLine.Replace(line, ArrayIndexEvaluator);
                         lines.RemoveFirst();
                         lines.AddFirst(line);

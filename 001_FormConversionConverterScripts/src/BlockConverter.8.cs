@@ -416,17 +416,17 @@ namespace FormConversion.Converter.Scripts
                             // last one that matches is kept.
                             if (Regex.IsMatch(line, Regex.Escape(matchStringOneDecimal) + "(?![0-9])"))
                             {
-                                string replaceString = string.Format("(0).fixedString(precision) ");
+                                string replaceString = "(0).fixedString(precision) ";
                                 newLine = Regex.Replace(line, Regex.Escape(matchStringOneDecimal) + "(?![0-9])", replaceString);
                             }
                             if (Regex.IsMatch(line, Regex.Escape(matchStringTwoDecimals) + "(?![0-9])"))
                             {
-                                string replaceString = string.Format("(0).fixedString(precision) ");
+                                string replaceString = "(0).fixedString(precision) ";
                                 newLine = Regex.Replace(line, Regex.Escape(matchStringTwoDecimals) + "(?![0-9])", replaceString);
                             }
                             if (line.Contains(matchStringNoDecimals))
                             {
-                                string replaceString = string.Format("(0).fixedString(precision) ");
+                                string replaceString = "(0).fixedString(precision) ";
                                 newLine = line.Replace(matchStringNoDecimals, replaceString);
                             }
                         }
