@@ -235,7 +235,7 @@ namespace FormConversion.Converter.Scripts
                                     // line. It is empty when the value sits on the next line.
                                     var returnLine = regElseLastLine.Match(firstline).Groups["Value"].Value;
 
-                                    //PATCH - one-liner else commands without a return value (id=10254)
+                                    //One-liner else commands without a return value
                                     if (returnLine.Trim().Length == 0)
                                     {
                                         //A (expected) return line is missing so let's peek at the next line and grab text from there
@@ -260,8 +260,6 @@ namespace FormConversion.Converter.Scripts
                                             }
                                         }
                                     }
-
-                                    //END PATCH
 
                                     resultLines.AddLast(string.Format("else {{ return ({0}); }}", returnLine));
 
