@@ -24,16 +24,16 @@ namespace FormConversion.Converter.Scripts
         /// </summary>
         public static bool Check_DefFederalTax(LinkedList<string> lines, LinkedList<string> outLines)
         {
-            bool x = false;
+            bool changeApply = false;
             LoggerUtility.LogInfo($"Starting BlockConverter.Check_DefFederalTax()");
             NotificationUtility.NotifyInfo($"Starting BlockConverter.Check_DefFederalTax()");
             try
             {
                 if (lines.Any())
                 {
-                    Regex x1 = new Regex("^(\\s*)(def)(\\s*)(federal_tax)(\\(taxable_income\\))(\\s*)$");
-                    string s1 = lines.First.Value;
-                    if (x1.IsMatch(s1))
+                    Regex defRegex = new Regex("^(\\s*)(def)(\\s*)(federal_tax)(\\(taxable_income\\))(\\s*)$");
+                    string firstLine = lines.First.Value;
+                    if (defRegex.IsMatch(firstLine))
                     {
                         LinkedList<string> blockCode = GetBlockCode(lines);
 
@@ -54,7 +54,7 @@ namespace FormConversion.Converter.Scripts
                             outLines.AddLast(line + "\n");
                         }
 
-                        x = true;
+                        changeApply = true;
                     }
                 }
             }
@@ -67,7 +67,7 @@ namespace FormConversion.Converter.Scripts
 
             LoggerUtility.LogInfo($"Ending BlockConverter.Check_DefFederalTax()");
             NotificationUtility.NotifyInfo($"Ending BlockConverter.Check_DefFederalTax()");
-            return x;
+            return changeApply;
         }
 
         /// <summary>
@@ -75,16 +75,16 @@ namespace FormConversion.Converter.Scripts
         /// </summary>
         public static bool Check_DefFederalDecimal(LinkedList<string> lines, LinkedList<string> outLines)
         {
-            bool x = false;
+            bool changeApply = false;
             LoggerUtility.LogInfo($"Starting BlockConverter.Check_DefFederalDecimal()");
             NotificationUtility.NotifyInfo($"Starting BlockConverter.Check_DefFederalDecimal()");
             try
             {
                 if (lines.Any())
                 {
-                    Regex x1 = new Regex("^(\\s*)(def)(\\s*)(federal_decimal)(\\(taxable_income\\))(\\s*)$");
-                    string s1 = lines.First.Value;
-                    if (x1.IsMatch(s1))
+                    Regex defRegex = new Regex("^(\\s*)(def)(\\s*)(federal_decimal)(\\(taxable_income\\))(\\s*)$");
+                    string firstLine = lines.First.Value;
+                    if (defRegex.IsMatch(firstLine))
                     {
                         LinkedList<string> blockCode = GetBlockCode(lines);
 
@@ -101,7 +101,7 @@ namespace FormConversion.Converter.Scripts
                             outLines.AddLast(line + "\n");
                         }
 
-                        x = true;
+                        changeApply = true;
                     }
                 }
             }
@@ -113,22 +113,22 @@ namespace FormConversion.Converter.Scripts
             }
             LoggerUtility.LogInfo($"Ending BlockConverter.Check_DefFederalDecimal()");
             NotificationUtility.NotifyInfo($"Ending BlockConverter.Check_DefFederalDecimal()");
-            return x;
+            return changeApply;
         }
         #endregion
 
         private static string ToCMatchEvaluator(Match match)
         {
-            string x = match.Value;
+            string result = match.Value;
             if (match.Groups["Variables"].Value != null)
             {
-                x = ".to_c(" + match.Groups["Variables"].Value + ")";
+                result = ".to_c(" + match.Groups["Variables"].Value + ")";
             }
             else
             {
-                x = ".to_c()";
+                result = ".to_c()";
             }
-            return x;
+            return result;
         }
 
         /// <summary>
@@ -141,10 +141,10 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo($"Starting BlockConverter.Check_BoxSubstr()");
             try
             {
-                Regex x = new Regex("(?<Box>box[1-9][0-9]*_[0-9]+)(\\[)(?<Start>[0-9\\-]+)(\\s*)(,)(\\s*)(?<End>[0-9\\-]+)(\\])");
-                if (line.Trim().Length > 0 && x.IsMatch(line))
+                Regex boxSubstrRegex = new Regex("(?<Box>box[1-9][0-9]*_[0-9]+)(\\[)(?<Start>[0-9\\-]+)(\\s*)(,)(\\s*)(?<End>[0-9\\-]+)(\\])");
+                if (line.Trim().Length > 0 && boxSubstrRegex.IsMatch(line))
                 {
-                    line = x.Replace(line, SubStrMatchEvaluator);
+                    line = boxSubstrRegex.Replace(line, SubStrMatchEvaluator);
                 }
             }
             catch (Exception ex)
@@ -164,10 +164,10 @@ namespace FormConversion.Converter.Scripts
         {
             LoggerUtility.LogInfo($"Starting BlockConverter.SubStrMatchEvaluator()");
             NotificationUtility.NotifyInfo($"Starting BlockConverter.SubStrMatchEvaluator()");
-            string x;
+            string result;
             try
             {
-                x = $"{match.Groups["Box"]}.substr({match.Groups["Start"]},{match.Groups["End"]})";
+                result = $"{match.Groups["Box"]}.substr({match.Groups["Start"]},{match.Groups["End"]})";
             }
             catch (Exception ex)
             {
@@ -178,7 +178,7 @@ namespace FormConversion.Converter.Scripts
 
             LoggerUtility.LogInfo($"Ending BlockConverter.SubStrMatchEvaluator()");
             NotificationUtility.NotifyInfo($"Ending BlockConverter.SubStrMatchEvaluator()");
-            return x;
+            return result;
         }
 
         /// <summary>
@@ -186,20 +186,20 @@ namespace FormConversion.Converter.Scripts
         /// </summary>
         private static bool SquareBracketsBalance(string replacedline)
         {
-            int z = 0;
+            int balance = 0;
             char[] linechararray = replacedline.ToCharArray();
             foreach (char ch in linechararray)
             {
                 if (ch == '[')
                 {
-                    z += 1;
+                    balance += 1;
                 }
                 else if (ch == ']')
                 {
-                    z -= 1;
+                    balance -= 1;
                 }
             }
-            return (z == 0);
+            return (balance == 0);
         }
 
         /// <summary>
@@ -216,30 +216,30 @@ namespace FormConversion.Converter.Scripts
                 // Variable must not end in '=' or '~', so the "=~" operator itself is never
                 // captured as part of the variable name. TrueValue and FalseValue are split at the
                 // last ':' on the line, because both groups are greedy.
-                Regex x = new Regex("^(\\((?<Variable>.*[^=~])(\\s*)(=~)(\\s*)(?<Regex>/.*/)(\\s*)(\\?)(\\s*)(?<TrueValue>.*)(:)(?<FalseValue>.*)(\\))(,))$");
+                Regex ternaryRegex = new Regex("^(\\((?<Variable>.*[^=~])(\\s*)(=~)(\\s*)(?<Regex>/.*/)(\\s*)(\\?)(\\s*)(?<TrueValue>.*)(:)(?<FalseValue>.*)(\\))(,))$");
 
-                if (replacedline.Trim().Length > 0 && x.IsMatch(replacedline))
+                if (replacedline.Trim().Length > 0 && ternaryRegex.IsMatch(replacedline))
                 {
                     // Replace on a fully anchored match returns only the named group, which is how
                     // each part is pulled out of the line.
-                    string y = x.Replace(replacedline, "${Regex}");
-                    y = SubstituteRegexString(y);
-                    string z = x.Replace(replacedline, "${Variable}");
-                    string q = x.Replace(replacedline, "${TrueValue}");
-                    string r = x.Replace(replacedline, "${FalseValue}");
+                    string regex = ternaryRegex.Replace(replacedline, "${Regex}");
+                    regex = SubstituteRegexString(regex);
+                    string variable = ternaryRegex.Replace(replacedline, "${Variable}");
+                    string trueValue = ternaryRegex.Replace(replacedline, "${TrueValue}");
+                    string falseValue = ternaryRegex.Replace(replacedline, "${FalseValue}");
 
-                    q = Check_StringSubstitution(q);
-                    r = Check_StringSubstitution(r);
+                    trueValue = Check_StringSubstitution(trueValue);
+                    falseValue = Check_StringSubstitution(falseValue);
 
                     // The exec call is built once and reused both as the test and, in the branch
                     // values, as the array that "$n" references index into.
-                    string rval = $"({y}).exec({z})";
+                    string execCall = $"({regex}).exec({variable})";
 
                     // Branch values such as "($1)" become "(<regex>.exec(var)[1])". For example
                     // "$2" with cond "(/a(b)(c)/).exec(x)" turns into "(/a(b)(c)/).exec(x)[2]".
-                    q = Check_ConditionSubstitution(q, rval);
-                    r = Check_ConditionSubstitution(r, rval);
-                    replacedline = $"({rval} ? {q} : {r}),";
+                    trueValue = Check_ConditionSubstitution(trueValue, execCall);
+                    falseValue = Check_ConditionSubstitution(falseValue, execCall);
+                    replacedline = $"({execCall} ? {trueValue} : {falseValue}),";
                 }
             }
             catch (Exception ex)
@@ -259,23 +259,23 @@ namespace FormConversion.Converter.Scripts
         /// of cond. Only the first reference found is rewritten; a value without one is returned
         /// unchanged.
         /// </summary>
-        private static string Check_ConditionSubstitution(string truevalue, string cond)
+        private static string Check_ConditionSubstitution(string value, string cond)
         {
             LoggerUtility.LogInfo($"Starting BlockConverter.Check_ConditionSubstitution()");
             NotificationUtility.NotifyInfo($"Starting BlockConverter.Check_ConditionSubstitution()");
             try
             {
                 Regex reMatchNumber = new Regex("(.*)(\\()(\\$)(?<Number>[0-9+])(\\))(.*)");
-                if (reMatchNumber.IsMatch(truevalue))
+                if (reMatchNumber.IsMatch(value))
                 {
                     // The pattern spans the whole string through its leading and trailing ".*"
                     // groups, so this Replace yields just the captured digit text.
-                    string num = reMatchNumber.Replace(truevalue, "${Number}");
-                    string s1 = $"{cond}[{num}]";
+                    string num = reMatchNumber.Replace(value, "${Number}");
+                    string indexedMatch = $"{cond}[{num}]";
 
                     // Plain string replacement of "$n" rewrites every occurrence of that exact
                     // reference, not only the one inside the parentheses.
-                    truevalue = truevalue.Replace("$" + num, s1);
+                    value = value.Replace("$" + num, indexedMatch);
                 }
             }
             catch (Exception ex)
@@ -287,7 +287,7 @@ namespace FormConversion.Converter.Scripts
 
             LoggerUtility.LogInfo($"Ending BlockConverter.Check_ConditionSubstitution()");
             NotificationUtility.NotifyInfo($"Ending BlockConverter.Check_ConditionSubstitution()");
-            return truevalue;
+            return value;
         }
 
 
@@ -297,13 +297,13 @@ namespace FormConversion.Converter.Scripts
         /// </summary>
         private static string ScanReplace(Match match)
         {
-            string x = match.Value;
+            string result = match.Value;
             if (match.Value.EndsWith("/)"))
             {
-                x = match.Value.Substring(0, match.Value.Length - 1) + "g)";
-                x = x.Replace(".scan", ".match");
+                result = match.Value.Substring(0, match.Value.Length - 1) + "g)";
+                result = result.Replace(".scan", ".match");
             }
-            return x;
+            return result;
         }
 
         private static string BoxMatchQuoter(Match match)
@@ -517,10 +517,10 @@ namespace FormConversion.Converter.Scripts
         private static string Convert_RegEndSubstring(LinkedList<string> lines, LinkedList<string> outLines, Regex regEndSubstring, string line, string assignVar)
         {
             string combineline;
-            string st = regEndSubstring.Replace(line, "${StartIndex}");
-            string en = regEndSubstring.Replace(line, "${EndIndex}");
+            string startIndex = regEndSubstring.Replace(line, "${StartIndex}");
+            string endIndex = regEndSubstring.Replace(line, "${EndIndex}");
             lines.RemoveFirst();
-            combineline = $"{assignVar} = {assignVar}.substring({st},{en});";
+            combineline = $"{assignVar} = {assignVar}.substring({startIndex},{endIndex});";
             outLines.AddLast(combineline);
             return combineline;
         }
@@ -528,9 +528,9 @@ namespace FormConversion.Converter.Scripts
         private static string Convert_RegEndAlt(LinkedList<string> lines, LinkedList<string> outLines, Regex regEndAlt, string line, string assignVar)
         {
             string combineline;
-            string ext = regEndAlt.Replace(line, "${Extra}");
+            string extra = regEndAlt.Replace(line, "${Extra}");
             lines.RemoveFirst();
-            combineline = $"{assignVar} = {assignVar}.{ext};\n";
+            combineline = $"{assignVar} = {assignVar}.{extra};\n";
             outLines.AddLast(combineline);
             return combineline;
         }
