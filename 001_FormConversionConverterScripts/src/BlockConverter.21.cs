@@ -90,20 +90,20 @@ namespace FormConversion.Converter.Scripts
                         // Each Replace with a single group reference returns just that group's
                         // text. The regex is anchored with ^ and $, so nothing from the line is
                         // left around it.
-                        var i1 = reg1.Replace(line1, "${PageNumber}");
-                        var i2 = reg1.Replace(line1, "${Limiter}");
-                        var i3 = reg1.Replace(line1, "${Field1}");
-                        var i4 = reg1.Replace(line1, "${Field2}");
+                        var pageNumber = reg1.Replace(line1, "${PageNumber}");
+                        var limiter = reg1.Replace(line1, "${Limiter}");
+                        var field1 = reg1.Replace(line1, "${Field1}");
+                        var field2 = reg1.Replace(line1, "${Field2}");
 
                         lines.RemoveFirst();
 
                         outLines.AddLast("for (var i = 0; i < tmp.length; i++) {\n");
-                        outLines.AddLast($"   if (tmp.length < {i2}) {{\n");
+                        outLines.AddLast($"   if (tmp.length < {limiter}) {{\n");
                         // With box3_#{(tmp.length < 5 ? 10 : 20) + i} and a 3-character tmp, this
                         // writes box3_10, box3_11 and box3_12.
-                        outLines.AddLast($"      SFForms.StorageManager.setValue(formInstanceId, 'box{i1}_' + ({i3} + i).toString(), tmp.substring(i, i+1));\n");
+                        outLines.AddLast($"      SFForms.StorageManager.setValue(formInstanceId, 'box{pageNumber}_' + ({field1} + i).toString(), tmp.substring(i, i+1));\n");
                         outLines.AddLast("   } else {\n");
-                        outLines.AddLast($"      SFForms.StorageManager.setValue(formInstanceId, 'box{i1}_' + ({i4} + i).toString(), tmp.substring(i, i+1));\n");
+                        outLines.AddLast($"      SFForms.StorageManager.setValue(formInstanceId, 'box{pageNumber}_' + ({field2} + i).toString(), tmp.substring(i, i+1));\n");
                         outLines.AddLast("   }\n");
                         outLines.AddLast("}\n");
 
@@ -112,15 +112,15 @@ namespace FormConversion.Converter.Scripts
 
                     else if (reg2.Match(line1).Success)
                     {
-                        var i1 = reg2.Replace(line1, "${PageNumber}");
-                        var i2 = reg2.Replace(line1, "${Field}");
-                        var i3 = reg2.Replace(line1, "${MatchesVariable}");
-                        var i4 = reg2.Replace(line1, "${MatchesValue}");
+                        var pageNumber = reg2.Replace(line1, "${PageNumber}");
+                        var field = reg2.Replace(line1, "${Field}");
+                        var matchesVariable = reg2.Replace(line1, "${MatchesVariable}");
+                        var matchesValue = reg2.Replace(line1, "${MatchesValue}");
 
                         lines.RemoveFirst();
 
-                        outLines.AddLast($"for (var i = 0; i < {i3}.length; i++) {{\n");
-                        outLines.AddLast($"   SFForms.StorageManager.setValue(formInstanceId, 'box{i1}_' + ({i2} + i).toString(), {i4}.substring(i, i+1));\n");
+                        outLines.AddLast($"for (var i = 0; i < {matchesVariable}.length; i++) {{\n");
+                        outLines.AddLast($"   SFForms.StorageManager.setValue(formInstanceId, 'box{pageNumber}_' + ({field} + i).toString(), {matchesValue}.substring(i, i+1));\n");
                         outLines.AddLast("}\n");
 
                         wasDoLoopPatternFound = true;
@@ -145,7 +145,7 @@ namespace FormConversion.Converter.Scripts
 
         private static LinkedList<string> GetCaseBlockFromAssign(LinkedList<string> lines)
         {
-            var blockBlock = new LinkedList<string>();
+            var caseBlock = new LinkedList<string>();
 
             LoggerUtility.LogInfo("Starting BlockConverter.GetCaseBlockFromAssign()");
             NotificationUtility.NotifyInfo("Starting BlockConverter.GetCaseBlockFromAssign()");
@@ -156,15 +156,15 @@ namespace FormConversion.Converter.Scripts
 
                 if (lines != null && lines.Any())
                 {
-                    var tmp = lines.First.Value;
+                    var line = lines.First.Value;
 
-                    if (caseFromAssignReg.Match(tmp).Success)
+                    if (caseFromAssignReg.Match(line).Success)
                     {
                         lines.RemoveFirst();
 
                         // The assignment part of the first line (the variable and Content1) is not
                         // carried into the returned block. Only the case structure is kept.
-                        blockBlock.AddLast("case");
+                        caseBlock.AddLast("case");
 
                         var caseEnd = false;
 
@@ -173,15 +173,15 @@ namespace FormConversion.Converter.Scripts
                         // end are dropped from the block, but they are still taken off the input.
                         while (!caseEnd)
                         {
-                            tmp = lines.First.Value;
+                            line = lines.First.Value;
 
-                            if (tmp.Trim().StartsWith("when ") || tmp.Trim().StartsWith("else "))
+                            if (line.Trim().StartsWith("when ") || line.Trim().StartsWith("else "))
                             {
-                                blockBlock.AddLast("\t" + tmp);
+                                caseBlock.AddLast("\t" + line);
                             }
-                            else if (tmp.Trim().StartsWith("end"))
+                            else if (line.Trim().StartsWith("end"))
                             {
-                                blockBlock.AddLast("end");
+                                caseBlock.AddLast("end");
                                 caseEnd = true;
                             }
 
@@ -203,7 +203,7 @@ namespace FormConversion.Converter.Scripts
             LoggerUtility.LogInfo("Ending BlockConverter.GetCaseBlockFromAssign()");
             NotificationUtility.NotifyInfo("Ending BlockConverter.GetCaseBlockFromAssign()");
 
-            return blockBlock;
+            return caseBlock;
         }
 
         private static void CheckPrintLine_Special(LinkedList<string> lines)
@@ -229,31 +229,31 @@ namespace FormConversion.Converter.Scripts
 
                     // Only the first line is examined. Any change is made in place by removing the
                     // line and adding the rewritten one back at the front.
-                    var tmp = lines.First.Value;
+                    var line = lines.First.Value;
 
-                    if (specialPrintLineDefaultReg1.Match(tmp).Success)
+                    if (specialPrintLineDefaultReg1.Match(line).Success)
                     {
-                        var tmp2 = specialPrintLineDefaultReg1.Replace(tmp,
+                        var newLine = specialPrintLineDefaultReg1.Replace(line,
                             "if (${Condition}) { SFForms.StorageManager.setValue(formInstanceId, \"${Entity}\", ${Variable}); }");
 
                         // $1 to $9 inside the generated line become myMatches[n], with the same
                         // number as in the script.
-                        tmp2 = regMatchIndex.Replace(tmp2, RegexMatchEvaluator);
+                        newLine = regMatchIndex.Replace(newLine, RegexMatchEvaluator);
 
                         lines.RemoveFirst();
 
-                        lines.AddFirst(tmp2);
+                        lines.AddFirst(newLine);
                     }
-                    else if (specialPrintLineDefaultReg2.Match(tmp).Success)
+                    else if (specialPrintLineDefaultReg2.Match(line).Success)
                     {
-                        var tmp2 = specialPrintLineDefaultReg2.Replace(tmp,
+                        var newLine = specialPrintLineDefaultReg2.Replace(line,
                             "if (${Condition}) { SFForms.StorageManager.setValue(formInstanceId, \"${Entity}\", ${Variable}); }");
 
-                        tmp2 = regMatchIndex.Replace(tmp2, RegexMatchEvaluator);
+                        newLine = regMatchIndex.Replace(newLine, RegexMatchEvaluator);
 
                         lines.RemoveFirst();
 
-                        lines.AddFirst(tmp2);
+                        lines.AddFirst(newLine);
                     }
                 }
             }
@@ -282,9 +282,9 @@ namespace FormConversion.Converter.Scripts
             {
                 // Like ReplaceMatchEvaluator, this keeps the digit as it is: "$3" becomes
                 // myMatches[3].
-                var aux = match.Groups["MatchIndex"].Value;
+                var matchIndex = match.Groups["MatchIndex"].Value;
 
-                res = string.Format("myMatches[{0}]", aux);
+                res = string.Format("myMatches[{0}]", matchIndex);
             }
             catch (Exception ex)
             {
@@ -430,20 +430,20 @@ namespace FormConversion.Converter.Scripts
 
                         while (!stop)
                         {
-                            var tmp = 0;
+                            var depth = 0;
                             // This scans backwards from the index of " or ", so the character at
                             // actualIndex (the space) becomes the last character of pre.
                             for (var x = actualIndex; x >= 0; x--)
                             {
                                 if (condition[x] == ')')
                                 {
-                                    tmp++;
+                                    depth++;
                                 }
                                 if (condition[x] == '(')
                                 {
-                                    tmp--;
+                                    depth--;
                                 }
-                                if (tmp < 0)
+                                if (depth < 0)
                                 {
                                     stop = true;
                                     break;
@@ -465,7 +465,7 @@ namespace FormConversion.Converter.Scripts
 
                         while (!stop)
                         {
-                            var tmp = 0;
+                            var depth = 0;
                             // Scanning starts at actualIndex + 3, which is the space just before
                             // "or"? No: it is the space after " or". That space becomes the first
                             // character of post.
@@ -473,15 +473,15 @@ namespace FormConversion.Converter.Scripts
                             {
                                 if (condition[x] == '(')
                                 {
-                                    tmp++;
+                                    depth++;
                                 }
 
                                 if (condition[x] == ')')
                                 {
-                                    tmp--;
+                                    depth--;
                                 }
 
-                                if (tmp < 0)
+                                if (depth < 0)
                                 {
                                     stop = true;
                                     break;
