@@ -43,7 +43,7 @@ namespace FormConversion.Converter.Scripts
                 }
             }
 
-            bool isFirstResult = false;
+            bool isSecondResult = false;
             foreach (string line in preprocessedLines)
             {
                 // The comma line is the boundary between the halves. Lines before it feed result1,
@@ -62,9 +62,9 @@ namespace FormConversion.Converter.Scripts
                         // becomes the start of the result2 expression.
                         secondResult.AddFirst(splittedLine[1]);
                     }
-                    isFirstResult = true;
+                    isSecondResult = true;
                 }
-                else if (!isFirstResult)
+                else if (!isSecondResult)
                 {
                     firstResult.AddLast(line);
                 }
@@ -471,12 +471,12 @@ namespace FormConversion.Converter.Scripts
                 // The count starts at 1 for the block being read. Each "case " line opens one more
                 // level, and each line starting with "end" closes one.
                 int matchCount = 1;
-                LinkedList<string>.Enumerator efe = lines.GetEnumerator();
+                LinkedList<string>.Enumerator enumerator = lines.GetEnumerator();
                 // get to the '$ | case' statement
-                efe.MoveNext();
+                enumerator.MoveNext();
                 while (!done)
                 {
-                    string line = efe.Current;
+                    string line = enumerator.Current;
                     // MoveNext reports false once the enumerator has passed the last node, so a
                     // block without its closing "end" stops at the end of the list.
                     if (line != null)
@@ -496,7 +496,7 @@ namespace FormConversion.Converter.Scripts
                         {
                             done = true;
                         }
-                        if (!efe.MoveNext())
+                        if (!enumerator.MoveNext())
                         {
                             done = true;
                         }
@@ -506,7 +506,7 @@ namespace FormConversion.Converter.Scripts
                         done = true;
                     }
                 }
-                efe.Dispose();
+                enumerator.Dispose();
             }
             catch (Exception ex)
             {
@@ -535,11 +535,11 @@ namespace FormConversion.Converter.Scripts
                 // The count starts at 1 for the enclosing block, so the returned lines end with
                 // its closing "end".
                 int matchCount = 1;
-                LinkedList<string>.Enumerator efe = lines.GetEnumerator();
-                efe.MoveNext();
+                LinkedList<string>.Enumerator enumerator = lines.GetEnumerator();
+                enumerator.MoveNext();
                 while (!done)
                 {
-                    string line = efe.Current;
+                    string line = enumerator.Current;
                     if (line != null)
                     {
                         if (line.Trim().StartsWith("if "))
@@ -559,7 +559,7 @@ namespace FormConversion.Converter.Scripts
                         {
                             done = true;
                         }
-                        if (!efe.MoveNext())
+                        if (!enumerator.MoveNext())
                         {
                             done = true;
                         }
@@ -569,7 +569,7 @@ namespace FormConversion.Converter.Scripts
                         done = true;
                     }
                 }
-                efe.Dispose();
+                enumerator.Dispose();
             }
             catch (Exception ex)
             {
@@ -590,12 +590,12 @@ namespace FormConversion.Converter.Scripts
             NotificationUtility.NotifyInfo("Starting BlockConverter.Check_StringSubstitution()");
             try
             {
-                Regex robReg = new Regex("(#{(?<Parameter>[^}]*)})");
-                if (robReg.Match(given).Success)
+                Regex interpolationReg = new Regex("(#{(?<Parameter>[^}]*)})");
+                if (interpolationReg.Match(given).Success)
                 {
                     // Interpolation "#{x}" inside a double-quoted string becomes a concatenation.
                     // For example, "a #{x} b" becomes "a " + (x) + " b".
-                    returnValue = robReg.Replace(given, "\" + (${Parameter}) + \"");
+                    returnValue = interpolationReg.Replace(given, "\" + (${Parameter}) + \"");
                 }
             }
             catch (Exception ex)
@@ -807,8 +807,8 @@ namespace FormConversion.Converter.Scripts
             }
 
             // A single bracketed expression is also treated as the case result and assigned.
-            Regex subtractionReg = new Regex(@"^(\s*)(\(.*?[^\)]\))$");
-            if (subtractionReg.Match(line).Success)
+            Regex bracketedValueReg = new Regex(@"^(\s*)(\(.*?[^\)]\))$");
+            if (bracketedValueReg.Match(line).Success)
             {
                 line = $"{variable} = {line}";
             }
@@ -819,13 +819,13 @@ namespace FormConversion.Converter.Scripts
         }
         private static void Convert_CaseEndReg(LinkedList<string> lines, LinkedList<string> outLines, string variable, Regex caseEndReg, string line)
         {
-            MatchCollection eoc = caseEndReg.Matches(line);
-            for (int cIdx = 0; cIdx < eoc.Count; cIdx++)
+            MatchCollection matches = caseEndReg.Matches(line);
+            for (int cIdx = 0; cIdx < matches.Count; cIdx++)
             {
-                CaptureCollection cc = eoc[cIdx].Groups["EndContent"].Captures;
-                for (int idxC = 0; idxC < cc.Count; idxC++)
+                CaptureCollection captures = matches[cIdx].Groups["EndContent"].Captures;
+                for (int idxC = 0; idxC < captures.Count; idxC++)
                 {
-                    string value = cc[idxC].Value;
+                    string value = captures[idxC].Value;
                     // Text after "end" is appended to the variable. For example, "end + 'x'"
                     // becomes "v = v + 'x';".
                     outLines.AddLast($"{variable} = {variable}{value};\n");
@@ -877,13 +877,13 @@ namespace FormConversion.Converter.Scripts
                 outLines.AddLast("}\n");
                 matchBraceCount--;
             }
-            MatchCollection eoc3 = caseElseClauseReg.Matches(line);
-            for (int cIdx = 0; cIdx < eoc3.Count; cIdx++)
+            MatchCollection matches = caseElseClauseReg.Matches(line);
+            for (int cIdx = 0; cIdx < matches.Count; cIdx++)
             {
-                CaptureCollection cc = eoc3[cIdx].Groups["Value"].Captures;
-                for (int idxC = 0; idxC < cc.Count; idxC++)
+                CaptureCollection captures = matches[cIdx].Groups["Value"].Captures;
+                for (int idxC = 0; idxC < captures.Count; idxC++)
                 {
-                    string value = cc[idxC].Value;
+                    string value = captures[idxC].Value;
                     // With no case variable, the else value is emitted as a bare statement instead
                     // of an assignment.
                     if (variable.Trim().Length > 0)
