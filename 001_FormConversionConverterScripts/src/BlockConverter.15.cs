@@ -40,7 +40,7 @@ namespace FormConversion.Converter.Scripts
                     // "(name.match(/X/) ? first_name : last_name)"
                     var inlineMatchRegex = new Regex(@"^(\()(?<Variable>.*?[^\s])(\s+)(=~)(\s+)(?<Regex>/.*?/)(\s+)(\?)(\s+)(?<TrueValue>.*?)(\s+)(:)(\s+)(?<FalseValue>.*?)(\))(\s*)$");
 
-                    var assignRegex = string.Empty;
+                    var assignVariable = string.Empty;
                     var compareBox = string.Empty;
                     var regex = string.Empty;
                     var condition = string.Empty;
@@ -64,7 +64,7 @@ namespace FormConversion.Converter.Scripts
                         var parseVars = ParseTernaryAssign(inputLine);
                         if (parseVars.Count > 0)
                         {
-                            assignRegex = parseVars.ContainsKey("variable") ? parseVars["variable"].Trim() : string.Empty;
+                            assignVariable = parseVars.ContainsKey("variable") ? parseVars["variable"].Trim() : string.Empty;
                             condition = parseVars.ContainsKey("condition") ? parseVars["condition"].Trim() : string.Empty;
                             trueValue = parseVars.ContainsKey("truevalue") ? parseVars["truevalue"].Trim() : string.Empty;
                             falseValue = parseVars.ContainsKey("falsevalue") ? parseVars["falsevalue"].Trim() : string.Empty;
@@ -119,7 +119,7 @@ namespace FormConversion.Converter.Scripts
                         {
                             // Replace over a full-line anchored match yields just the named group.
                             // This is used here as a way to pull one capture out as a string.
-                            assignRegex = assignBoxMatchRegex1.Replace(inputLine, "${AssignBox}");
+                            assignVariable = assignBoxMatchRegex1.Replace(inputLine, "${AssignBox}");
                             compareBox = assignBoxMatchRegex1.Replace(inputLine, "${CompareBox}");
                             regex = assignBoxMatchRegex1.Replace(inputLine, "${Regex}");
                             trueValue = assignBoxMatchRegex1.Replace(inputLine, "${TrueValue}");
@@ -127,7 +127,7 @@ namespace FormConversion.Converter.Scripts
                         }
                         else if (assignBoxMatchRegex2.Match(inputLine).Success)
                         {
-                            assignRegex = assignBoxMatchRegex2.Replace(inputLine, "${AssignBox}");
+                            assignVariable = assignBoxMatchRegex2.Replace(inputLine, "${AssignBox}");
                             compareBox = assignBoxMatchRegex2.Replace(inputLine, "${CompareBox}");
                             regex = assignBoxMatchRegex2.Replace(inputLine, "${Regex}");
                             trueValue = assignBoxMatchRegex2.Replace(inputLine, "${TrueValue}");
@@ -135,7 +135,7 @@ namespace FormConversion.Converter.Scripts
                         }
                         else if (assignBoxMatchRegex3.Match(inputLine).Success)
                         {
-                            assignRegex = assignBoxMatchRegex3.Replace(inputLine, "${AssignBox}");
+                            assignVariable = assignBoxMatchRegex3.Replace(inputLine, "${AssignBox}");
                             compareBox = assignBoxMatchRegex3.Replace(inputLine, "${CompareBox}");
                             regex = assignBoxMatchRegex3.Replace(inputLine, "${Regex}");
                             trueValue = assignBoxMatchRegex3.Replace(inputLine, "${TrueValue}");
@@ -183,7 +183,7 @@ namespace FormConversion.Converter.Scripts
                         // With a trailing chain, the value is wrapped in parentheses so the chain
                         // applies to the whole value. For example, extra ".to_s" gives "x =
                         // (a).to_s;".
-                        lineValue = extra.Trim().Length > 0 ? $"\t{assignRegex} = ({trueValue.Trim()}){extra.Trim()};\n" : $"\t{assignRegex} = {trueValue.Trim()};\n";
+                        lineValue = extra.Trim().Length > 0 ? $"\t{assignVariable} = ({trueValue.Trim()}){extra.Trim()};\n" : $"\t{assignVariable} = {trueValue.Trim()};\n";
                         // "$1".."$9" in a value refer to the Ruby capture groups.
                         // RegexMatchEvaluator maps them to entries of myMatches. Only single
                         // digits 1 to 9 are matched.
@@ -195,7 +195,7 @@ namespace FormConversion.Converter.Scripts
 
                         // Captures are substituted in the else branch as well. Here myMatches may
                         // be null, so a "$n" in the false value refers to a failed match.
-                        lineValue = extra.Trim().Length > 0 ? $"\t{assignRegex} = ({falseValue.Trim()}){extra.Trim()};\n" : $"\t{assignRegex} = {falseValue.Trim()};\n";
+                        lineValue = extra.Trim().Length > 0 ? $"\t{assignVariable} = ({falseValue.Trim()}){extra.Trim()};\n" : $"\t{assignVariable} = {falseValue.Trim()};\n";
                         if (matchIndex.Match(lineValue).Success)
                         { lineValue = matchIndex.Replace(lineValue, RegexMatchEvaluator); }
 
@@ -210,7 +210,7 @@ namespace FormConversion.Converter.Scripts
                         // Each operand falls back to empty when it is blank. An empty assign
                         // target or value therefore produces an incomplete statement rather than
                         // an exception.
-                        var operand1 = assignRegex.Trim().Length > 0 ? assignRegex : string.Empty;
+                        var operand1 = assignVariable.Trim().Length > 0 ? assignVariable : string.Empty;
                         var operand2 = trueValue.Trim().Length > 0 ? trueValue : string.Empty;
                         var operand3 = falseValue.Trim().Length > 0 ? falseValue : string.Empty;
                         lines.RemoveFirst();
@@ -263,7 +263,7 @@ namespace FormConversion.Converter.Scripts
 
                         // Unlike the if/else paths, this keeps 'extra' untrimmed and appends it
                         // after the closing parenthesis.
-                        var lineValue = extra.Trim().Length == 0 ? $"{assignRegex} {assignOperator.Trim()} ({condition} ? {trueValue} : {falseValue});\n" : $"{assignRegex} {assignOperator.Trim()} ({condition} ? {trueValue} : {falseValue}){extra};\n";
+                        var lineValue = extra.Trim().Length == 0 ? $"{assignVariable} {assignOperator.Trim()} ({condition} ? {trueValue} : {falseValue});\n" : $"{assignVariable} {assignOperator.Trim()} ({condition} ? {trueValue} : {falseValue}){extra};\n";
                         outLines.AddLast(lineValue);
 
                         // Removed after the output line is added, unlike the other two paths. The
