@@ -28,20 +28,20 @@ namespace FormConversion.Converter.Scripts
                     Regex startblock = new Regex(@"^(?<Box>box[1-9][0-9]*_[0-9]+)(\s*)(=)(\s*)(if)(\s*)(\()(?<Condition>.*)(\))(\s*)(:)(\s*)(?<EmptyString>\'\')(\s*)$");
                     Regex CaseCur = new Regex(@"^(\s*)(\$CUR \% )(\()(?<Box>box[1-9][0-9]*_[0-9]+(\.[a-zA-Z0-9_\(\)]+)*)(\s*)(\- case)(\s*)$");
                     Regex CaseCurFixed = new Regex(@"^(\s*)(\$CUR \% )(\[\(?)(?<Box>box[1-9][0-9]*_[0-9]+(\.[a-zA-Z0-9_\(\)]+)*)(\s*)(\- case)(\s*)$");
-                    Regex ElseBlack = new Regex(@"^(\s*)(?<Else>else)(\s*)(?<Content>\((.*)+\))(\s*)$");
+                    Regex ElseBlock = new Regex(@"^(\s*)(?<Else>else)(\s*)(?<Content>\((.*)+\))(\s*)$");
 
 
                     // Block state: 0 means outside a block, 1 means just after the if-header, 2
                     // means inside a "$CUR % (" case, 3 means inside a "$CUR % [(" case, and 4
                     // means inside an else with inline content.
-                    int refIndex = 0;
+                    int blockState = 0;
                     string boxAssigned = string.Empty;
                     string boxCaseCur = string.Empty;
 
 
                     foreach (string line in lines)
                     {
-                        string t2 = line;
+                        string outLine = line;
 
                         // The header line is split in two. "box = if (cond)" is emitted first and
                         // then a literal '' line, so the empty-string default becomes its own
@@ -50,44 +50,44 @@ namespace FormConversion.Converter.Scripts
                         {
                             boxAssigned = startblock.Replace(line, "${Box}");
 
-                            string t1 = startblock.Replace(line, "${Box} = if (${Condition})");
-                            tempLines.AddLast(t1);
+                            string headerLine = startblock.Replace(line, "${Box} = if (${Condition})");
+                            tempLines.AddLast(headerLine);
 
-                            t2 = "''";
-                            refIndex = 1;
+                            outLine = "''";
+                            blockState = 1;
                         }
-                        else if (refIndex == 1 && ElseBlack.Match(line).Success)
+                        else if (blockState == 1 && ElseBlock.Match(line).Success)
                         {
                             tempLines.AddLast("else");
-                            t2 = ElseBlack.Replace(line, "${Content}");
+                            outLine = ElseBlock.Replace(line, "${Content}");
 
-                            refIndex = 4;
+                            blockState = 4;
                         }
-                        else if (refIndex == 1 && CaseCur.Match(line).Success)
+                        else if (blockState == 1 && CaseCur.Match(line).Success)
                         {
-                            t2 = string.Format("{0} = (case", boxAssigned);
+                            outLine = string.Format("{0} = (case", boxAssigned);
                             boxCaseCur = CaseCur.Replace(line, "${Box}");
 
-                            refIndex = 2;
+                            blockState = 2;
                         }
-                        else if (refIndex == 1 && CaseCurFixed.Match(line).Success)
+                        else if (blockState == 1 && CaseCurFixed.Match(line).Success)
                         {
-                            t2 = string.Format("{0} = (case", boxAssigned);
+                            outLine = string.Format("{0} = (case", boxAssigned);
                             boxCaseCur = CaseCurFixed.Replace(line, "${Box}");
 
-                            refIndex = 3;
+                            blockState = 3;
                         }
-                        else if (refIndex == 2 && line.Trim() == "end)")
+                        else if (blockState == 2 && line.Trim() == "end)")
                         {
                             tempLines.AddLast("end)");
                             tempLines.AddLast(string.Format("{0} - {1}", boxCaseCur, boxAssigned));
-                            t2 = string.Format("{0}.fixed(precision)", boxAssigned);
+                            outLine = string.Format("{0}.fixed(precision)", boxAssigned);
 
-                            refIndex = 0;
+                            blockState = 0;
                             boxAssigned = string.Empty;
                             boxCaseCur = string.Empty;
                         }
-                        else if (refIndex == 3)
+                        else if (blockState == 3)
                         {
                             if ((line.Trim() == "end), 0.0].max") || (line.Trim() == "end, 0.0].max"))
                             {
@@ -98,15 +98,15 @@ namespace FormConversion.Converter.Scripts
                                 // place of the closing line.
                                 tempLines.AddLast(string.Format("{0}.fixed(precision)", boxAssigned));
 
-                                t2 = string.Format("[{0}, 0.0].max", boxAssigned);
-                                refIndex = 0;
+                                outLine = string.Format("[{0}, 0.0].max", boxAssigned);
+                                blockState = 0;
                                 boxAssigned = string.Empty;
                                 boxCaseCur = string.Empty;
                             }
                         }
-                        else if (refIndex == 4 && line.Trim() == "end")
+                        else if (blockState == 4 && line.Trim() == "end")
                         {
-                            refIndex = 0;
+                            blockState = 0;
                             boxAssigned = string.Empty;
                             boxCaseCur = string.Empty;
                         }
@@ -114,7 +114,7 @@ namespace FormConversion.Converter.Scripts
 
                         // Every branch ends here, so each input line yields at least one output
                         // line; the header and closing branches add extra lines before it.
-                        tempLines.AddLast(t2);
+                        tempLines.AddLast(outLine);
                     }
 
                     lines.Clear();
@@ -854,11 +854,11 @@ namespace FormConversion.Converter.Scripts
             { 
                 if (lines.Any())
                 {
-                    Regex fed5550Def = new Regex(@"^(\s*)(def)(\s+)(fed5500_cd)(\s*)(\(a\))(\s*)$");
+                    Regex fed5500Def = new Regex(@"^(\s*)(def)(\s+)(fed5500_cd)(\s*)(\(a\))(\s*)$");
                    
                     string line = lines.First.Value;
                     
-                    if (fed5550Def.IsMatch(line))
+                    if (fed5500Def.IsMatch(line))
                     {
 
 
