@@ -176,9 +176,9 @@ namespace FormConversion.Converter.Scripts
                     }
                     else if (regexVariableReg.Match(condition).Success)
                     {
-                        var variableRegex = regexVariableReg.Replace(condition, "${Variable}");
-                        var regRegex = regexVariableReg.Replace(condition, "${Regex}");
-                        var regex = $"{variableRegex}.toString().match({SubstituteRegexString(regRegex)})";
+                        var matchedVariable = regexVariableReg.Replace(condition, "${Variable}");
+                        var regexLiteral = regexVariableReg.Replace(condition, "${Regex}");
+                        var regex = $"{matchedVariable}.toString().match({SubstituteRegexString(regexLiteral)})";
                         var conditionLine = $"{whenClause} ({regex}) {{\n";
                         string outputLine;
                         if (!variableNames.Contains("myMatches"))
@@ -196,9 +196,9 @@ namespace FormConversion.Converter.Scripts
                     }
                     else if (regexDoScriptVariableReg.IsMatch(condition))
                     {
-                        var variableRegex = regexDoScriptVariableReg.Replace(condition, "${Variable}").Trim();
-                        var regRegex = regexDoScriptVariableReg.Replace(condition, "${Regex}").Trim();
-                        var regex = $"{variableRegex}.toString().match({SubstituteRegexString(regRegex)})";
+                        var matchedVariable = regexDoScriptVariableReg.Replace(condition, "${Variable}").Trim();
+                        var regexLiteral = regexDoScriptVariableReg.Replace(condition, "${Regex}").Trim();
+                        var regex = $"{matchedVariable}.toString().match({SubstituteRegexString(regexLiteral)})";
                         var conditionLine = $"{whenClause} ({regex}) {{\n";
                         string outputLine;
                         if (!variableNames.Contains("myMatches"))
@@ -231,8 +231,8 @@ namespace FormConversion.Converter.Scripts
 
                     if (caseMatchAltPrint.Match(value).Success)
                     {
-                        var aux = caseMatchAltPrint.Replace(value, "${Value}").Trim();
-                        value = ReplacePrintEntityValue(caseMatchAltPrint, value, aux);
+                        var printValue = caseMatchAltPrint.Replace(value, "${Value}").Trim();
+                        value = ReplacePrintEntityValue(caseMatchAltPrint, value, printValue);
                         // Each clause body is closed on the same line as its statement, so this
                         // path never adds to matchBraceCount.
                         outLines.AddLast($"{value}\n}}\n");
@@ -329,13 +329,13 @@ namespace FormConversion.Converter.Scripts
                 string value = caseMatchAltPrint.Replace(print, "${Value}").Trim();
                 if (caseStringReg.Match(value).Success)
                 {
-                    string aux = caseStringReg.Replace(value, "${String}");
-                    if (caseStringSubReg.Match(aux).Success)
+                    string stringContent = caseStringReg.Replace(value, "${String}");
+                    if (caseStringSubReg.Match(stringContent).Success)
                     {
                         // The quoted print text is split around each group reference and joined
                         // with +. For example, a string holding one reference to group 2 becomes
                         // "…" + myMatches[2] + "…", using the captured number as the index.
-                        value = "\"" + caseStringSubReg.Replace(aux, "\" + myMatches[${Number}] + \"") + "\"";
+                        value = "\"" + caseStringSubReg.Replace(stringContent, "\" + myMatches[${Number}] + \"") + "\"";
                         output = ReplacePrintEntityValue(caseMatchAltPrint, print, value);
                         outLines.AddLast(output);
                     }
@@ -370,8 +370,8 @@ namespace FormConversion.Converter.Scripts
             // Each captured-group reference in the printed value becomes a lookup in the match
             // array that the surrounding if block filled.
             value = caseMatchVarReg.Replace(value, "myMatches[${Number}]");
-            var aux = ReplacePrintEntityValue(caseMatchAltPrint, line, value);
-            outLines.AddLast(aux);
+            var newLine = ReplacePrintEntityValue(caseMatchAltPrint, line, value);
+            outLines.AddLast(newLine);
             lines.RemoveFirst();
             return value;
         }
