@@ -1290,18 +1290,18 @@ namespace FormConversion.Converter.Scripts
                 // The pattern is anchored at the line start, so only lines whose first token is a
                 // box name are candidates. A name with a dot after the underscore does not match
                 // here.
-                Regex r = new Regex(@"^(\s*)(?<FieldName>box[1-9][0-9]*_[0-9]+)(\s*)(=)(.*)(\s*)$");
+                Regex boxAssignmentRegex = new Regex(@"^(\s*)(?<FieldName>box[1-9][0-9]*_[0-9]+)(\s*)(=)(.*)(\s*)$");
 
                 foreach (string line in outLines)
                 {
-                    if (r.IsMatch(line))
+                    if (boxAssignmentRegex.IsMatch(line))
                     {
                         // A line that does not end in a semicolon is left unwrapped. Wrapping it
                         // would close the braces before the rest of the statement.
                         if (line.Trim().EndsWith(";"))
                         {
                             // Script contains assignment with no condition, add override confirmation
-                            string fieldName = r.Replace(line, "${FieldName}");
+                            string fieldName = boxAssignmentRegex.Replace(line, "${FieldName}");
                             newLines.AddLast($"if (!SFForms.StorageManager.hasOverrides(formInstanceId, \"{fieldName}\")) {{\n");
                             newLines.AddLast($"    {line.Trim()}\n");
                             newLines.AddLast("}\n");
@@ -1414,22 +1414,22 @@ namespace FormConversion.Converter.Scripts
             {
                 // This pattern is not anchored and its suffix allows dots. A box name found
                 // mid-line matches, and so does a name such as "box2_1.5".
-                Regex r = new Regex("(?<Box>box[1-9][0-9]*_[.0-9]+)(\\s*(?<Equal>=)\\s*)(?<Content>.*)$");
+                Regex boxAssignmentRegex = new Regex("(?<Box>box[1-9][0-9]*_[.0-9]+)(\\s*(?<Equal>=)\\s*)(?<Content>.*)$");
 
                 foreach (string line in outLines)
                 {
-                    Match match = r.Match(line);
+                    Match match = boxAssignmentRegex.Match(line);
 
                     if (match.Success)
                     {
                         // Replace keeps any text before the match, so leading indentation stays in
                         // fieldKey until the Trim below. Example: "    box4_2 =
                         // t.fixedString(precision);" gives "    box4_2".
-                        string fieldKey = r.Replace(line, "${Box}");
+                        string fieldKey = boxAssignmentRegex.Replace(line, "${Box}");
 
                         // Here $ matches before a trailing newline, so Content excludes it. Trim
                         // removes surrounding spaces before the suffix test.
-                        if (r.Replace(line, "${Content}").Trim().EndsWith(".fixedString(precision);"))
+                        if (boxAssignmentRegex.Replace(line, "${Content}").Trim().EndsWith(".fixedString(precision);"))
                         {
                             FieldEntry field = profileData.Find(fieldKey.Trim());
 
@@ -1469,12 +1469,12 @@ namespace FormConversion.Converter.Scripts
 
             try
             {
-                var fd = new System.Xml.Serialization.XmlSerializer(typeof(FormConversion.Shared.Forms.form));
+                var serializer = new System.Xml.Serialization.XmlSerializer(typeof(FormConversion.Shared.Forms.form));
 
                 // Deserialize reads from the current position, so the stream is rewound first.
                 xmlSrc.Seek(0, SeekOrigin.Begin);
 
-                var form = (FormConversion.Shared.Forms.form)fd.Deserialize(xmlSrc);
+                var form = (FormConversion.Shared.Forms.form)serializer.Deserialize(xmlSrc);
 
                 // Clearing here means the second call replaces the lines from the first call
                 // instead of appending to them.
