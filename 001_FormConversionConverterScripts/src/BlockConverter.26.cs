@@ -193,7 +193,7 @@ namespace FormConversion.Converter.Scripts
             try
             {
                 var findMatch = false;
-                var amapElementsCount = 1;
+                var blockDepth = 1;
                 foreach (var line in lines)
                 {
                     //Break out once we have reached the end of the case block
@@ -206,19 +206,19 @@ namespace FormConversion.Converter.Scripts
                     // example in an assignment.
                     if (line.Trim().StartsWith(@"if") && !line.Trim().EndsWith("end"))
                     {
-                        amapElementsCount++;
+                        blockDepth++;
                     }
                     if (line.Trim().StartsWith(@"case") || line.Contains(" case "))
                     {
-                        amapElementsCount++;
+                        blockDepth++;
                     }
                     if (line.Trim().StartsWith(@"end"))
                     {
-                        amapElementsCount--;
+                        blockDepth--;
                     }
 
                     returnObject.AddLast(line);
-                    if (amapElementsCount <= 0)
+                    if (blockDepth <= 0)
                     {
                         findMatch = true;
                     }
@@ -430,7 +430,7 @@ namespace FormConversion.Converter.Scripts
                 var findMatch = false;
                 // Only "if" lines open a nesting level here. A nested "case" would close the block
                 // early.
-                var amapElementsCount = 1;
+                var blockDepth = 1;
                 foreach (var line in lines)
                 {
                     //Break out once we have reached the end of the case block
@@ -440,15 +440,15 @@ namespace FormConversion.Converter.Scripts
                     }
                     if (line.Trim().StartsWith(@"if"))
                     {
-                        amapElementsCount++;
+                        blockDepth++;
                     }
                     if (line.Trim().StartsWith(@"end"))
                     {
-                        amapElementsCount--;
+                        blockDepth--;
                     }
 
                     returnObject.AddLast(line);
-                    if (amapElementsCount <= 0)
+                    if (blockDepth <= 0)
                     {
                         findMatch = true;
                     }
@@ -483,7 +483,7 @@ namespace FormConversion.Converter.Scripts
                 var findMatch = false;
                 // Nothing adds to the count, so the block ends at the first line starting with
                 // "end".
-                var amapElementsCount = 1;
+                var blockDepth = 1;
                 foreach (var line in lines)
                 {
                     //Break out once we have reached the end of the case block
@@ -493,11 +493,11 @@ namespace FormConversion.Converter.Scripts
                     }
                     if (line.Trim().StartsWith(@"end"))
                     {
-                        amapElementsCount--;
+                        blockDepth--;
                     }
 
                     returnObject.AddLast(line);
-                    if (amapElementsCount <= 0)
+                    if (blockDepth <= 0)
                     {
                         findMatch = true;
                     }
@@ -755,7 +755,7 @@ namespace FormConversion.Converter.Scripts
                 var findMatch = false;
                 // Nothing adds to the count, so the block ends at the first line starting with
                 // "end".
-                var amapElementsCount = 1;
+                var blockDepth = 1;
                 foreach (var line in lines)
                 {
                     //Break out once we have reached the end of the case block
@@ -765,11 +765,11 @@ namespace FormConversion.Converter.Scripts
                     }
                     if (line.Trim().StartsWith(@"end"))
                     {
-                        amapElementsCount--;
+                        blockDepth--;
                     }
 
                     returnObject.AddLast(line);
-                    if (amapElementsCount <= 0)
+                    if (blockDepth <= 0)
                     {
                         findMatch = true;
                     }
