@@ -519,7 +519,7 @@ namespace FormConversion.Converter.Scripts
 				if (lines != null && lines.Any())
 				{
 					Regex matcher = new Regex(@"^(\s*)(?<Variable>\w+)(\s*)(=)(\s*)(?<ControlChar>%w|%W)(?<LeftBrace>\{)");
-					bool changesMade = false;
+					bool isCollecting = false;
 					string tempStorage = string.Empty;
 					LinkedList<string> output = new LinkedList<string>();
 					foreach (var line in lines)
@@ -529,9 +529,9 @@ namespace FormConversion.Converter.Scripts
 							// Only an array literal that opens without closing on the same line
 							// starts collecting. A second opening line met while collecting is
 							// copied through unchanged.
-							if (!line.Trim().EndsWith("}") && !changesMade)
+							if (!line.Trim().EndsWith("}") && !isCollecting)
 							{
-								changesMade = true;
+								isCollecting = true;
 								tempStorage = line.Trim();
 							}
 							else
@@ -539,7 +539,7 @@ namespace FormConversion.Converter.Scripts
 								output.AddLast(line);
 							}
 						}
-						else if (changesMade)
+						else if (isCollecting)
 						{
 							// Trimmed continuation lines are joined without separators until one
 							// ends in "}". Example: "a = %w{x" followed by "y}" becomes "a =
@@ -549,7 +549,7 @@ namespace FormConversion.Converter.Scripts
 							{
 								output.AddLast(tempStorage);
 								tempStorage = string.Empty;
-								changesMade = false;
+								isCollecting = false;
 							}
 						}
 						else
