@@ -732,12 +732,10 @@ namespace FormConversion.Converter.Scripts
                         }
                         else if (inCurLine)
                         {
-                            string s = tmpLine;
-
                             // Parentheses inside string literals are counted as well.
-                            for (int i = 0; i < s.Length; i++)
+                            for (int i = 0; i < tmpLine.Length; i++)
                             {
-                                char c = s[i];
+                                char c = tmpLine[i];
                                 if (c == '(')
                                 {
                                     parenCount = parenCount + 1;

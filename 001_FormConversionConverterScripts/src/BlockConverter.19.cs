@@ -277,8 +277,6 @@ namespace FormConversion.Converter.Scripts
                     if (caseRegex.Match(line).Success)
                     {
 
-                        string t = caseRegex.Replace(line, "${Box}");
-
                         lines.RemoveFirst();
                     }
                 }

@@ -746,8 +746,7 @@ namespace FormConversion.Converter.Scripts
         {
             lines.RemoveFirst();
 
-            string stringelse = "} else {";
-            outLines.AddLast(stringelse + "\n");
+            outLines.AddLast("} else {\n");
         }
 
         /// <summary>

@@ -689,10 +689,9 @@ namespace FormConversion.Converter.Scripts
         private static int CountParentheses(int parenthesisCount, string replacedline)
         {
             int tmpparenthesiscount = parenthesisCount;
-            string tmpline = replacedline;
-            for (int i = 0; i < tmpline.Length; i++)
+            for (int i = 0; i < replacedline.Length; i++)
             {
-                char x = tmpline[i];
+                char x = replacedline[i];
                 if (x == '(')
                     tmpparenthesiscount++;
                 else if (x == ')')
@@ -915,10 +914,9 @@ namespace FormConversion.Converter.Scripts
                     if (uptatedline.Trim().EndsWith(")"))
                     {
                         int parenthesisCount = 0;
-                        string tmpLine = uptatedline;
-                        for (int i = 0; i < tmpLine.Length; i++)
+                        for (int i = 0; i < uptatedline.Length; i++)
                         {
-                            char x = tmpLine[i];
+                            char x = uptatedline[i];
                             if (x == '(')
                                 parenthesisCount++;
                             else if (x == ')')

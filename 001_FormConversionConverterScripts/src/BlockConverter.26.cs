@@ -845,11 +845,8 @@ namespace FormConversion.Converter.Scripts
 
         private static string CdDataReplace(Match match)
         {
-            string returnObject = match.Value;
-            
             // Whatever was matched, the result is always this fixed text.
-            returnObject = "amap_8(cd_data[x])";
-            return returnObject;
+            return "amap_8(cd_data[x])";
         }
 
         private static string CheckForStringSubstitutionLine(string replacedline)
