@@ -30,14 +30,14 @@ namespace FormConversion.Converter.Scripts
                     {
                         // "+=" is checked first, because searching for "=" alone would stop on the
                         // '=' of "+=" and leave a trailing '+' in the left part.
-                        int assignoperator = startline.IndexOf("+=", StringComparison.Ordinal);
-                        if (assignoperator < 0)
+                        int assignIndex = startline.IndexOf("+=", StringComparison.Ordinal);
+                        if (assignIndex < 0)
                         {
-                            assignoperator = startline.IndexOf("=", StringComparison.Ordinal);
+                            assignIndex = startline.IndexOf("=", StringComparison.Ordinal);
                         }
-                        // If the line has no '=' at all, assignoperator stays -1 and Substring
+                        // If the line has no '=' at all, assignIndex stays -1 and Substring
                         // throws. The catch block logs that exception and rethrows it.
-                        string leftpart = startline.Substring(0, assignoperator).Trim();
+                        string leftpart = startline.Substring(0, assignIndex).Trim();
                         char[] tmpchar = startline.ToCharArray();
                         // Walks backward from the "=~" and counts ')' against '('. The walk stops
                         // at the first '(' that has no matching ')', which opens the group holding
@@ -210,14 +210,14 @@ namespace FormConversion.Converter.Scripts
         private static string ParseRegex(string tmp)
         {
             string regex = string.Empty;
-            bool flag = false;
+            bool isOpened = false;
             for (int i = 0; i < tmp.Length; i++)
             {
-                if (!flag)
+                if (!isOpened)
                 {
                     if (tmp[i] == '/')
                     {
-                        flag = true;
+                        isOpened = true;
                     }
                     regex += tmp[i];
                 }
@@ -477,7 +477,7 @@ namespace FormConversion.Converter.Scripts
             Regex rgx2 = new Regex("^.+<<\\s*$");
             var hasParentheses = false;
             var tempString = string.Empty;
-            LinkedList<string> tmp = new LinkedList<string>();
+            LinkedList<string> result = new LinkedList<string>();
             foreach (string s in lines)
             {
                 string line = s.Trim();
@@ -492,12 +492,12 @@ namespace FormConversion.Converter.Scripts
                         // This finds the first "end", which could sit inside the else body rather
                         // than being the keyword.
                         int ind1 = left.IndexOf("end", StringComparison.Ordinal);
-                        tmp.AddLast(left.Remove(ind1));
-                        tmp.AddLast(left.Substring(ind1));
+                        result.AddLast(left.Remove(ind1));
+                        result.AddLast(left.Substring(ind1));
                     }
                     else
-                        tmp.AddLast(left);
-                    tmp.AddLast(right.Replace("<<", string.Empty));
+                        result.AddLast(left);
+                    result.AddLast(right.Replace("<<", string.Empty));
                 }
                 else if ((OpenParenthesisLine(line) && rgx2.Match(line).Success) || (hasParentheses && !EndParenthesisLine(line)))
                 {
@@ -511,14 +511,14 @@ namespace FormConversion.Converter.Scripts
                     tempString += line.StartsWith("#") ? string.Empty : " " + line;
                     // The joined text starts with a space, because each piece is prefixed with
                     // one.
-                    tmp.AddLast(tempString);
+                    result.AddLast(tempString);
                     tempString = string.Empty;
                     hasParentheses = false;
                 }
                 else
-                    tmp.AddLast(line);
+                    result.AddLast(line);
             }
-            lines = tmp;
+            lines = result;
             LoggerUtility.LogInfo("Ending BlockConverter.CleanConcatenationLineSpecialStatments()");
             NotificationUtility.NotifyInfo("Ending BlockConverter.CleanConcatenationLineSpecialStatments()");
         }
@@ -956,7 +956,7 @@ namespace FormConversion.Converter.Scripts
         {
             LoggerUtility.LogInfo("Starting BlockConverter.GetCaseBlockFromDoLoop()");
             NotificationUtility.NotifyInfo("Starting BlockConverter.GetCaseBlockFromDoLoop()");
-            LinkedList<string> tmp = new LinkedList<string>();
+            LinkedList<string> caseBlock = new LinkedList<string>();
             try
             {
                 if (lines != null && lines.Any())
@@ -966,30 +966,30 @@ namespace FormConversion.Converter.Scripts
                     {
                         openingLine = openingLine.Trim().Substring(0, openingLine.Trim().Length - 5) + " (tmp";
                         lines.RemoveFirst();
-                        tmp.AddLast("case");
+                        caseBlock.AddLast("case");
                         bool breakloop = false;
                         while (!breakloop)
                         {
-                            string tmpstr = lines.First.Value;
+                            string caseLine = lines.First.Value;
                             // Only "when " and "else " lines are kept. Any other line before
                             // "end)" is removed and lost.
-                            if (tmpstr.Trim().StartsWith("when ") || tmpstr.Trim().StartsWith("else "))
+                            if (caseLine.Trim().StartsWith("when ") || caseLine.Trim().StartsWith("else "))
                             {
-                                tmp.AddLast("\t" + tmpstr);
+                                caseBlock.AddLast("\t" + caseLine);
                             }
-                            else if (tmpstr.Trim().StartsWith("end)"))
+                            else if (caseLine.Trim().StartsWith("end)"))
                             {
                                 // The 4 skips the characters of "end)". The ')' is added back
                                 // after the rest of the line, so it closes the group once more.
-                                tmpstr = tmpstr.Trim().Substring(4);
-                                openingLine = openingLine + tmpstr + ")";
+                                caseLine = caseLine.Trim().Substring(4);
+                                openingLine = openingLine + caseLine + ")";
                                 breakloop = true;
                             }
                             // If no "end)" line is found, the list empties and lines.First becomes
                             // null, and the next read throws.
                             lines.RemoveFirst();
                         }
-                        tmp.AddLast("end");
+                        caseBlock.AddLast("end");
                         lines.AddFirst(openingLine);
                     }
                 }
@@ -1003,7 +1003,7 @@ namespace FormConversion.Converter.Scripts
             }
             LoggerUtility.LogInfo("Ending BlockConverter.GetCaseBlockFromDoLoop()");
             NotificationUtility.NotifyInfo("Ending BlockConverter.GetCaseBlockFromDoLoop()");
-            return tmp;
+            return caseBlock;
         }
 
         /// <summary>
