@@ -25,7 +25,7 @@ namespace FormConversion.Shared.ScriptConverter
         public static ILoggerUtility LoggerUtility { get; set; }
         public static INotificationUtility NotificationUtility { get; set; }
 
-        public static string GetFieldDataCode(MemoryStream memsstreamRb)
+        public static string GetFieldDataCode(MemoryStream memstreamRb)
         {
             var result = string.Empty;
 
@@ -34,9 +34,9 @@ namespace FormConversion.Shared.ScriptConverter
 
             try
             {
-                if (memsstreamRb != null)
+                if (memstreamRb != null)
                 {
-                    var strRuby = AnsiToUtf8(memsstreamRb);
+                    var strRuby = AnsiToUtf8(memstreamRb);
                     int length;
                     var startIndex = FindFieldDataPosition(strRuby, out length);
                     // The section runs from the Field Data marker, included, up to the
@@ -72,16 +72,16 @@ namespace FormConversion.Shared.ScriptConverter
             return result;
         }
 
-        public static string GetProfileCode(MemoryStream memsstreamRb)
+        public static string GetProfileCode(MemoryStream memstreamRb)
         {
             var result = string.Empty;
 
             LoggerUtility.LogInfo("Starting RubyScript.GetProfileCode()");
             NotificationUtility.NotifyInfo("Starting RubyScript.GetProfileCode()");
 
-            if (memsstreamRb != null)
+            if (memstreamRb != null)
             {
-                var strRuby = AnsiToUtf8(memsstreamRb);
+                var strRuby = AnsiToUtf8(memstreamRb);
                 // The profile block runs from the Profile Classes marker, included, to the Field
                 // Data marker. If either is missing, or the Field Data marker comes first, the
                 // result is empty.
@@ -112,7 +112,7 @@ namespace FormConversion.Shared.ScriptConverter
             return result;
         }
 
-        public static string GetCodeFixesCode(MemoryStream memsstreamRb)
+        public static string GetCodeFixesCode(MemoryStream memstreamRb)
         {
             var result = string.Empty;
 
@@ -121,9 +121,9 @@ namespace FormConversion.Shared.ScriptConverter
 
             try
             {
-                if (memsstreamRb != null)
+                if (memstreamRb != null)
                 {
-                    var strRuby = AnsiToUtf8(memsstreamRb);
+                    var strRuby = AnsiToUtf8(memstreamRb);
                     var profilePosition = FindProfileClassesPosition(strRuby);
                     if (profilePosition >= 0)
                     {
@@ -152,7 +152,7 @@ namespace FormConversion.Shared.ScriptConverter
             return result;
         }
 
-        public static string GetCalculationsCode(MemoryStream memsstreamRb)
+        public static string GetCalculationsCode(MemoryStream memstreamRb)
         {
             var result = string.Empty;
 
@@ -161,9 +161,9 @@ namespace FormConversion.Shared.ScriptConverter
 
             try
             {
-                if (memsstreamRb != null)
+                if (memstreamRb != null)
                 {
-                    var strRuby = AnsiToUtf8(memsstreamRb);
+                    var strRuby = AnsiToUtf8(memstreamRb);
                     // The calculations section runs from its marker, included, to the end of the
                     // script, so it also holds the end-of-dataflow part.
                     var startIndex = FindCalculationsPosition(strRuby);
@@ -469,11 +469,11 @@ namespace FormConversion.Shared.ScriptConverter
             // The bytes are read as Windows-1252 and re-encoded to UTF-8 before decoding, so the
             // result is the text as written in 1252. ToArray copies the whole stream, whatever its
             // current Position.
-            var anSi = Encoding.GetEncoding(1252);
+            var ansi = Encoding.GetEncoding(1252);
             var utF8 = Encoding.UTF8;
-            var anSiBytes = memstreamRb.ToArray();
-            var utFBytes = Encoding.Convert(anSi, utF8, anSiBytes);
-            return Encoding.UTF8.GetString(utFBytes);
+            var ansiBytes = memstreamRb.ToArray();
+            var utf8Bytes = Encoding.Convert(ansi, utF8, ansiBytes);
+            return Encoding.UTF8.GetString(utf8Bytes);
         }
 
         public static List<string> GetProfileClassNames(MemoryStream memstreamRb)
@@ -984,15 +984,15 @@ namespace FormConversion.Shared.ScriptConverter
                     {
                         foreach (Match match in calcFldRegex.Matches(line))
                         {
-                            var rCaptureB = match.Groups["Box"];
-                            var cCaptureB = rCaptureB.Captures;
-                            if (cCaptureB.Count > 0)
+                            var boxGroup = match.Groups["Box"];
+                            var boxCaptures = boxGroup.Captures;
+                            if (boxCaptures.Count > 0)
                             {
-                                for (var cnt = 0; cnt < cCaptureB.Count; cnt++)
+                                for (var cnt = 0; cnt < boxCaptures.Count; cnt++)
                                 {
-                                    if (!fieldList.Contains(cCaptureB[cnt].Value))
+                                    if (!fieldList.Contains(boxCaptures[cnt].Value))
                                     {
-                                        fieldList.Add(cCaptureB[cnt].Value);
+                                        fieldList.Add(boxCaptures[cnt].Value);
                                     }
                                 }
                             }
@@ -1148,7 +1148,7 @@ namespace FormConversion.Shared.ScriptConverter
             return result;
         }
 
-        private static List<string> FindFieldNames(string strEndOfData)
+        private static List<string> FindFieldNames(string strCalculations)
         {
             LoggerUtility.LogInfo("Starting RubyScript.FindFieldNames()");
             NotificationUtility.NotifyInfo("Starting RubyScript.FindFieldNames()");
@@ -1158,7 +1158,7 @@ namespace FormConversion.Shared.ScriptConverter
             {
                 // Both box and cid names count here, and lines that start with '#' are skipped.
                 var calcFldRegex = new Regex(@"(?<Box>(box|cid)[1-9][0-9]*_[0-9]+)");
-                var linesForCollection = strEndOfData.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                var linesForCollection = strCalculations.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var line in linesForCollection)
                 {
                     if (!line.Trim().StartsWith("#"))
