@@ -379,7 +379,7 @@ namespace FormConversion.Shared.DataGenerator
                             newValue = ThresholdValue.ToString(CultureInfo.InvariantCulture);
                         }
 
-                        if(double.TryParse(newValue, out double test2))
+                        if(double.TryParse(newValue, out _))
                         {
                             sb.Append($"    SFForms.StorageManager.setValue(formInstanceId, \"{entry.Name}\", \"{newValue}\");\n");
                             sb.Append($"    var {entry.Name} = SFForms.StorageManager.getValue(formInstanceId, \"{entry.Name}\");\n");
@@ -684,8 +684,7 @@ namespace FormConversion.Shared.DataGenerator
                 
                 foreach (var testDataValue in _values)
                 {
-                    var itm = testDataValue;
-                    if (double.TryParse(itm.Value, out var value))
+                    if (double.TryParse(testDataValue.Value, out var value))
                     {
                         if (value < MinimumValue)
                         {

@@ -470,9 +470,8 @@ namespace FormConversion.Shared.ScriptConverter
             // result is the text as written in 1252. ToArray copies the whole stream, whatever its
             // current Position.
             var ansi = Encoding.GetEncoding(1252);
-            var utF8 = Encoding.UTF8;
             var ansiBytes = memstreamRb.ToArray();
-            var utf8Bytes = Encoding.Convert(ansi, utF8, ansiBytes);
+            var utf8Bytes = Encoding.Convert(ansi, Encoding.UTF8, ansiBytes);
             return Encoding.UTF8.GetString(utf8Bytes);
         }
 
@@ -855,8 +854,7 @@ namespace FormConversion.Shared.ScriptConverter
             try
             {
                 var calcFldRegex = new Regex(@"(?<Box>box[1-9][0-9]*_[0-9]+)");
-                var strRuby = strEndOfData;
-                var linesForCollection = strRuby.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                var linesForCollection = strEndOfData.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var line in linesForCollection)
                 {
                     // Every box named on a blue_list line is numeric, whatever else the line does.
