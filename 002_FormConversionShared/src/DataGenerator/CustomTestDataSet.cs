@@ -409,25 +409,25 @@ namespace FormConversion.Shared.DataGenerator
             writer.WriteEndElement();
 
             var valuesType = _values.GetType().FullName;
-            XmlSerializer lserializer = new XmlSerializer(Type.GetType(valuesType) ?? throw new InvalidOperationException());
-            lserializer.Serialize(writer, _values);
+            XmlSerializer valuesSerializer = new XmlSerializer(Type.GetType(valuesType) ?? throw new InvalidOperationException());
+            valuesSerializer.Serialize(writer, _values);
 
             var profileClassesType = _profileClasses.GetType().FullName;
-            XmlSerializer pserializer = new XmlSerializer(Type.GetType(profileClassesType) ?? throw new InvalidOperationException());
-            pserializer.Serialize(writer, _profileClasses);
+            XmlSerializer profileClassesSerializer = new XmlSerializer(Type.GetType(profileClassesType) ?? throw new InvalidOperationException());
+            profileClassesSerializer.Serialize(writer, _profileClasses);
 
             writer.WriteStartElement("minimumvalue");
             var minPrimitiveType = _minimumvalue.GetType().FullName;
             writer.WriteAttributeString("type", minPrimitiveType);
-            XmlSerializer lxs = new XmlSerializer(Type.GetType(minPrimitiveType));
-            lxs.Serialize(writer, _minimumvalue);
+            XmlSerializer minSerializer = new XmlSerializer(Type.GetType(minPrimitiveType));
+            minSerializer.Serialize(writer, _minimumvalue);
             writer.WriteEndElement();
 
             writer.WriteStartElement("maximumvalue");
             var maxPrimitiveType = _maximumvalue.GetType().FullName;
             writer.WriteAttributeString("type", maxPrimitiveType);
-            XmlSerializer uxs = new XmlSerializer(Type.GetType(maxPrimitiveType));
-            uxs.Serialize(writer, _maximumvalue);
+            XmlSerializer maxSerializer = new XmlSerializer(Type.GetType(maxPrimitiveType));
+            maxSerializer.Serialize(writer, _maximumvalue);
             writer.WriteEndElement();
         }
 

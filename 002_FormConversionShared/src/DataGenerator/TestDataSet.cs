@@ -556,9 +556,9 @@ namespace FormConversion.Shared.DataGenerator
             var classSerializer = new XmlSerializer(Type.GetType(_profileClasses.GetType().FullName ?? throw new InvalidOperationException()) ?? throw new InvalidOperationException());
             _profileClasses = (List<TestClassDataset>)classSerializer.Deserialize(reader);
 
-            var type5 = reader.GetAttribute("type");
+            var thresholdFieldType = reader.GetAttribute("type");
             reader.ReadStartElement("thresholdfield");
-            if (type5 == null)
+            if (thresholdFieldType == null)
             {
                 throw new InvalidOperationException();
             }
@@ -566,9 +566,9 @@ namespace FormConversion.Shared.DataGenerator
             _thresholdField = (string)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
-            var type6 = reader.GetAttribute("type");
+            var thresholdValueType = reader.GetAttribute("type");
             reader.ReadStartElement("thresholdvalue");
-            if (type6 == null)
+            if (thresholdValueType == null)
             {
                 throw new InvalidOperationException();
             }
@@ -576,9 +576,9 @@ namespace FormConversion.Shared.DataGenerator
             _thresholdValue = (double)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
-            var type7 = reader.GetAttribute("type");
+            var minimumType = reader.GetAttribute("type");
             reader.ReadStartElement("minimumvalue");
-            if (type7 == null)
+            if (minimumType == null)
             {
                 throw new InvalidOperationException();
             }
@@ -588,9 +588,9 @@ namespace FormConversion.Shared.DataGenerator
             _minimumvalue = (double)typeSerializer.Deserialize(reader);
             reader.ReadEndElement();
 
-            var type8 = reader.GetAttribute("type");
+            var maximumType = reader.GetAttribute("type");
             reader.ReadStartElement("maximumvalue");
-            if (type8 == null)
+            if (maximumType == null)
             {
                 throw new InvalidOperationException();
             }
@@ -619,8 +619,8 @@ namespace FormConversion.Shared.DataGenerator
             valuesSerializer.Serialize(writer, _values);
 
             type = _profileClasses.GetType().FullName;
-            var classSerializerer = new XmlSerializer(Type.GetType(type ?? throw new InvalidOperationException()) ?? throw new InvalidOperationException());
-            classSerializerer.Serialize(writer, _profileClasses);
+            var classSerializer = new XmlSerializer(Type.GetType(type ?? throw new InvalidOperationException()) ?? throw new InvalidOperationException());
+            classSerializer.Serialize(writer, _profileClasses);
 
             writer.WriteStartElement("thresholdfield");
             type = _thresholdField.GetType().FullName;
