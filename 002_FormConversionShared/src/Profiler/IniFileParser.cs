@@ -92,7 +92,7 @@ namespace FormConversion.Shared.Profiler
                                     // A repeated section/key pair throws here. The exception is
                                     // logged, notified and rethrown, and the pairs read before it
                                     // stay stored.
-                                    _keyPairs.Add((object)sectionPair, (object)value);
+                                    _keyPairs.Add(sectionPair, value);
                                 }
                             }
                         }
