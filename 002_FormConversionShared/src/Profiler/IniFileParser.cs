@@ -127,33 +127,33 @@ namespace FormConversion.Shared.Profiler
 
         public List<string> EnumSection(string sectionName)
         {
-            List<string> tmpArray = new List<string>();
+            List<string> keys = new List<string>();
 
             // Order follows hashtable enumeration, not file order.
             foreach (SectionPair pair in _keyPairs.Keys)
             {
                 if (pair.Section == sectionName.ToUpper())
                 {
-                    tmpArray.Add(pair.Key);
+                    keys.Add(pair.Key);
                 }
             }
 
-            return tmpArray;
+            return keys;
         }
 
         public List<string> EnumSections()
         {
-            List<string> tmpArray = new List<string>();
+            List<string> sections = new List<string>();
 
             foreach (SectionPair pair in _keyPairs.Keys)
             {
-                if (!tmpArray.Contains(pair.Section))
+                if (!sections.Contains(pair.Section))
                 {
-                    tmpArray.Add(pair.Section);
+                    sections.Add(pair.Section);
                 }
             }
 
-            return tmpArray;
+            return sections;
         }
 
         #region IDispose Support
