@@ -203,14 +203,14 @@ namespace FormConversion.Shared.Validation
         /// Duplicates are kept: each call adds one report row and raises that type's count by one.
         /// After Dispose the counts are empty, so this throws.
         /// </summary>
-        public void AddValue(string name, string field, ValidationErrorTypes errorType, string rubybValue, string javaValue)
+        public void AddValue(string name, string field, ValidationErrorTypes errorType, string rubyValue, string javaValue)
         {
             var e = new ValidationEntry
             {
                 Name = name,
                 Field = field,
                 ErrorType = errorType,
-                RubyValue = rubybValue,
+                RubyValue = rubyValue,
                 JsValue = javaValue
             };
 
