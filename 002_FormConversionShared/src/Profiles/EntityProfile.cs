@@ -492,11 +492,11 @@ namespace FormConversion.Shared.Profiles
             // GetTwoDigitDay, which picks a day for that month. Trim drops any padding around the
             // digits. Int32.Parse throws if GetTwoDigitMonth ever returns something non-numeric.
             // For example, "02" parses to 2, and the result grows to "02/dd/yyyy".
-            var dateStarted = fieldEntries["date_started"].Trim();
+            var dateStartedMonth = fieldEntries["date_started"].Trim();
             fieldEntries["date_started"] += "/";
             // Must come after the first slash and before the year, so the final string reads
             // month/day/year.
-            fieldEntries["date_started"] += _randomizerUtils.GetTwoDigitDay(Int32.Parse(dateStarted));
+            fieldEntries["date_started"] += _randomizerUtils.GetTwoDigitDay(Int32.Parse(dateStartedMonth));
             fieldEntries["date_started"] += "/";
             fieldEntries["date_started"] += _randomizerUtils.GetFourDigitYear();
             fieldEntries["state_of_incorporation"] = _randomizerUtils.GetState2LetterAbreviation();
@@ -512,9 +512,9 @@ namespace FormConversion.Shared.Profiles
             fieldEntries["estate_dod"] = _randomizerUtils.GetTwoDigitMonth();
             // Same month-first order as date_started: the month is parsed before "/" is added, so
             // that the day suits the month. Parsing after the append would fail on the slash.
-            var dateOfDeath = fieldEntries["estate_dod"].Trim();
+            var dateOfDeathMonth = fieldEntries["estate_dod"].Trim();
             fieldEntries["estate_dod"] += "/";
-            fieldEntries["estate_dod"] += _randomizerUtils.GetTwoDigitDay(Int32.Parse(dateOfDeath));
+            fieldEntries["estate_dod"] += _randomizerUtils.GetTwoDigitDay(Int32.Parse(dateOfDeathMonth));
             fieldEntries["estate_dod"] += "/";
             fieldEntries["estate_dod"] += _randomizerUtils.GetFourDigitYear();
             fieldEntries["agent_first_name"] = _randomizerUtils.GetFirstName();
