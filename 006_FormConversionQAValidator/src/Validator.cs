@@ -654,7 +654,7 @@ namespace FormConversion.QA.Validator
                         rAmount = 0;
                     }
 
-                    bool isJvalLong = false;
+                    bool jvalueTrimmed = false;
 
                     // Lookups use the trimmed key. javaItems is keyed by the untrimmed key, so a
                     // Ruby key with surrounding spaces would throw here even though ContainsKey
@@ -663,7 +663,7 @@ namespace FormConversion.QA.Validator
                     if (jvalue.EndsWith("."))
                     {
                         jvalue = jvalue.Substring(0, jvalue.Length - 1);
-                        isJvalLong = true;
+                        jvalueTrimmed = true;
                     }
                     // When the Ruby value is a whole number, a JavaScript value ending in ".00" is
                     // cut back to compare as an integer. For example, Ruby "42" and JavaScript
@@ -671,7 +671,7 @@ namespace FormConversion.QA.Validator
                     if (isRvalLong && jvalue.EndsWith(".00"))
                     {
                         jvalue = jvalue.Substring(0, jvalue.Length - 3);
-                        isJvalLong = true;
+                        jvalueTrimmed = true;
                     }
 
                     if (!double.TryParse(jvalue, out double jAmount))
@@ -682,7 +682,7 @@ namespace FormConversion.QA.Validator
                     // A JavaScript value that had to be trimmed never counts as an exact match,
                     // even when the strings are now equal. It drops to the tolerance check and is
                     // recorded as a PrecisionMismatch instead.
-                    if (jvalue == evalue && !isJvalLong)
+                    if (jvalue == evalue && !jvalueTrimmed)
                     {
                         vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.None, evalue, jvalue);
                         sb.AppendFormat("Match,{0},{1},{2}\n", key, evalue, jvalue);
