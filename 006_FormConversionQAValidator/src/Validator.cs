@@ -1425,13 +1425,13 @@ namespace FormConversion.QA.Validator
                         // The dataset's profile classes, the same values its JavaScript gets.
                         tmpRubyContent = ReplaceProfileClasses(tmpRubyContent, ds.ProfileClasses);
 
-                        int cntPos;
+                        int markerLength;
                         // The script is cut at the field data section. Everything up to its end is
                         // kept, the test assignments come next, and the calculation code follows.
                         // Because of this order, the test values replace the defaults before any
                         // calculation reads them.
-                        int contpos = RubyScript.FindFieldDataPosition(tmpRubyContent, out cntPos);
-                        byte[] newRubyPreFix = Encoding.UTF8.GetBytes(tmpRubyContent.Substring(0, contpos + cntPos));
+                        int contpos = RubyScript.FindFieldDataPosition(tmpRubyContent, out markerLength);
+                        byte[] newRubyPreFix = Encoding.UTF8.GetBytes(tmpRubyContent.Substring(0, contpos + markerLength));
 
                         rubyFS.Write(newRubyPreFix, 0, newRubyPreFix.Length);
                         byte[] baInc = Encoding.UTF8.GetBytes(ds.DumpAssignRuby());
@@ -1511,11 +1511,11 @@ namespace FormConversion.QA.Validator
                     {
                         tmpRubyContent = ReplaceProfileClasses(tmpRubyContent, ds.ProfileClasses);
 
-                        int cntPos;
+                        int markerLength;
                         // Positions are found again in the rebuilt script, because the class
                         // splice moved every offset after the profile class marker.
-                        int contpos = RubyScript.FindFieldDataPosition(tmpRubyContent, out cntPos);
-                        byte[] newRubyPreFix = Encoding.UTF8.GetBytes(tmpRubyContent.Substring(0, contpos + cntPos));
+                        int contpos = RubyScript.FindFieldDataPosition(tmpRubyContent, out markerLength);
+                        byte[] newRubyPreFix = Encoding.UTF8.GetBytes(tmpRubyContent.Substring(0, contpos + markerLength));
 
                         rubyFS.Write(newRubyPreFix, 0, newRubyPreFix.Length);
                         byte[] baInc = Encoding.UTF8.GetBytes(ds.DumpAssignRuby());
@@ -1574,8 +1574,8 @@ namespace FormConversion.QA.Validator
                 newRubyTop += classDS.RubyCode;
             }
 
-            int call_pos = RubyScript.FindFieldDataPosition(rubyContents, out int call_len);
-            return newRubyTop + rubyContents.Substring(call_pos);
+            int fieldDataPos = RubyScript.FindFieldDataPosition(rubyContents, out _);
+            return newRubyTop + rubyContents.Substring(fieldDataPos);
         }
 
         private string DisableMessageBoxCalls(string tmpRubyContent)
