@@ -12,8 +12,7 @@ namespace FormConversion.Manager.Cmd
         public Dictionary<string, string> Execute(IProfileData profileData, 
             string pdfFile, string xmlfile = "", IFormFileEntry formEntry = null)
         {
-            var mResult = new Dictionary<string, string>();
-            return mResult;
+            return new Dictionary<string, string>();
         }
 
         public List<string> GetWordList(string inputPath)

@@ -905,8 +905,7 @@ namespace FormConversion.QA.Validator
                         jsFS.Write(contents, 0, contents.Length);
 
                         // inject profile factory
-                        string ProfileFactory = GetProfileFactoryCode();
-                        contents = Encoding.UTF8.GetBytes(ProfileFactory);
+                        contents = Encoding.UTF8.GetBytes(GetProfileFactoryCode());
                         jsFS.Write(contents, 0, contents.Length);
 
                         StringBuilder sb = new StringBuilder();
@@ -1083,8 +1082,7 @@ namespace FormConversion.QA.Validator
                         jsFS.Write(contents, 0, contents.Length);
 
                         // inject profile factory
-                        string ProfileFactory = GetProfileFactoryCode();
-                        contents = Encoding.UTF8.GetBytes(ProfileFactory);
+                        contents = Encoding.UTF8.GetBytes(GetProfileFactoryCode());
                         jsFS.Write(contents, 0, contents.Length);
 
                         StringBuilder sb = new StringBuilder();
@@ -1376,9 +1374,7 @@ namespace FormConversion.QA.Validator
                     }
                     // The output is decoded with the system ANSI code page, not UTF-8, so
                     // characters outside that code page in the output may not round-trip.
-                    string output = Encoding.Default.GetString(buff);
-
-                    result = output;
+                    result = Encoding.Default.GetString(buff);
                     proc.Close();
 
                     if (File.Exists(outfile))
@@ -1642,9 +1638,7 @@ namespace FormConversion.QA.Validator
                             buff[i] = 32;
                         }
                     }
-                    string output = Encoding.Default.GetString(buff);
-
-                    result = output;
+                    result = Encoding.Default.GetString(buff);
                     proc.Close();
 
                     if (File.Exists(outfile))
