@@ -794,22 +794,22 @@ namespace FormConversion.Profiler
             {
                 if (File.Exists(fname))
                 {
-                    string list = String.Join(" ", informationTool.GetWordList(fname).ToArray<string>());
-                    using (RAMDirectory rayMem = new RAMDirectory())
+                    string wordText = String.Join(" ", informationTool.GetWordList(fname).ToArray<string>());
+                    using (RAMDirectory ramDirectory = new RAMDirectory())
                     {
                         Document doc = new Document();
-                        doc.Add(new TextField("content", list, Field.Store.YES));
+                        doc.Add(new TextField("content", wordText, Field.Store.YES));
                         // LUCENE_30 keeps the 3.0 analyzer this was written for: "U.S." gives "us", not "u.s".
 #pragma warning disable CS0618
                         using (var analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_30))
 #pragma warning restore CS0618
                         {
-                            using (IndexWriter iwForward = new IndexWriter(rayMem, new IndexWriterConfig(LuceneVersion.LUCENE_48, analyzer) { OpenMode = OpenMode.CREATE }))
+                            using (IndexWriter indexWriter = new IndexWriter(ramDirectory, new IndexWriterConfig(LuceneVersion.LUCENE_48, analyzer) { OpenMode = OpenMode.CREATE }))
                             {
-                                iwForward.AddDocument(doc);
-                                iwForward.ForceMerge(1);
+                                indexWriter.AddDocument(doc);
+                                indexWriter.ForceMerge(1);
                             }
-                            using (DirectoryReader indexReader = DirectoryReader.Open(rayMem))
+                            using (DirectoryReader indexReader = DirectoryReader.Open(ramDirectory))
                             {
                                 foreach (AtomicReaderContext leaf in indexReader.Leaves)
                                 {
@@ -960,8 +960,8 @@ namespace FormConversion.Profiler
                 Regex getLineWidthPrecision = new Regex(@"^.*'\%(?<Width>[0-9]).(?<Precision>[0-9])f'.*$");
                 Regex getLinePrecision = new Regex(@"^.*'\%(?<Precision>[0-9]+)i'.*$");
                 // Scans the whole script decoded as UTF-8, not only the calculations section.
-                string[] rbstream = System.Text.Encoding.UTF8.GetString(memstreamRb.ToArray()).Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                foreach (string line in rbstream)
+                string[] scriptLines = System.Text.Encoding.UTF8.GetString(memstreamRb.ToArray()).Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                foreach (string line in scriptLines)
                 {
                     if (getLineWidthPrecision.Match(line).Success)
                     {
