@@ -163,7 +163,7 @@ namespace FormConversion.Profiler
                                     }
                                 }
                             }
-                            if ((File.Exists(fname)) && (File.Exists(fname)))
+                            if (File.Exists(fname))
                                 File.Delete(fname);
                         }
 
