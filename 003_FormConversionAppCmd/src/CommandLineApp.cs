@@ -29,7 +29,7 @@ namespace FormConversion.AppCmd
         private IUnityContainer container;
         private ILogFileUtility logger;
         private INotificationUtility notifier;
-        private IConversionManagerCmd mymanager;
+        private IConversionManagerCmd manager;
 
         // Constructors
 
@@ -73,7 +73,7 @@ namespace FormConversion.AppCmd
             {
                 // Resolved here rather than in the constructor so that a failure is logged and
                 // turned into a false result instead of escaping Run.
-                mymanager = container.Resolve<IConversionManagerCmd>();
+                manager = container.Resolve<IConversionManagerCmd>();
 
                 // Read from the process instead of taken as a parameter; element 0 is the
                 // executable path, which Arguments.Load ignores.
@@ -83,7 +83,7 @@ namespace FormConversion.AppCmd
                 {
                     logger.LogMessage("Starting conversion test run.");
 
-                    returnValue = mymanager.Run(arguments.InputFileName, arguments.OutputFileName, true);
+                    returnValue = manager.Run(arguments.InputFileName, arguments.OutputFileName, true);
                 }
                 else
                 {
@@ -92,7 +92,7 @@ namespace FormConversion.AppCmd
 
                 // Reached only when no exception occurs; an exception thrown by Run or Load skips
                 // this call.
-                mymanager.Dispose();
+                manager.Dispose();
             }
             catch (Exception e)
             {
