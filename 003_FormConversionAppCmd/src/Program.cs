@@ -55,8 +55,8 @@ namespace FormConversion.AppCmd
             unityContainer.RegisterType<IConversionManagerCmd, ConversionManagerCmd>(new ContainerControlledLifetimeManager());
 
             //register the PackageFactory
-            var pf = TypeFactory.GetPackageFactory();
-            unityContainer.RegisterInstance(pf, new ContainerControlledLifetimeManager());
+            var packageFactory = TypeFactory.GetPackageFactory();
+            unityContainer.RegisterInstance(packageFactory, new ContainerControlledLifetimeManager());
 
             //set up logging for the Manager
             string tempfilepath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString()) + System.IO.Path.DirectorySeparatorChar;
@@ -82,9 +82,9 @@ namespace FormConversion.AppCmd
             unityContainer.RegisterInstance<ILoggerUtility>(logger, new ContainerControlledLifetimeManager());
 
             //notifier
-            var nf = TypeFactory.GetNotifierUtility(unityContainer);
+            var notifier = TypeFactory.GetNotifierUtility(unityContainer);
 
-            unityContainer.RegisterInstance<INotifier>(nf, new ContainerControlledLifetimeManager());
+            unityContainer.RegisterInstance<INotifier>(notifier, new ContainerControlledLifetimeManager());
 
             //notification
             var notificationUtility = TypeFactory.GetNotificationUtility(unityContainer);
@@ -92,12 +92,12 @@ namespace FormConversion.AppCmd
             unityContainer.RegisterInstance(notificationUtility, new ContainerControlledLifetimeManager());
 
             //register the Pdf Information Tool
-            var pit = TypeFactory.GetPdfInformationTool();
-            unityContainer.RegisterInstance(pit, new ContainerControlledLifetimeManager());
+            var pdfInformationTool = TypeFactory.GetPdfInformationTool();
+            unityContainer.RegisterInstance(pdfInformationTool, new ContainerControlledLifetimeManager());
 
             //register the Profiler Utility
-            var putil = TypeFactory.GetProfilerUtility(unityContainer);
-            unityContainer.RegisterInstance(putil, new ContainerControlledLifetimeManager());
+            var profilerUtility = TypeFactory.GetProfilerUtility(unityContainer);
+            unityContainer.RegisterInstance(profilerUtility, new ContainerControlledLifetimeManager());
 
             //register the Script Converter
             var converter = TypeFactory.GetScriptConverter(unityContainer);
