@@ -106,17 +106,17 @@ namespace FormConversion.Utility.PackageManager
                     {
                         // ZipFile.Read needs an existing archive, so an empty one is written first
                         // when the path does not exist yet.
-                        ZipFile s = new ZipFile(FilePath);
+                        ZipFile emptyArchive = new ZipFile(FilePath);
                         // A password that is empty or only whitespace means no password at all.
                         if (Password.Trim().Length > 0)
                         {
-                            s.Password = Password;
+                            emptyArchive.Password = Password;
                         }
                         else
                         {
-                            s.Password = null;
+                            emptyArchive.Password = null;
                         }
-                        s.Save();
+                        emptyArchive.Save();
                     }
 
                     if (File.Exists(FilePath))
@@ -379,8 +379,8 @@ namespace FormConversion.Utility.PackageManager
                     // An empty archive is not saved again.
                     if (ZipArchive.Count > 0)
                     {
-                        ICollection<ZipEntry> e = ZipArchive.SelectEntries("*.*");
-                        ZipArchive.RemoveEntries(e);
+                        ICollection<ZipEntry> entries = ZipArchive.SelectEntries("*.*");
+                        ZipArchive.RemoveEntries(entries);
                         ZipArchive.Save();
                     }
                 }
