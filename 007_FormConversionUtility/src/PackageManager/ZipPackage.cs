@@ -75,7 +75,7 @@ namespace FormConversion.Utility.PackageManager
 
         public bool IsOpen()
         {
-            return zipopen; ;
+            return zipopen;
         }
 
         public virtual void SetPackageFile(string strPath)
