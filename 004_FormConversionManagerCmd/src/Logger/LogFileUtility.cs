@@ -212,7 +212,7 @@ namespace FormConversion.Manager.Cmd.Logger
             try
             {
                 var theMessage = string.Format(messageFormat, messageFormatArgs);
-                SaveMessage($"MESSAGE", theMessage);
+                SaveMessage("MESSAGE", theMessage);
             }
             catch (Exception exp)
             {
@@ -229,7 +229,7 @@ namespace FormConversion.Manager.Cmd.Logger
             {
                 var message = theTab + "General exception encountered. ";
                 message += ex.Message;
-                SaveMessage($"ERROR", message);
+                SaveMessage("ERROR", message);
             }
         }
 
@@ -242,7 +242,7 @@ namespace FormConversion.Manager.Cmd.Logger
             {
                 var aMessage = theTab + message + " ";
                 aMessage += ex.Message;
-                SaveMessage($"ERROR", aMessage);
+                SaveMessage("ERROR", aMessage);
             }
         }
 
@@ -255,7 +255,7 @@ namespace FormConversion.Manager.Cmd.Logger
             {
                 // A message without arguments is written as it is, braces and all.
                 message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
-                SaveMessage($"ERROR", message);
+                SaveMessage("ERROR", message);
             }
         }
 
@@ -267,7 +267,7 @@ namespace FormConversion.Manager.Cmd.Logger
             if (IsWarnEnabled)
             {
                 message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
-                SaveMessage($"WARNING", message);
+                SaveMessage("WARNING", message);
             }
         }
 
@@ -279,7 +279,7 @@ namespace FormConversion.Manager.Cmd.Logger
             if (IsInfoEnabled)
             {
                 message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
-                SaveMessage($"INFO", message);
+                SaveMessage("INFO", message);
             }
         }
 
@@ -291,7 +291,7 @@ namespace FormConversion.Manager.Cmd.Logger
             if (IsDebugEnabled)
             {
                 message = theTab + (messageArgs.Length > 0 ? string.Format(message, messageArgs) : message);
-                SaveMessage($"DEBUG", message);
+                SaveMessage("DEBUG", message);
             }
         }
 
