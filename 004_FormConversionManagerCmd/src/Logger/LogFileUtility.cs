@@ -211,8 +211,7 @@ namespace FormConversion.Manager.Cmd.Logger
         {
             try
             {
-                var theMessage = string.Format(messageFormat, messageFormatArgs);
-                SaveMessage("MESSAGE", theMessage);
+                SaveMessage("MESSAGE", string.Format(messageFormat, messageFormatArgs));
             }
             catch (Exception exp)
             {
