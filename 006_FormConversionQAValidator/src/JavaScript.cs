@@ -13,22 +13,22 @@ namespace FormConversion.QA.Validator
         public static int FindFieldDataPosition(string strJava, out int length)
         {
             length = 0;
-            int posit = strJava.IndexOf("// ***** Field Data *****", StringComparison.CurrentCultureIgnoreCase);
+            int position = strJava.IndexOf("// ***** Field Data *****", StringComparison.CurrentCultureIgnoreCase);
 
-            if (posit >= 0)
+            if (position >= 0)
             {
                 length = ("// ***** Field Data *****").Length;
             }
 
-            return posit;
+            return position;
         }
         public static int FindProfileClassesPosition(string strJava, out int length)
         {
             // The marker includes a trailing space, so a marker line without that space is not
             // found.
-            int posit = strJava.IndexOf("// ***** Profile Classes ***** ", StringComparison.CurrentCultureIgnoreCase);
+            int position = strJava.IndexOf("// ***** Profile Classes ***** ", StringComparison.CurrentCultureIgnoreCase);
             
-            if(posit >= 0)
+            if(position >= 0)
             {
                 length = ("// ***** Profile Classes ***** ").Length;
             }
@@ -37,11 +37,11 @@ namespace FormConversion.QA.Validator
                 // When the marker is missing, this returns the last index rather than -1, with
                 // length 0, so callers treat the end of the text as the section start. Empty text
                 // still gives -1.
-                posit = strJava.Length - 1;
+                position = strJava.Length - 1;
                 length = 0;
             }
 
-            return posit;
+            return position;
         }
         public static string AddOverrides(string content, List<string> fieldList)
         {
