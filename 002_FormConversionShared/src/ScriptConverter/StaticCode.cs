@@ -2,7 +2,7 @@ namespace FormConversion.Shared.ScriptConverter
 {
     /// <summary>
     /// Fixed code the converter writes into the generated scripts. The replacement code for the
-    /// known Ruby defs is in StaticCode.2.cs.
+    /// known Ruby defs is in StaticCode.DefReplacements.cs.
     /// </summary>
     public static partial class StaticCode
     {

@@ -2,7 +2,7 @@ namespace FormConversion.Shared.ScriptConverter
 {
     /// <summary>
     /// The TypeScript that replaces the Ruby helper definitions recognised by the BlockConverter
-    /// part BlockConverter.27.cs. Each is a complete function under the Ruby name and parameters,
+    /// part BlockConverter.RewritePasses.cs. Each is a complete function under the Ruby name and parameters,
     /// emitted inside refreshCalculations().
     /// </summary>
     public static partial class StaticCode
