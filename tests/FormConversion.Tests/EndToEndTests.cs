@@ -32,7 +32,7 @@ namespace FormConversion.Tests
         private static int RunProgram(TempFolder folder, out string stdout, params string[] args)
         {
             string configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
-            string program = Path.Combine(Root, "003_FormConversionAppCmd", "bin", configuration, "net10.0", "FormConversion.AppCmd.dll");
+            string program = Path.Combine(Root, "FormConversion.AppCmd", "bin", configuration, "net10.0", "FormConversion.AppCmd.dll");
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
             start.ArgumentList.Add(program);
             foreach (var arg in args) start.ArgumentList.Add(arg);
