@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Text;
 
+using FormConversion.Shared.Profiles;
+
 namespace FormConversion.Shared.Profiler
 {
     /// <summary>
@@ -34,7 +36,7 @@ namespace FormConversion.Shared.Profiler
                 sb.Append(string.Format("fieldType:'{0}', ", entry.FieldType));
                 // A null Data value becomes an empty string. Backslashes, apostrophes and the line
                 // breaks that join multi-line Data are escaped, so the value stays one script string.
-                sb.Append("initialValue:'" + (entry.Data ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "', ");
+                sb.Append("initialValue:'" + LiteralBuilder.Escape(entry.Data, false) + "', ");
                 sb.Append(string.Format("calculated: '{0}', ", entry.CalculatedField));
                 sb.Append(string.Format("required: '{0}', ", entry.Required));
                 // Newlines become spaces and apostrophes become &apos;, so the description stays a

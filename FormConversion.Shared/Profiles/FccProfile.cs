@@ -490,7 +490,7 @@ namespace FormConversion.Shared.Profiles
 
         private static string EscapeSingleQuoted(string value)
         {
-            return (value ?? String.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+            return LiteralBuilder.Escape(value, true);
         }
 
         /// <summary>

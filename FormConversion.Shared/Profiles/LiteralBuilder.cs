@@ -18,10 +18,18 @@ namespace FormConversion.Shared.Profiles
 
         public void AppendFormat(string format, object value)
         {
-            string text = (value?.ToString() ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
-            if (!_rubyQuoting)
+            _sb.AppendFormat(format, Escape(value?.ToString(), _rubyQuoting));
+        }
+
+        /// <summary>
+        /// The text of value, null as empty, ready to stand between single quotes.
+        /// </summary>
+        public static string Escape(string value, bool rubyQuoting)
+        {
+            string text = (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+            if (!rubyQuoting)
                 text = text.Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
-            _sb.AppendFormat(format, text);
+            return text;
         }
 
         public override string ToString() { return _sb.ToString(); }
