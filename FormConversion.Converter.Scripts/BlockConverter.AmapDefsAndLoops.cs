@@ -324,9 +324,9 @@ namespace FormConversion.Converter.Scripts
                         // Write def note
                         foreach (var line in StaticCode.DelawareCdDef.Split('\n'))
                         {
-                            // Unlike the other block writers, this one appends the static lines
-                            // without adding a "\n" to each.
-                            outLines.AddLast(line);
+                            // Like the other block writers, this one appends the static lines
+                            // with a "\n" added to each.
+                            outLines.AddLast(line + "\n");
                         }
 
                         var foundMatch = false;

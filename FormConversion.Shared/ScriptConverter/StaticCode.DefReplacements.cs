@@ -123,8 +123,7 @@ namespace FormConversion.Shared.ScriptConverter
 }";
 
         /// <summary>
-        /// Replaces "def delaware_cd(input)" (Check_DefDelawareCd, which adds these lines without their
-        /// newlines, so the text holds no comment and stays valid on one line): weights delaware_amap
+        /// Replaces "def delaware_cd(input)" (Check_DefDelawareCd): weights delaware_amap
         /// of each character 2, 1, 2, ... from the left, adds the digit sums of the products and
         /// returns (10 - sum % 10) % 10. Needs delaware_amap.
         /// </summary>
