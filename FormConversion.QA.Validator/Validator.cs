@@ -656,10 +656,9 @@ namespace FormConversion.QA.Validator
 
                     bool jvalueTrimmed = false;
 
-                    // Lookups use the trimmed key. javaItems is keyed by the untrimmed key, so a
-                    // Ruby key with surrounding spaces would throw here even though ContainsKey
-                    // succeeded.
-                    string jvalue = javaItems[key].Trim();
+                    // javaItems is keyed by the untrimmed key, so the lookups use it; the trimmed
+                    // key names the field.
+                    string jvalue = javaItems[entry.Key].Trim();
                     if (jvalue.EndsWith("."))
                     {
                         jvalue = jvalue.Substring(0, jvalue.Length - 1);
@@ -693,8 +692,8 @@ namespace FormConversion.QA.Validator
                         {
                             // The metrics and the CSV record the original untrimmed values, not
                             // the normalised ones used for the comparison.
-                            vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoPrecisionMismatch, entry.Value, javaItems[key]);
-                            sb.AppendFormat("PrecisionMismatch,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
+                            vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoPrecisionMismatch, entry.Value, javaItems[entry.Key]);
+                            sb.AppendFormat("PrecisionMismatch,{0},{1},{2}\n", key, entry.Value, javaItems[entry.Key]);
                         }
                         else
                         {
@@ -710,20 +709,20 @@ namespace FormConversion.QA.Validator
                             }
                             if (errorType == ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel1)
                             {
-                                vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[key]);
-                                sb.AppendFormat("RoundingErrorLevel1,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
+                                vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[entry.Key]);
+                                sb.AppendFormat("RoundingErrorLevel1,{0},{1},{2}\n", key, entry.Value, javaItems[entry.Key]);
                             }
                             else if (errorType == ValidationMetrics.ValidationErrorTypes.AutoRoundingErrorLevel2)
                             {
-                                vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[key]);
+                                vmetrics.AddValue(ds.Name, key, errorType, entry.Value, javaItems[entry.Key]);
                                 status = false;
-                                sb.AppendFormat("RoundingErrorLevel2,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
+                                sb.AppendFormat("RoundingErrorLevel2,{0},{1},{2}\n", key, entry.Value, javaItems[entry.Key]);
                             }
                             else
                             {
-                                vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoValueError, entry.Value, javaItems[key]);
+                                vmetrics.AddValue(ds.Name, key, ValidationMetrics.ValidationErrorTypes.AutoValueError, entry.Value, javaItems[entry.Key]);
                                 status = false;
-                                sb.AppendFormat("ValueError,{0},{1},{2}\n", key, entry.Value, javaItems[key]);
+                                sb.AppendFormat("ValueError,{0},{1},{2}\n", key, entry.Value, javaItems[entry.Key]);
                             }
                         }
                     }

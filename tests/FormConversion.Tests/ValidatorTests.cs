@@ -14,6 +14,7 @@ using FormConversion.Shared.DataGenerator;
 using FormConversion.Shared.Forms;
 using FormConversion.Shared.PackageFile;
 using FormConversion.Shared.Profiler;
+using FormConversion.Shared.Random;
 using FormConversion.Shared.Validation;
 using FormConversion.Utility.PackageManager;
 using Ionic.Zip;
@@ -178,18 +179,9 @@ namespace FormConversion.Tests
         {
             using var folder = new TempFolder();
             var container = Container(folder);
-            var logger = container.Resolve<ILoggerUtility>();
-            var notifier = container.Resolve<INotificationUtility>();
             var profile = FormProfile();
             var datasets = LoadCustomDatasets(container, folder, profile, ("set1.dat", dat));
-
-            var entry = new FormFileEntry { DocId = "F9999TEST", RbPresent = true };
-            var package = container.Resolve<IPackageFactory>().CreatePackage(logger, notifier, PackageFileType.zipxml, folder.Path + "/");
-            package.SetPackageFile(folder.File("out.zip"));
-            package.Open();
-            package.PutFile("original\\doc.rb", new MemoryStream(Encoding.UTF8.GetBytes(DocRb)), entry);
-            package.PutFile("web\\F9999TEST.js", new MemoryStream(Encoding.UTF8.GetBytes(ConvertedJs)), entry);
-            package.Close();
+            var (package, entry) = ScriptPackage(container, folder, DocRb, ConvertedJs);
 
             var validator = container.Resolve<IValidator>();
             validator.WorkingPath = folder.Path + "/";
@@ -202,6 +194,21 @@ namespace FormConversion.Tests
                 files[name] = Encoding.UTF8.GetString(package.GetFile(name, entry).ToArray());
             package.Close();
             return (result, files);
+        }
+
+        /// <summary>
+        /// The script package the converter leaves: original/doc.rb and web/F9999TEST.js.
+        /// </summary>
+        private static (IReadWritePackage, FormFileEntry) ScriptPackage(UnityContainer container, TempFolder folder, string docRb, string js)
+        {
+            var entry = new FormFileEntry { DocId = "F9999TEST", RbPresent = true };
+            var package = container.Resolve<IPackageFactory>().CreatePackage(container.Resolve<ILoggerUtility>(), container.Resolve<INotificationUtility>(), PackageFileType.zipxml, folder.Path + "/");
+            package.SetPackageFile(folder.File("out.zip"));
+            package.Open();
+            package.PutFile("original\\doc.rb", new MemoryStream(Encoding.UTF8.GetBytes(docRb)), entry);
+            package.PutFile("web\\F9999TEST.js", new MemoryStream(Encoding.UTF8.GetBytes(js)), entry);
+            package.Close();
+            return (package, entry);
         }
 
         private static string Run(string exe, string script)
@@ -271,6 +278,24 @@ namespace FormConversion.Tests
             Assert.Contains("ValueError,box1_4,3,3.3333333333333335\n", csv);
             Assert.Contains("box1_1 = \"10\"", files["datasets/set1.test.rb"]);
             Assert.Contains("SFForms.StorageManager.setValue(formInstanceId, \"box1_1\", \"10\");", files["datasets/set1.test.js"]);
+        }
+
+        [Fact]
+        public void Run_AGeneratedDatasetWhoseKeyBothScriptsPrintWithASpace_IsComparedUnderThatKey()
+        {
+            using var folder = new TempFolder();
+            var container = Container(folder);
+            var dataset = new TestDataSet(container.Resolve<ILoggerUtility>(), container.Resolve<INotificationUtility>(), DistributionType.Normal) { Name = "set1" };
+            dataset.AddValue("box1_1", "9");
+            dataset.AddValue("box1_2", "6");
+            dataset.ProfileClasses.Add(LoadProfileClassCode(container, "Individual"));
+            var (package, entry) = ScriptPackage(container, folder, DocRb.Replace("print 'box1_3'", "print 'box1_3 '"), ConvertedJs.Replace("'box1_3', box1_3", "'box1_3 ', box1_3"));
+
+            var validator = new Validator(container) { WorkingPath = folder.Path + "/" };
+            bool passed = validator.Run(package, entry, new ValidationMetrics("1", "F9999TEST"), FormProfile(), new List<TestDataSet> { dataset });
+            validator.Dispose();
+
+            Assert.True(passed, File.ReadAllText(folder.File("ErrorLog.txt")));
         }
 
         [Fact]
