@@ -3,6 +3,10 @@ using System.IO;
 using FormConversion.Manager.Cmd.Logger;
 using FormConversion.Shared.Contracts;
 
+// The converter's classes log through static loggers that the last ScriptConverter built sets,
+// so classes running at once would write into one another's temporary folders.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace FormConversion.Tests
 {
     /// <summary>
