@@ -822,12 +822,12 @@ namespace FormConversion.Converter.Scripts
 						replacementLines.AddLast ("    {\n");
 						// Uses else-if, so each entry adds to at most one of you_with and sp_with.
 						// Either way tot_num goes up by one.
-						replacementLines.AddLast ("        if (value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_34').trim())\n");
+						replacementLines.AddLast ("        if (value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_34').trim() || value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_35').trim())\n");
 						replacementLines.AddLast ("        {\n");
 						replacementLines.AddLast ("            you_with += SFForms.StorageManager.getValue(formInstanceId, with_array[idx]).to_f().round();\n");
 						replacementLines.AddLast ("            tot_num += 1;\n");
 						replacementLines.AddLast ("        }\n");
-						replacementLines.AddLast ("        else if (value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_36').trim())\n");
+						replacementLines.AddLast ("        else if (value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_36').trim() || value.trim() == SFForms.StorageManager.getValue(formInstanceId, 'box2_37').trim())\n");
 						replacementLines.AddLast ("        {\n");
 						replacementLines.AddLast ("            sp_with += SFForms.StorageManager.getValue(formInstanceId, with_array[idx]).to_f().round();\n");
 						replacementLines.AddLast ("            tot_num += 1;\n");

@@ -185,9 +185,10 @@ namespace FormConversion.Converter.Scripts
 			{
 				if (lines != null && lines.Any())
 				{
-					// The statement part must end in whitespace before at least one more space and
-					// "if", so there have to be two or more spaces before the trailing "if".
-					Regex matcher = new Regex(@"^(\s*)(?<BoxName>box[1-9][0-9]*_[0-9]+)(?<Extra>.*\s)(\s+)(if)(\s+)(?<Condition>.*?)(\s*)$");
+					// The statement part is an in-place change ("+= 1", ".strip!"), not a plain "="
+					// assignment, which a later check converts, and does not end in "=", so
+					// "box = if ..." is left to the if-assignment checks.
+					Regex matcher = new Regex(@"^(\s*)(?<BoxName>box[1-9][0-9]*_[0-9]+)(?<Extra>(?!\s*=[^=~]).*[^=\s])(\s+)(if)(\s+)(?<Condition>.*?)(\s*)$");
 					LinkedList<string> output = new LinkedList<string>();
 					foreach (var origLine in lines)
 					{
@@ -541,10 +542,10 @@ namespace FormConversion.Converter.Scripts
 						}
 						else if (isCollecting)
 						{
-							// Trimmed continuation lines are joined without separators until one
-							// ends in "}". Example: "a = %w{x" followed by "y}" becomes "a =
-							// %w{xy}".
-							tempStorage += line.Trim();
+							// Trimmed continuation lines are joined with one space, the words'
+							// separator, until one ends in "}". Example: "a = %w{x" followed by
+							// "y}" becomes "a = %w{x y}".
+							tempStorage += " " + line.Trim();
 							if (line.Trim().EndsWith("}"))
 							{
 								output.AddLast(tempStorage);

@@ -907,6 +907,9 @@ namespace FormConversion.Tests
             // a "v = if" nested in another is converted, not looped on
             AssertAgreeOn("box2_1 = if (box1_1 == 'A')\n  box2_2 = if (box1_2 == 'B')\n    'Q'\n  else\n    'R'\n  end\n  'P'\nelse\n  'S'\nend\n" + Outputs,
                 "I1_1,A\nI1_2,C\n", "box2_1,P", "box2_2,R");
+            // a box changed in place under a trailing if
+            AssertAgreeOn("box2_1 = 'P'\nbox2_1 += 'Q' if box1_1 == 'A'\nbox2_2 = ' abc '\nbox2_2.strip! if box1_1 == 'A'\n" + Outputs,
+                "I1_1,A\n", "box2_1,PQ", "box2_2,abc");
         }
 
         [Fact]
@@ -934,9 +937,9 @@ namespace FormConversion.Tests
             AssertAgreeOn(
                 "def compute_due_date(id, mon_end, year_end, coupon)\n  m = mon_end.to_i\n  m = 1 if m > 12\n  return m.to_s + '/' + year_end\nend\n" +
                 "def min_max(function, *values)\n  if function == 'MIN'\n    if values[0].to_f < values[1].to_f\n      return values[0].to_f\n    end\n    return values[1].to_f\n  end\n  return values[0].to_f\nend\n" +
-                "df_val_list = ['a', 'b']\n" +
-                "box2_1 = compute_due_date(1, box1_1, box1_2, 1)\nbox2_2 = min_max('MIN',box1_3,box1_4).to_s\nbox2_3 = df_val_list.join('-')\n" + Outputs,
-                "I1_1,13\nI1_2,2024\nI1_3,2.5\nI1_4,3\n", "box2_1,1/2024", "box2_2,2.5", "box2_3,a-b");
+                "df_val_list = ['a', 'b']\nwords = %w{c d\n  e f}\n" +
+                "box2_1 = compute_due_date(1, box1_1, box1_2, 1)\nbox2_2 = min_max('MIN',box1_3,box1_4).to_s\nbox2_3 = df_val_list.join('-')\nbox2_4 = words.join('-')\n" + Outputs,
+                "I1_1,13\nI1_2,2024\nI1_3,2.5\nI1_4,3\n", "box2_1,1/2024", "box2_2,2.5", "box2_3,a-b", "box2_4,c-d-e-f");
             AssertAgreeOn(
                 "xx = ''\nxx += (box1_1 =~ /^([0-9]{3})-/? $1 : 'NONE')\nbox2_1 = xx\nbox2_2 = box1_2.delete('-/ ')\n" +
                 "around = box1_3\nparts = ['a', 'b']\njoined = ''\nparts.each do |x| joined = joined + x end\nbox2_3 = around\nbox2_4 = joined\n" +
@@ -951,6 +954,30 @@ namespace FormConversion.Tests
             AssertAgreeOn("box2_1 = box1_1\nbox2_2 = box1_2\nbox2_3 = box1_3\n" + Outputs,
                 "I1_1,5\" pipe\nI1_2,C:\\temp\nI1_3,\"\n",
                 "box2_1,5 pipe", "box2_2,C:\\temp");
+        }
+
+        [Fact]
+        public void Run_SsnArrayBlock_AddsTheWithholdingOfAnEntryMatchingEitherIdOfFilerOrSpouse_AsRubyDoes()
+        {
+            // the withholding block of a list of [ssn field, withholding field]; the filer's ids
+            // are box2_34 and box2_35, the spouse's box2_36 and box2_37
+            string[] boxes = { "box1_1", "box1_2", "box1_3", "box1_4", "box2_34", "box2_35", "box2_36", "box2_37", "box3_1", "box3_2", "box3_3" };
+            using var c = Convert(boxes,
+                "ssn_array = ['box1_1', 'box1_2']\nwith_array = ['box1_3', 'box1_4']\nyou_with = 0\nsp_with = 0\ntot_num = 0\n" +
+                "ssn_array.each_index do |i|\n" +
+                "  if eval(ssn_array[i]).strip.empty?\n" +
+                "  else\n" +
+                "    you_with += eval(with_array[i]).to_f.round if eval(ssn_array[i]).strip == box2_34.strip || eval(ssn_array[i]).strip == box2_35.strip\n" +
+                "    tot_num += 1 if eval(ssn_array[i]).strip == box2_34.strip || eval(ssn_array[i]).strip == box2_35.strip\n" +
+                "    sp_with += eval(with_array[i]).to_f.round if eval(ssn_array[i]).strip == box2_36.strip || eval(ssn_array[i]).strip == box2_37.strip\n" +
+                "    tot_num += 1 if eval(ssn_array[i]).strip == box2_36.strip || eval(ssn_array[i]).strip == box2_37.strip\n" +
+                "  end\n" +
+                "end\n" +
+                "box3_1 = you_with.to_s\nbox3_2 = sp_with.to_s\nbox3_3 = tot_num.to_s\n# End of Dataflow\nprint 'box3_1', box3_1\nprint 'box3_2', box3_2\nprint 'box3_3', box3_3\n");
+            string csv = AssertRubyAndJavaScriptAgree(c, "I1_1,111\nI1_2,222\nI1_3,10\nI1_4,20\nI2_34,999\nI2_35,111\nI2_36,888\nI2_37,222\n");
+            Assert.Contains("Match,box3_1,10,10", csv);
+            Assert.Contains("Match,box3_2,20,20", csv);
+            Assert.Contains("Match,box3_3,2,2", csv);
         }
     }
 }
